@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serializable so Unity stores it by ordinal; keep closed as zero.
+/// </summary>
+[Serializable]
+public enum DropdownState
+{
+    closed,
+    open
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Coal goal, limited by stock. Each NPC already on it lowers the priority by 1.
+/// </summary>
+public class GProduceCoal : NPCGoal
+{
+    int executionCounter = 0;
+    public GProduceCoal(Zone zone) : base(zone)
+    {
+        this.goalName = NPCGoalName.ProduceCoal;
+        this.goalStates.Add("produceCoal", true);
+        this.speechBubbleIcon = EconomyManager.instance.GetResourceIcon(ResourceName.Coal);
+    }
+    public override void BeginExecution()
+    {
+        this.executionCounter++;
+    }
+
+    public override void EndExecution()
+    {
+        this.executionCounter--;
+    }
+
+    public override int CalculatePriority(bool isCurrent)
+    {
+        int amount = EconomyManager.instance.playerInventory.GetResourceContent()[ResourceName.Coal].amount;
+        // Above 50 coal in stock, the goal is switched off with -1.
+        if (amount > 50)
+            this.priority = -1;
+        else
+            this.priority = (int)((1 - amount / 50) * 10) - this.executionCounter;
+        return this.priority;
+    }
+}

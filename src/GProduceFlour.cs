@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Flour goal, limited by stock. Each NPC already on it lowers the priority by 1.
+/// </summary>
+public class GProduceFlour : NPCGoal
+{
+    int executionCounter = 0;
+    public GProduceFlour(Zone zone) : base(zone)
+    {
+        this.goalName = NPCGoalName.ProduceFlour;
+        this.goalStates.Add("produceFlour", true);
+        this.speechBubbleIcon = EconomyManager.instance.GetResourceIcon(ResourceName.Flour);
+    }
+    public override void BeginExecution()
+    {
+        this.executionCounter++;
+    }
+
+    public override void EndExecution()
+    {
+        this.executionCounter--;
+    }
+
+    public override int CalculatePriority(bool isCurrent)
+    {
+        int amount = EconomyManager.instance.playerInventory.GetResourceContent()[ResourceName.Flour].amount;
+        // Above 50 flour in stock, the goal is switched off with -1.
+        if (amount > 50)
+            this.priority = -1;
+        else
+            this.priority = (int)((1 - amount / 50) * 10) - this.executionCounter;
+
+        return this.priority;
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Steel ingot goal, limited by stock. Each NPC already on it lowers the priority by 1.
+/// </summary>
+public class GProduceSteelIngot : NPCGoal
+{
+    int executionCounter = 0;
+    public GProduceSteelIngot(Zone zone) : base(zone)
+    {
+        this.goalName = NPCGoalName.ProduceSteelIngot;
+        this.goalStates.Add("produceSteelIngot", true);
+        this.speechBubbleIcon = EconomyManager.instance.GetResourceIcon(ResourceName.SteelIngot);
+    }
+    public override void BeginExecution()
+    {
+        this.executionCounter++;
+    }
+
+    public override void EndExecution()
+    {
+        this.executionCounter--;
+    }
+
+    public override int CalculatePriority(bool isCurrent)
+    {
+        int amount = EconomyManager.instance.playerInventory.GetResourceContent()[ResourceName.SteelIngot].amount;
+        // Above 50 ingots in stock, the goal is switched off with -1.
+        if (amount > 50)
+            this.priority = -1;
+        else
+            this.priority = (int)((1 - amount / 50) * 10) - this.executionCounter;
+
+        return this.priority;
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Steel rod goal, limited by stock. Each NPC already on it lowers the priority by 1.
+/// </summary>
+public class GProduceSteelRod : NPCGoal
+{
+    int executionCounter = 0;
+    public GProduceSteelRod(Zone zone) : base(zone)
+    {
+        this.goalName = NPCGoalName.ProduceSteelRod;
+        this.goalStates.Add("produceSteelRod", true);
+        this.speechBubbleIcon = EconomyManager.instance.GetResourceIcon(ResourceName.SteelRod);
+    }
+    public override void BeginExecution()
+    {
+        this.executionCounter++;
+    }
+
+    public override void EndExecution()
+    {
+        this.executionCounter--;
+    }
+
+    public override int CalculatePriority(bool isCurrent)
+    {
+        int amount = EconomyManager.instance.playerInventory.GetResourceContent()[ResourceName.SteelRod].amount;
+        // Above 50 rods in stock, the goal is switched off with -1.
+        if (amount > 50)
+            this.priority = -1;
+        else
+            this.priority = (int)((1 - amount / 50) * 10) - this.executionCounter;
+
+        return this.priority;
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Sword goal. Its priority is 10 minus the number of active executions, whatever the stock.
+/// </summary>
+public class GProduceSword : NPCGoal
+{
+    /// <summary>
+    /// Must stay paired with Begin/EndExecution calls.
+    /// </summary>
+    int executionCounter = 0;
+    public GProduceSword(Zone zone) : base(zone)
+    {
+        this.goalName = NPCGoalName.ProduceSword;
+        this.goalStates.Add("produceSword", true);
+        this.speechBubbleIcon = EconomyManager.instance.GetResourceIcon(ResourceName.Sword);
+        
+    }
+    public override void BeginExecution()
+    {
+        this.executionCounter++;
+    }
+
+    public override void EndExecution()
+    {
+        this.executionCounter--;
+    }
+
+    public override int CalculatePriority(bool isCurrent)
+    {
+        this.priority = 10 - this.executionCounter;
+        return this.priority;
+    }
+}

@@ -1,0 +1,48 @@
+/// <summary>
+/// None is zero, so a default-initialized field means no activity. Entries are ordered implicitly,
+/// so inserting one shifts every later value. Several activities share names with goals but are
+/// separate values.
+/// </summary>
+public enum NPCActivityName
+{
+    None,
+    MineMountain,
+    CutTree,
+    WalkToRandomPosition,
+    PlantCrop,
+    PlantTree,
+    HarvestCrop,
+    CutWoodRods,
+    MakeWoodPlanks,
+    MakeSmithedSteelRod,
+    MakeSmithedSteelPlate,
+    MakeSmithedSteelIngot,
+    MakeSteelRod,
+    MakeSteelIngot,
+    MakeCooledSteelIngot,
+    MakeCooledSteelRod,
+    MakeSteelPlate,
+    FillBarrelWithWater,
+    CookWater,
+    MakeGrain,
+    CatchFish,
+    MakeIronBloom,
+    MakeCoal,
+    CookMeal,
+    MakeDough,
+    MakeSilk,
+    MakeFlour,
+    MakeHeatedSteelRod,
+    MakeHeatedSteelIngot,
+    MakeHeatedSteelPlate,
+    MakeBread,
+    MakeYarn,
+    GetWater,
+    MakeSword,
+    MakeBluntWeapon,
+    MakePlateMail,
+    MakeStoneBlock,
+    MakeStoneTile,
+    Eat,
+    Sleep
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum NPCAgeType {
+    Child,
+    Adolescent,
+    Adult,
+    Elder
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI; 
+
+
+public class NPCListToggleButton : MonoBehaviour
+{
+    public Toggle NPCListToggle; 
+
+    private void Awake()
+    {
+        NPCListToggle.onValueChanged.AddListener(OnValueChanged);
+    }
+
+    private void OnValueChanged(bool val)
+    {
+        // Only switching on opens a detail dialogue; switching off does nothing here.
+        if(val)
+        {
+            GameObject nDialogue = UIManager.instance.InstnatiateUIDialogue(UIDialogueName.NPCDetail);
+            UINPCDetail npcDetail = nDialogue.GetComponent<UINPCDetail>();
+            npcDetail.Open(true, null);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum NPCPerk
+{
+    Brewmaster,
+    Healer,
+    Talker,
+    Lucky,
+    Unlucky
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum NPCRace
+{
+    Human,
+    Elf,
+    Dwarf,
+    Hobit,
+    Orc
+}

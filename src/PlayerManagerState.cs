@@ -1,0 +1,14 @@
+/// <summary>
+/// Idle is zero, so the default state is Idle.
+/// </summary>
+public enum PlayerManagerState
+{
+    Idle,
+    BuildWall,
+    BuildFloor,
+    BuildRoom,
+    EditRoom,
+    RoomVisibleIdle,
+    BuildStructure,
+    BuildBuilding
+}

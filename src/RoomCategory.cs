@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum RoomCategory {
+    Peasantry,
+    Manor,
+    Clergy
+}

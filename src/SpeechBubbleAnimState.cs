@@ -1,0 +1,9 @@
+/// <summary>
+/// Runs opening, then openIdle, then closing; opening is the default.
+/// </summary>
+public enum SpeechBubbleAnimState
+{
+    opening,
+    openIdle,
+    closing
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Sleeping is zero, so an unset icon reads as Sleeping.
+/// </summary>
+public enum SpeechBubbleIconName
+{
+    Sleeping,
+    Water,
+    Bored
+}

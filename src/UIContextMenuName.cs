@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds only Zone; new menus should be appended after it.
+/// </summary>
+public enum UIContextMenuName
+{
+    Zone
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// closed is zero, so a default value reads as closed.
+/// </summary>
+public enum UIDeskScreenAnimationState
+{
+    closed,
+    open
+}
