@@ -20,7 +20,7 @@ public class ACFillBarrelWithWater : NPCActivity
     }
 
     /// <summary>
-    /// Only barrels whose behaviour reports HasWater are listed.
+    /// Only barrels whose behaviour reports no water yet are listed.
     /// </summary>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
@@ -34,7 +34,7 @@ public class ACFillBarrelWithWater : NPCActivity
                 {
                     foreach (Structure spot in item.structures[StructureName.Barrel])
                     {
-                        if ((spot.structureBehavior as StructureBehavior.BarrelBehavior).HasWater())
+                        if (!(spot.structureBehavior as StructureBehavior.BarrelBehavior).HasWater())
                             positions.Add(spot.positionInGrid);
                     }
                 }

@@ -28,7 +28,7 @@ public class ACHarvestCrop : NPCActivity
 
           foreach (var zone in NPCScript.family.ownedZones)
           {
-               if (zone.zoneType.zoneName == ZoneName.Field)
+               if (zone.zoneType.zoneName == ZoneName.Farmland)
                {
                     if (zone.structures.ContainsKey(StructureName.FarmSpot))
                     {

@@ -47,7 +47,7 @@ public class ACMakeGrain : NPCActivity
 
         foreach (Zone z in NPCScript.family.ownedZones)
         {
-            if (z.zoneType.zoneName == ZoneName.Farm)
+            if (z.zoneType.zoneName == ZoneName.Farmland)
             {
                 if (z.structures.ContainsKey(StructureName.FlailingSpot))
                 {

@@ -95,9 +95,7 @@ public class ACMakeHeatedSteelIngot : NPCActivity
                 // spends nothing.
                 EconomyManager.instance.SpendPlayerResources(ri, NPCScript.transform.position);
 
-                // This sets hasHeatedSteelIngot to false even though the planner effect lists it
-                // as true. Nothing is gained here.
-                NPCScript.NPCStates["hasHeatedSteelIngot"] = false;
+                NPCScript.NPCStates["hasHeatedSteelIngot"] = true;
 
                 executedSuccessfuly = true;
             }

@@ -92,9 +92,7 @@ public class ACMakeHeatedSteelPlate : NPCActivity
                 // One steel plate is spent only once the full time has passed.
                 EconomyManager.instance.SpendPlayerResources(ri, NPCScript.transform.position);
 
-                // This state is written false while the declared planner effect is true. No
-                // resource is gained.
-                NPCScript.NPCStates["hasHeatedSteelPlate"] = false;
+                NPCScript.NPCStates["hasHeatedSteelPlate"] = true;
                 
                 executedSuccessfuly = true;
             }

@@ -92,9 +92,7 @@ public class ACMakeHeatedSteelRod : NPCActivity
                 // One steel rod is spent only once the time has elapsed.
                 EconomyManager.instance.SpendPlayerResources(ri, NPCScript.transform.position);
 
-                // This state is set false while the planner effect says true. No output resource
-                // is gained.
-                NPCScript.NPCStates["hasHeatedSteelRod"] = false;
+                NPCScript.NPCStates["hasHeatedSteelRod"] = true;
 
                 executedSuccessfuly = true;
             }

@@ -25,7 +25,7 @@ public class ACMakePlateMail : NPCActivity
         /// <summary>
         /// Place here what will change on the memory states of the AI if the activity gets executed succesfully.
         /// </summary>
-        effects.Add("hasPlateMail", true);
+        effects.Add("hasPlateArmour", true);
         effects.Add("producePlateMail", true);
 
         weight = 2;

@@ -47,9 +47,9 @@ public class ACMakeSmithedSteelIngot : NPCActivity
         executedSuccessfuly = false;
 
         float progress = 0;
-        // Duration in game seconds falls by 60 per Smelting level. For example, level 10 gives
+        // Duration in game seconds falls by 60 per Blacksmithing level. For example, level 10 gives
         // (60-10)*60 = 3000.
-        float time = (60 - NPCScript.professions[NPCProfessionName.Smelting].lvl) * 60;
+        float time = (60 - NPCScript.professions[NPCProfessionName.Blacksmithing].lvl) * 60;
         NPCScript.progressBar.Begin(time);
         SoundManager.instance.PlaySFX(SFXName.Smite);
 

@@ -47,8 +47,8 @@ public class ACMakeSmithedSteelRod : NPCActivity
         executedSuccessfuly = false;
 
         float progress = 0;
-        // Duration is (60 - Smelting level) * 60 game seconds. For example, level 30 gives 1800.
-        float time = (60 - NPCScript.professions[NPCProfessionName.Smelting].lvl) * 60;
+        // Duration is (60 - Blacksmithing level) * 60 game seconds. For example, level 30 gives 1800.
+        float time = (60 - NPCScript.professions[NPCProfessionName.Blacksmithing].lvl) * 60;
         NPCScript.progressBar.Begin(time);
         SoundManager.instance.PlaySFX(SFXName.Smite);
 

@@ -11,7 +11,7 @@ public class ACMakeSteelPlate : NPCActivity
     private Vector3Int lastPos;
     public ACMakeSteelPlate(NPC NPCScript) : base(NPCScript)
     {
-        activityName = NPCActivityName.MakeCooledSteelRod;
+        activityName = NPCActivityName.MakeSteelPlate;
         prerequisities.Add("hasSmithedSteelPlate", true);
         effects.Add("hasSteelPlate", true);
         effects.Add("produceSteelPlate", true);

@@ -11,7 +11,7 @@ public class ACMakeWoodPlanks : NPCActivity
     public ACMakeWoodPlanks(NPC NPCScript): base(NPCScript)
     {
         activityName = NPCActivityName.MakeWoodPlanks;
-        effects.Add("hasWoodPlanks", true);
+        effects.Add("hasWoodPlank", true);
         effects.Add("produceWoodPlanks", true);
         weight = 2;
     }

@@ -13,7 +13,7 @@ public class ACMineMountain : NPCActivity
     {
         activityName = NPCActivityName.MineMountain;
         effects.Add("produceStone", true);
-        effects.Add("hasStone", true);
+        effects.Add("hasRawStone", true);
         weight = 2;
     }
 

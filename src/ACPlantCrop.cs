@@ -24,7 +24,7 @@ public class ACPlantCrop : NPCActivity
 
         foreach (var zone in NPCScript.family.ownedZones)
         {
-            if (zone.zoneType.zoneName == ZoneName.Farm)
+            if (zone.zoneType.zoneName == ZoneName.Farmland)
             {
                 if (zone.structures.ContainsKey(StructureName.FarmSpot))
                 {

@@ -26,7 +26,6 @@ public class BuildMenuButton : MonoBehaviour
 
     void OnClick()
     {
-        menuAsset.BindPrefab();
         PlayerManager.instance.stateMachine.UpdateState(menuAsset.GetBuildState());
         PlayerManager.instance.buildSelection = menuAsset;
     }

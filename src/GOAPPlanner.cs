@@ -289,7 +289,7 @@ public class GOAPPlanner : MonoBehaviour
         current.state = GOAPNodeStates.open;
         current.H = CalculateH(current);
         current.G = 0;
-        current.F = current.G + current.F;
+        current.F = current.G + current.H;
         queue.Push(current);
         graph.Add(current.GetHashCode(), current);
 

@@ -442,14 +442,14 @@ public class NPC : MonoBehaviour
         {
             hairAnimator.spriteRenderer.maskInteraction = SpriteMaskInteraction.None;
             // An inactive beard is left alone, because it has no collection to show.
-            if (beardAnimator.gameObject.activeInHierarchy)
+            if (beardAnimator.gameObject.activeSelf)
                 beardAnimator.spriteRenderer.maskInteraction = SpriteMaskInteraction.None;
             headAnimator.gameObject.SetActive(false);
         }
         else
         {
             hairAnimator.spriteRenderer.maskInteraction = SpriteMaskInteraction.VisibleInsideMask;
-            if (beardAnimator.gameObject.activeInHierarchy)
+            if (beardAnimator.gameObject.activeSelf)
                 beardAnimator.spriteRenderer.maskInteraction = SpriteMaskInteraction.VisibleInsideMask;
             headAnimator.gameObject.SetActive(true);
         }

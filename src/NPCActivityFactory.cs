@@ -221,7 +221,7 @@ public static class NPCActivityFactory
 
 
 			case NPCActivityName.MakeFlour:
-				return new List<NPCProfessionName> { NPCProfessionName.Cooking };
+				return new List<NPCProfessionName> { NPCProfessionName.Milling };
 
 
 			case NPCActivityName.MakeHeatedSteelRod:

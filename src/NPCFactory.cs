@@ -5,12 +5,6 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 using Object = UnityEngine.Object;
 using static WorldManager;
-using static InventoryManager;
-using static BlackSmithingManager;
-using static MapTravel;
-using static TaskFactory;
-using static CookingManager;
-using static UtilityMethods;
 
 public class NPCFactory
 {
@@ -809,17 +803,17 @@ public class NPCFactory
         // Baby only get stats from their moms and dads
         if (npc.gender == NPCGender.Male)
         {
-            // Every child stat is taken from a parent's STR and scaled by the child's age over 60.
+            // Each child stat is the same stat of one parent, scaled by the child's age over 60.
             // For example, age 30 with a dad STR of 8 gives 4.
             npc.STR = (int)(dad.STR * ageChance);
-            npc.CHAR = (int)(mom.STR * ageChance);
-            npc.INT = (int)(dad.STR * ageChance);
+            npc.CHAR = (int)(mom.CHAR * ageChance);
+            npc.INT = (int)(dad.INT * ageChance);
         }
         else
         {
             npc.STR = (int)(mom.STR * ageChance);
-            npc.CHAR = (int)(dad.STR * ageChance);
-            npc.INT = (int)(mom.STR * ageChance);
+            npc.CHAR = (int)(dad.CHAR * ageChance);
+            npc.INT = (int)(mom.INT * ageChance);
         }
 
         // Children can learn stuff of their own too, in fact if NPC is not a kid
@@ -1107,15 +1101,14 @@ public class NPCFactory
             // Needs a partner so that it can have children
             var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : false ;
             // The first child always gets a partner while levels remain, so newNPCs[0] below is
-            // that partner. At levels 2 and below, the 1-in-4 roll is passed as the partner's
-            // alive flag.
-            newNPCs.Add(GeneratePartner(npc, forceDead));
+            // that partner. At levels 2 and below, a 1-in-4 roll makes the partner dead.
+            newNPCs.Add(GeneratePartner(npc, !forceDead));
         }
         else if (npc.age >= 18 && Random.Range(0, 2) == 0)
         {
             // If not forced, old NPC still has a chance of having a partner
             var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : false;
-            newNPCs.Add(GeneratePartner(npc, forceDead));
+            newNPCs.Add(GeneratePartner(npc, !forceDead));
         }
 
 
@@ -1158,7 +1151,7 @@ public class NPCFactory
                 var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : false;
                 // The first child is created with a minimum age of 20 whenever levels remain, so
                 // it is old enough to continue the line.
-                siblings.Add(GenerateChild(mom, dad, forceDead, i == 0 && treeLevel > 0));
+                siblings.Add(GenerateChild(mom, dad, !forceDead, i == 0 && treeLevel > 0));
             }
 
 

@@ -33,6 +33,15 @@ public class SoundManager : MonoBehaviour
         //Sets this to not be destroyed when reloading scene
         DontDestroyOnLoad(gameObject);
         DontDestroyOnLoad(instance);
+
+        // One clip per SFXName from Resources/Sounds/SFX, named after the member, and four sfx
+        // channels, so up to four sounds overlap before the oldest is cut off.
+        audioClipLib = new Dictionary<SFXName, AudioClip>();
+        foreach (SFXName name in System.Enum.GetValues(typeof(SFXName)))
+            audioClipLib[name] = Resources.Load<AudioClip>("Sounds/SFX/" + name);
+        sfxChannels = new List<AudioSource>();
+        for (int i = 0; i < 4; i++)
+            sfxChannels.Add(gameObject.AddComponent<AudioSource>());
     }
 
     void Start()
@@ -55,9 +64,15 @@ public class SoundManager : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Plays the clip on the next sfx channel in turn.
+    /// </summary>
     public void PlaySFX(SFXName clip)
     {
-        
+        AudioSource source = sfxChannels[sfxChannelCounter];
+        sfxChannelCounter = (sfxChannelCounter + 1) % sfxChannels.Count;
+        source.clip = audioClipLib[clip];
+        source.Play();
     }
 
     public void ToggleMute()

@@ -120,7 +120,7 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
                 if (this.structureName != StructureName.Mine && BuildManager.instance.wallsTilemap.HasTile(p))
                     visualCollision = false;
                 //Check for terrain requirements
-                if (structureName == StructureName.FarmSpot && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Forest || structureName != StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Water || structureName == StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType != TerrainTypeName.Water || (structureName != StructureName.FarmSpot && structureName != StructureName.TreeSpot && NPCManager.instance.IsNPCAtPos(pos)))
+                if (structureName == StructureName.FarmSpot && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Forest || structureName != StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Water || structureName == StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType != TerrainTypeName.Water || (structureName != StructureName.FarmSpot && structureName != StructureName.TreeSpot && NPCManager.instance.IsNPCAtPos(p)))
                     visualCollision = false;
                 // A fishing spot needs water on at least one of its four diagonal neighbours;
                 // cells directly beside it in a straight line are not looked at. These lookups go

@@ -375,16 +375,16 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
     public void OnSocageSliderValueChange(float val)
     {
         ToggleSealDisplay(false);
-        // The slider value 0..1 scales the range width only and ignores the minimum; e.g. range
-        // 10..50 at 0.5 gives (50-10)*0.5 = 20, not 30. The cast truncates.
-        int newVal = (int)((Zone.maxSocagePercentage - Zone.minSocagePercentage) * val);
+        // The slider value 0..1 maps onto min..max; e.g. range 10..50 at 0.5 gives
+        // 10 + (50-10)*0.5 = 30. The cast truncates.
+        int newVal = Zone.minSocagePercentage + (int)((Zone.maxSocagePercentage - Zone.minSocagePercentage) * val);
         socagePercentage = newVal;
     }
 
     public void OnFeefarmSliderValueChange(float val)
     {
         ToggleSealDisplay(false);
-        int newVal = (int)((Zone.maxFeefarmFee - Zone.minFeefarmFee) * val);
+        int newVal = Zone.minFeefarmFee + (int)((Zone.maxFeefarmFee - Zone.minFeefarmFee) * val);
 
         feefarmFee = newVal;
     }
@@ -392,7 +392,7 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
     public void OnStewardrySliderValueChange(float val)
     {
         ToggleSealDisplay(false);
-        int newVal = (int)((Zone.maxStewardrySalary - Zone.minStewardrySalary) * val);
+        int newVal = Zone.minStewardrySalary + (int)((Zone.maxStewardrySalary - Zone.minStewardrySalary) * val);
 
         stewardrySalary = newVal;
     }

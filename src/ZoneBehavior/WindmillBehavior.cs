@@ -4,7 +4,7 @@ using UnityEngine;
 namespace ZoneBehavior
 {
     /// <summary>
-    /// Zone behavior that offers a single grain production goal.
+    /// Zone behavior that offers a single flour production goal.
     /// </summary>
     public class WindmillBehavior : MonoBehaviour, IZoneBehavior
     {
@@ -22,12 +22,12 @@ namespace ZoneBehavior
         }
 
         /// <summary>
-        /// GProduceGrain receives parent, so parent must already be set when this runs.
+        /// GProduceFlour receives parent, so parent must already be set when this runs.
         /// </summary>
         public void CreateGoalsList()
         {
             goals = new List<NPCGoal>();
-            goals.Add(new GProduceGrain(parent));
+            goals.Add(new GProduceFlour(parent));
         }
 
         public List<NPCGoal> GetZoneGoals()
