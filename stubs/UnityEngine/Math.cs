@@ -299,6 +299,7 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
+        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }

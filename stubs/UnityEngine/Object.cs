@@ -142,6 +142,12 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>The active objects' components of type T, in hierarchy order.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return FindAllInScene<T>().FindAll(c => c.gameObject.activeInHierarchy).ToArray();
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (GameObject go in Engine.AllSceneObjects())
