@@ -8,7 +8,6 @@ public static class Scenes
 {
     public static void MainMenu()
     {
-        Instantiate("Prefabs/Main Camera");
         Instantiate("Prefabs/EventSystem");
         Instantiate("Prefabs/UI/Main Menu");
     }

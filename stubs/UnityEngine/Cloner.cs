@@ -36,6 +36,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A new object of a serialized type: its parameterless constructor when it has
+        /// one, else an uninitialised object, as Unity's serializer makes them.</summary>
+        internal static object New(Type t)
+        {
+            if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                return Activator.CreateInstance(t, true);
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+        }
+
         internal static bool IsSerializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string))
@@ -165,7 +174,7 @@ namespace UnityEngine
             }
             if (depth >= MaxDepth)
                 return type.IsValueType ? Activator.CreateInstance(type) : null;
-            object copy = Activator.CreateInstance(type, true);
+            object copy = New(type);
             if (value != null)
                 CopyFields(value, copy, map, depth + 1);
             return copy;

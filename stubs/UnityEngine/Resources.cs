@@ -243,7 +243,7 @@ namespace UnityEngine
                 return Array.CreateInstance(t.GetElementType(), 0);
             if (depth > 7)
                 return null;
-            object o = Activator.CreateInstance(t, true);
+            object o = Cloner.New(t);
             if (!(o is IList))
                 foreach (FieldInfo f in Cloner.SerializedFields(t))
                     if (f.GetValue(o) == null && !typeof(Object).IsAssignableFrom(f.FieldType))
@@ -282,7 +282,7 @@ namespace UnityEngine
                     list.Add(ReadValue(item, et, prefabRoot));
                 return list;
             }
-            object o = Activator.CreateInstance(type, true);
+            object o = Cloner.New(type);
             Fill(o, v, prefabRoot);
             return o;
         }
@@ -315,6 +315,11 @@ namespace UnityEngine
         {
             if (types.TryGetValue(typeName, out Type t))
                 return t;
+            // The program's own libraries may not be loaded yet when the first prefab is read.
+            HashSet<string> loaded = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
+            foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+                if (!loaded.Contains(Path.GetFileNameWithoutExtension(dll)))
+                    try { Assembly.LoadFrom(dll); } catch (BadImageFormatException) { }
             foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 t = asm.GetType(typeName) ?? asm.GetType("UnityEngine." + typeName) ?? asm.GetType("UnityEngine.UI." + typeName)
