@@ -13,7 +13,8 @@ public class BuildMenuPanel : MonoBehaviour
 
     /// <summary>
     /// Paths are relative to a Resources folder, beside the crops and trees BuildManager loads;
-    /// the button ids run from 0 in the order the buttons are made.
+    /// the button ids run from 0 in the order the buttons are made, and each button is named
+    /// after its asset.
     /// </summary>
     void Start()
     {
@@ -26,6 +27,7 @@ public class BuildMenuPanel : MonoBehaviour
         for (int i = 0; i < menuAssets.Count; i++)
         {
             GameObject button = Instantiate(buildMenuButtonPrefab, content);
+            button.name = menuAssets[i].GetName();
             button.GetComponent<BuildMenuButton>().Setup(menuAssets[i], i);
         }
     }
