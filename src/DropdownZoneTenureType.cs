@@ -46,7 +46,7 @@ public class DropdownZoneTenureType : MonoBehaviour
             dropdownContent.Add(tenureType);
 
             GameObject container = Instantiate(dropdownItem, contentRectTransform);
-            container.GetComponentInChildren<Text>().text = GetTenureTypeName(tenureType);
+            container.GetComponentInChildren<Text>(true).text = GetTenureTypeName(tenureType);
             container.GetComponent<Button>().onClick.AddListener(() => OnButtonClick(currentItemID));
 
             items.Add(container);

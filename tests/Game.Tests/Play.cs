@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 
 /// <summary>
 /// A game started as a player starts it: the host loads the main menu, a map button is clicked and
@@ -13,6 +14,11 @@ public class Play
     public Play(string mapButton = "Lake")
     {
         Console.SetOut(output);
+        // Each game is a fresh run of the program: singletons an earlier game left are dropped.
+        foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral && !t.IsValueType)
+                    f.SetValue(null, null);
         host = new Host(output);
         host.Start();
         Run("click " + mapButton, "frames 240");

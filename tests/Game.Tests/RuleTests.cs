@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using Xunit;
@@ -95,5 +96,26 @@ public class RuleTests
         EventManager.StopListening(EventName.CursorPositionChanged, listener);
         EventManager.TriggerEvent(EventName.CursorPositionChanged);
         Assert.Equal(1, calls);
+    }
+
+    [Fact]
+    public void PathGoesAroundAWallAndIsHandedOutOnce()
+    {
+        Play play = new Play();
+        Vector3Int at = BuildTests.FreeLand(5, 5);
+        play.Run("click BuildMenuToggle", "frames 2", "click Wooden Wall", "frames 2", BuildTests.Pointer(at.x + 2, at.y), "frames 2",
+            "button 0 down", "frames 2", BuildTests.Pointer(at.x + 2, at.y + 3), "frames 2", "button 0 up", "frames 2");
+        Vector3Int from = at + new Vector3Int(0, 1, 0), to = at + new Vector3Int(4, 1, 0);
+        PathFinderFast finder = NPCManager.instance.pathFinderScript;
+
+        Assert.Null(finder.TryToGetPath(from, to));
+        NPCManager.instance.StartCoroutine(finder.FindPath(from, to));
+        play.Run("frames 10");
+        List<PathFinderFast.PathFinderNode> path = finder.TryToGetPath(from, to);
+
+        Assert.Equal(to, path.Last().location);
+        Assert.All(path, n => Assert.True(WorldManager.instance.mapData[n.location.x, n.location.y].friction > 0));
+        Assert.Contains(path, n => n.location.x == at.x + 2 && (n.location.y == at.y + 4 || n.location.y == at.y - 1));
+        Assert.Null(finder.TryToGetPath(from, to));
     }
 }
