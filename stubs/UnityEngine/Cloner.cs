@@ -106,7 +106,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(source.name, false);
             go.active = source.active;
-            go.tag = source.tag;
             go.layer = source.layer;
             map[source] = go;
             if (source.transform is RectTransform srt)

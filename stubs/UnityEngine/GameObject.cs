@@ -14,7 +14,6 @@ namespace UnityEngine
         /// <summary>True for objects in the scene; prefab assets run no messages.</summary>
         internal bool inScene;
 
-        public string tag = "Untagged";
         public int layer;
 
         public GameObject() : this("New Game Object") { }
@@ -164,10 +163,6 @@ namespace UnityEngine
                 child.gameObject.CollectInChildren(list, includeInactive);
         }
 
-        public bool CompareTag(string t)
-        {
-            return tag == t;
-        }
 
         public static GameObject Find(string name)
         {
@@ -198,12 +193,6 @@ namespace UnityEngine
             set { attachedTo.name = value; }
         }
 
-        public string tag
-        {
-            get { return attachedTo.tag; }
-            set { attachedTo.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return attachedTo.GetComponent<T>();
@@ -229,10 +218,6 @@ namespace UnityEngine
             return attachedTo.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public bool CompareTag(string t)
-        {
-            return attachedTo.tag == t;
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -324,38 +309,12 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public Transform Find(string childName)
         {
             foreach (Transform c in children)
                 if (c.name == childName)
                     return c;
             return null;
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (parentTransform == null)
-                return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Add(this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (parentTransform == null)
-                return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Insert(0, this);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            localPos += translation;
         }
 
         public IEnumerator GetEnumerator()
@@ -406,8 +365,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     /// <summary>A running coroutine; the owner steps it once per frame after Update.</summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -445,13 +402,6 @@ namespace UnityEngine
                 return;
             routine.done = true;
             coroutines.Remove(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in coroutines.ToArray())
-                if (c.stack.Count > 0 && c.stack.ToArray()[c.stack.Count - 1] == routine)
-                    StopCoroutine(c);
         }
 
         public void StopAllCoroutines()

@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
-        public float pixelsPerUnit = 32;
     }
 
     public class TextAsset : Object
@@ -67,20 +66,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public float volume = 1;
-        public bool mute;
         public bool isPlaying { get; private set; }
 
         public void Play()
         {
             isPlaying = true;
             Console.WriteLine("[sound] " + name + ": " + (clip == null ? "(no clip)" : clip.name));
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 

@@ -17,11 +17,6 @@ namespace UnityEngine
     {
         private static System.Random rng = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            rng = new System.Random(seed);
-        }
-
         public static int Range(int minInclusive, int maxExclusive)
         {
             if (maxExclusive == minInclusive)
@@ -48,11 +43,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message)
@@ -84,7 +74,6 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         private static readonly bool[] buttons = new bool[3];
         private static readonly bool[] buttonsLastFrame = new bool[3];
@@ -122,11 +111,7 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            keysDown.Clear();
             keysUp.Clear();
-            foreach (KeyCode k in keys)
-                if (!keysLastFrame.Contains(k))
-                    keysDown.Add(k);
             foreach (KeyCode k in keysLastFrame)
                 if (!keys.Contains(k))
                     keysUp.Add(k);
@@ -151,7 +136,6 @@ namespace UnityEngine
         {
             keys.Clear();
             keysLastFrame.Clear();
-            keysDown.Clear();
             keysUp.Clear();
             Array.Clear(buttons);
             Array.Clear(buttonsLastFrame);
@@ -163,7 +147,6 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
         public static bool GetMouseButton(int button) { return buttons[button]; }
         public static bool GetMouseButtonDown(int button) { return buttonsDown[button]; }
@@ -221,12 +204,5 @@ namespace UnityEngine
                 centre.y + (position.y - Screen.height / 2f) * unitsPerPixel, position.z + centre.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            float pixelsPerUnit = Screen.height / (2f * orthographicSize);
-            Vector3 centre = transform.position;
-            return new Vector3(Screen.width / 2f + (position.x - centre.x) * pixelsPerUnit,
-                Screen.height / 2f + (position.y - centre.y) * pixelsPerUnit, position.z - centre.z);
-        }
     }
 }

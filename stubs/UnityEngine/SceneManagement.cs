@@ -42,11 +42,10 @@ namespace UnityEngine.EventSystems
         void OnSelect(BaseEventData eventData);
     }
 
-    /// <summary>The pointer is over a UI object only when the host says so.</summary>
+    /// <summary>The host clicks UI widgets directly, so the pointer is never over one.</summary>
     public class EventSystem : Behaviour
     {
         public static EventSystem current { get; internal set; }
-        public static bool pointerOverUI;
 
         void Awake()
         {
@@ -55,7 +54,7 @@ namespace UnityEngine.EventSystems
 
         public bool IsPointerOverGameObject()
         {
-            return pointerOverUI;
+            return false;
         }
     }
 }

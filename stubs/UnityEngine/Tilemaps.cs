@@ -154,20 +154,9 @@ namespace UnityEngine.Tilemaps
             return cells.TryGetValue(position, out Cell c) ? c.sprite : null;
         }
 
-        public Color GetColor(Vector3Int position)
-        {
-            return cells.TryGetValue(position, out Cell c) ? c.color : Color.white;
-        }
-
         public GameObject GetInstantiatedObject(Vector3Int position)
         {
             return cells.TryGetValue(position, out Cell c) ? c.instance : null;
-        }
-
-        /// <summary>Every cell that holds a tile, for the host's view of the map.</summary>
-        public IEnumerable<Vector3Int> UsedCells()
-        {
-            return new List<Vector3Int>(cells.Keys);
         }
 
         public void SetTile(Vector3Int position, TileBase tile)

@@ -13,7 +13,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public int sortingOrder;
-        public bool overrideSorting;
         public float scaleFactor = 1;
     }
 }
@@ -76,12 +75,11 @@ namespace UnityEngine.UI
         [Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
 
-        public ToggleGroup group;
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField]
         private bool m_IsOn;
 
-        /// <summary>Setting a new value raises onValueChanged; a group turns the others off.</summary>
+        /// <summary>Setting a new value raises onValueChanged.</summary>
         public bool isOn
         {
             get { return m_IsOn; }
@@ -90,33 +88,17 @@ namespace UnityEngine.UI
                 if (m_IsOn == value)
                     return;
                 m_IsOn = value;
-                if (value && group != null)
-                    group.TurnOthersOff(this);
                 onValueChanged.Invoke(value);
             }
         }
 
-        /// <summary>What a pointer click does: flips isOn, unless the group keeps its one toggle on.</summary>
+        /// <summary>What a pointer click does: flips isOn.</summary>
         public bool Click()
         {
             if (!Clickable)
                 return false;
-            if (isOn && group != null && !group.allowSwitchOff)
-                return true;
             isOn = !isOn;
             return true;
-        }
-    }
-
-    public class ToggleGroup : Behaviour
-    {
-        public bool allowSwitchOff;
-
-        internal void TurnOthersOff(Toggle on)
-        {
-            foreach (Toggle t in Object.FindAllInScene<Toggle>())
-                if (t != on && t.group == this && t.isOn)
-                    t.isOn = false;
         }
     }
 
