@@ -7,32 +7,6 @@ using Xunit;
 /// <summary>Jobs 3, 13, 14, 15 and 16: camera, economy HUD, language file, sound, dialogues and menus.</summary>
 public class InterfaceTests
 {
-    /// <summary>Input lines of a left click over the middle of cell (x, y) with the camera at its start.</summary>
-    private static string[] ClickCell(int x, int y)
-    {
-        return new[] { "mouse " + (960 + 32 * (x - 32) + 16) + " " + (540 + 32 * (y - 32) + 16), "frames 2",
-            "button 0 down", "frames 2", "button 0 up", "frames 2" };
-    }
-
-    /// <summary>
-    /// The middle of a 3x3 block of open land on screen (the world and the families are random):
-    /// walkable, with no structure, zone or NPC.
-    /// </summary>
-    private static Vector3Int OpenLand()
-    {
-        for (int x = 8; x < 56; x++)
-            for (int y = 20; y < 44; y++)
-                if (Enumerable.Range(0, 9).All(i => Open(new Vector3Int(x - 1 + i % 3, y - 1 + i / 3, 0))))
-                    return new Vector3Int(x, y, 0);
-        throw new System.InvalidOperationException("no open land");
-    }
-
-    private static bool Open(Vector3Int p)
-    {
-        MapData cell = WorldManager.instance.mapData[p.x, p.y];
-        return cell.friction > 0 && cell.structureScript == null && cell.zoneScript == null && !NPCManager.instance.IsNPCAtPos(p);
-    }
-
     private static readonly string[] Escape = { "key Escape", "frames 2", "key Escape up", "frames 2" };
 
     private static Vector3 CameraPosition()
@@ -109,8 +83,8 @@ public class InterfaceTests
         Assert.Contains("Amount: 200", play.Run("look"));
 
         play.Run("click BuildMenuToggle", "frames 2", "click Chest", "frames 2");
-        Vector3Int cell = OpenLand();
-        string placed = play.Run(ClickCell(cell.x, cell.y).Concat(new[] { "look" }).ToArray());
+        Vector3Int cell = Play.FreeLand(1, 1);
+        string placed = play.Run(Play.ClickAt(cell.x, cell.y).Concat(new[] { "look" }).ToArray());
         Assert.Equal(96, EconomyManager.instance.playerInventory.GetResourceContent()[ResourceName.WoodPlank].amount);
         Assert.Contains("Amount: -4", placed);
         Assert.Contains("Amount: 96", placed);
@@ -196,8 +170,8 @@ public class InterfaceTests
         Play play = new Play();
         Assert.Contains("[sound] Sound Manager(Clone): ButtonClick", play.Run("click BuildMenuToggle", "frames 2"));
         Assert.Contains("ButtonClick", play.Run("click Chest", "frames 2"));
-        Vector3Int cell = OpenLand();
-        Assert.Contains("[sound] Sound Manager(Clone): PlaceObject", play.Run(ClickCell(cell.x, cell.y)));
+        Vector3Int cell = Play.FreeLand(1, 1);
+        Assert.Contains("[sound] Sound Manager(Clone): PlaceObject", play.Run(Play.ClickAt(cell.x, cell.y)));
         // Switching a toggle off is silent.
         Assert.DoesNotContain("[sound]", play.Run("click BuildMenuToggle", "frames 2"));
     }
@@ -260,7 +234,7 @@ public class InterfaceTests
     {
         Play play = new Play();
         play.Run("click BuildMenuToggle", "frames 2", "click Farmland", "frames 2");
-        Vector3Int c = OpenLand();
+        Vector3Int c = Play.FreeLand(1, 1);
         play.Run("mouse " + (960 + 32 * (c.x - 33) + 16) + " " + (540 + 32 * (c.y - 33) + 16), "frames 2", "button 0 down", "frames 2",
             "mouse " + (960 + 32 * (c.x - 31) + 16) + " " + (540 + 32 * (c.y - 31) + 16), "frames 2", "button 0 up", "frames 2");
         play.Run(Escape);
@@ -269,7 +243,7 @@ public class InterfaceTests
         // Zones shown and the build menu open: a click on the zone opens its menu over the open panel.
         Toggle build = GameObject.Find("BuildMenuToggle").GetComponent<Toggle>();
         play.Run("click ZonesToggle", "frames 2", "click BuildMenuToggle", "frames 2");
-        play.Run(ClickCell(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         Assert.Contains("text Zone Title: Farmland", play.Run("look"));
         play.Run(Escape);
         Assert.Empty(Object.FindObjectsOfType<UIZoneContextMenu>());
@@ -282,7 +256,7 @@ public class InterfaceTests
         NPC owner = NPCManager.instance.NPCDatabase.Values.First(n => n.alive);
         zone.owned = true;
         zone.tenure = new ZoneTenure { owner = owner };
-        play.Run(ClickCell(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         string detail = play.Run("click ZoneMenuOwner", "frames 2", "look");
         Assert.Contains("text Name: " + owner.firstName + " " + owner.lineage.lineageName, detail);
         Assert.Null(GameObject.Find("List Panel"));

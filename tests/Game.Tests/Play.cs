@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using UnityEngine;
 
 /// <summary>
 /// A game started as a player starts it: the host loads the main menu, a map button is clicked and
@@ -36,5 +38,42 @@ public class Play
     public string Output
     {
         get { return output.ToString(); }
+    }
+
+    /// <summary>The pointer over the middle of cell (x, y): the camera starts centred on (32, 32), 32 pixels a cell.</summary>
+    public static string Pointer(int x, int y)
+    {
+        return "mouse " + (960 + 32 * (x - 32) + 16) + " " + (540 + 32 * (y - 32) + 16);
+    }
+
+    /// <summary>Input lines of a click of the mouse button over cell (x, y).</summary>
+    public static string[] ClickAt(int x, int y, int button = 0)
+    {
+        return new[] { Pointer(x, y), "frames 2", "button " + button + " down", "frames 2", "button " + button + " up", "frames 2" };
+    }
+
+    /// <summary>
+    /// The lower-left cell of a w x h block of open land on screen, with a free ring around it (the
+    /// world and the families are random): walkable, no water, structure, wall or zone, and no NPC
+    /// near enough to step on it.
+    /// </summary>
+    public static Vector3Int FreeLand(int w, int h)
+    {
+        for (int y = 20; y < 44 - h; y++)
+            for (int x = 8; x < 56 - w; x++)
+            {
+                bool free = true;
+                for (int i = -1; i <= w && free; i++)
+                    for (int j = -1; j <= h && free; j++)
+                    {
+                        MapData cell = WorldManager.instance.mapData[x + i, y + j];
+                        free = cell.terrainType != TerrainTypeName.Water && cell.friction > 0 && cell.structureScript == null
+                            && cell.zoneScript == null && !BuildManager.instance.wallsTilemap.HasTile(new Vector3Int(x + i, y + j, 0));
+                    }
+                if (free && NPCManager.instance.NPCDatabase.Values.All(n => Mathf.Max(0, Mathf.Max(x - n.currentPositionInGrid.x, n.currentPositionInGrid.x - x - w + 1))
+                    + Mathf.Max(0, Mathf.Max(y - n.currentPositionInGrid.y, n.currentPositionInGrid.y - y - h + 1)) > 5))
+                    return new Vector3Int(x, y, 0);
+            }
+        throw new InvalidOperationException("no free land on screen");
     }
 }

@@ -102,9 +102,9 @@ public class RuleTests
     public void PathGoesAroundAWallAndIsHandedOutOnce()
     {
         Play play = new Play();
-        Vector3Int at = BuildTests.FreeLand(5, 5);
-        play.Run("click BuildMenuToggle", "frames 2", "click Wooden Wall", "frames 2", BuildTests.Pointer(at.x + 2, at.y), "frames 2",
-            "button 0 down", "frames 2", BuildTests.Pointer(at.x + 2, at.y + 3), "frames 2", "button 0 up", "frames 2");
+        Vector3Int at = Play.FreeLand(5, 5);
+        play.Run("click BuildMenuToggle", "frames 2", "click Wooden Wall", "frames 2", Play.Pointer(at.x + 2, at.y), "frames 2",
+            "button 0 down", "frames 2", Play.Pointer(at.x + 2, at.y + 3), "frames 2", "button 0 up", "frames 2");
         Vector3Int from = at + new Vector3Int(0, 1, 0), to = at + new Vector3Int(4, 1, 0);
         PathFinderFast finder = NPCManager.instance.pathFinderScript;
 

@@ -7,46 +7,20 @@ using Xunit;
 /// <summary>Jobs 8 and 9: zones painted, extended, erased and shown; their menu and tenure.</summary>
 public class ZoneTests
 {
-    /// <summary>Moves the pointer over the middle of cell (x, y) of the starting view.</summary>
-    private static string Mouse(int x, int y)
-    {
-        return "mouse " + (32 * x - 48) + " " + (32 * y - 468);
-    }
-
-    private static string[] ClickAt(int x, int y)
-    {
-        return new[] { Mouse(x, y), "frames 2", "button 0 down", "frames 2", "button 0 up", "frames 2" };
-    }
-
     private static Zone ZoneAt(int x, int y)
     {
         return WorldManager.instance.mapData[x, y].zoneScript;
-    }
-
-    /// <summary>A land cell in view where a structure can go, with no NPC near enough to step on it.</summary>
-    private static Vector3Int FreeLandCell()
-    {
-        for (int x = 12; x < 52; x++)
-            for (int y = 20; y < 44; y++)
-            {
-                MapData cell = WorldManager.instance.mapData[x, y];
-                if (cell.terrainType != TerrainTypeName.Water && cell.terrainType != TerrainTypeName.Mountain
-                    && cell.structureScript == null && !BuildManager.instance.wallsTilemap.HasTile(new Vector3Int(x, y, 0))
-                    && NPCManager.instance.NPCDatabase.Values.All(n => Mathf.Abs(n.currentPositionInGrid.x - x) + Mathf.Abs(n.currentPositionInGrid.y - y) > 6))
-                    return new Vector3Int(x, y, 0);
-            }
-        throw new System.InvalidOperationException("no free land cell in view");
     }
 
     /// <summary>Builds a Well on a free cell, paints a 3x3 Household around it, leaves building
     /// and shows the zones; returns the well's cell.</summary>
     private static Vector3Int HouseholdWithWell(Play play)
     {
-        Vector3Int c = FreeLandCell();
+        Vector3Int c = Play.FreeLand(1, 1);
         play.Run("click BuildMenuToggle", "frames 2", "click Well", "frames 2");
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         play.Run("click Household", "frames 2", "key LeftControl");
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         play.Run("key LeftControl up", "key Escape", "frames 2", "key Escape up", "frames 2",
             "key Escape", "frames 2", "key Escape up", "frames 2", "click ZonesToggle", "frames 2");
         return c;
@@ -62,22 +36,22 @@ public class ZoneTests
     {
         Play play = new Play("Lake");
         play.Run("click BuildMenuToggle", "frames 2", "click Farmland", "frames 2");
-        play.Run(ClickAt(30, 30));
+        play.Run(Play.ClickAt(30, 30));
         Zone first = ZoneAt(30, 30);
         Assert.Equal(ZoneName.Farmland, first.zoneType.zoneName);
         Assert.Single(first.roomTiles);
 
         // Shift-drag paints each cell passed.
-        play.Run("key LeftShift", Mouse(34, 30), "frames 2", "button 0 down", "frames 2");
+        play.Run("key LeftShift", Play.Pointer(34, 30), "frames 2", "button 0 down", "frames 2");
         for (int x = 35; x <= 38; x++)
-            play.Run(Mouse(x, 30), "frames 2");
+            play.Run(Play.Pointer(x, 30), "frames 2");
         play.Run("button 0 up", "frames 2", "key LeftShift up", "frames 2");
         Zone line = ZoneAt(34, 30);
         Assert.NotSame(first, line);
         Assert.Equal(5, line.roomTiles.Count);
 
         // Ctrl paints a centred rectangle, one wheel notch up makes it 5x5.
-        play.Run("key LeftControl", Mouse(40, 40), "frames 2", "scroll 1", "frames 2",
+        play.Run("key LeftControl", Play.Pointer(40, 40), "frames 2", "scroll 1", "frames 2",
             "button 0 down", "frames 2", "button 0 up", "frames 2", "key LeftControl up", "frames 2");
         Assert.Equal(25, ZoneAt(40, 40).roomTiles.Count);
         Assert.Same(ZoneAt(38, 38), ZoneAt(42, 42));
@@ -85,16 +59,16 @@ public class ZoneTests
 
         // Alt-click picks the first zone; painting next to it extends it.
         play.Run("key LeftAlt");
-        play.Run(ClickAt(30, 30));
+        play.Run(Play.ClickAt(30, 30));
         play.Run("key LeftAlt up", "frames 2");
         Assert.True(first.selected);
-        play.Run(ClickAt(31, 30));
+        play.Run(Play.ClickAt(31, 30));
         Assert.Same(first, ZoneAt(31, 30));
         Assert.Equal(2, first.roomTiles.Count);
 
         // A right drag across the line erases its middle and splits it in two.
-        play.Run(Mouse(36, 29), "frames 2", "button 1 down", "frames 2", Mouse(36, 30), "frames 2",
-            Mouse(36, 31), "frames 2", "button 1 up", "frames 2");
+        play.Run(Play.Pointer(36, 29), "frames 2", "button 1 down", "frames 2", Play.Pointer(36, 30), "frames 2",
+            Play.Pointer(36, 31), "frames 2", "button 1 up", "frames 2");
         Assert.Null(ZoneAt(36, 30));
         Assert.False(BuildManager.instance.zonesTilemap.HasTile(new Vector3Int(36, 30, 0)));
         Assert.Same(line, ZoneAt(35, 30));
@@ -124,7 +98,7 @@ public class ZoneTests
         Zone zone = ZoneAt(c.x, c.y);
         Assert.Single(zone.structures[StructureName.Well]);
 
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         string menu = play.Run("look");
         Assert.Contains("text Zone Title: Household", menu);
         Assert.Contains("text Header: Requires", menu);
@@ -132,12 +106,12 @@ public class ZoneTests
         Assert.DoesNotContain("ZoneMenuOwner", menu);
         play.Run("click ContextMenuOverlay", "frames 2");
         Assert.DoesNotContain("Zone Title", play.Run("look"));
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         play.Run("key Escape", "frames 2", "key Escape up", "frames 2");
         Assert.DoesNotContain("Zone Title", play.Run("look"));
 
         // Tenure: name, the second family's head, stewardry at the highest salary, sealed.
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         play.Run("click ZoneMenuTenure", "frames 60", "type ZoneTitleInput Oak House", "click OwnerToggle", "frames 2");
         UIZoneTenure tenure = Object.FindObjectsOfType<UIZoneTenure>().Single();
         ClickButton("Owner Item(Clone)", 1);
@@ -165,13 +139,13 @@ public class ZoneTests
 
         // The owner button of the zone menu shows the owner.
         play.Run("click TenureClose", "frames 60");
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         play.Run("click ZoneMenuOwner", "frames 2");
         Assert.Contains("text Family: Head of family: " + owner.firstName, play.Run("look"));
         play.Run("key Escape", "frames 2", "key Escape up", "frames 2", "key Escape", "frames 2", "key Escape up", "frames 2");
 
         // Cancelling ownership asks first, then takes the zone and its goals back.
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         play.Run("click ZoneMenuTenure", "frames 60", "click OwnerCancel", "frames 2", "click OwnershipCancelYes", "frames 2");
         Assert.False(zone.owned);
         Assert.Null(zone.tenure);
@@ -190,7 +164,7 @@ public class ZoneTests
     {
         Play play = new Play("Lake");
         Vector3Int c = HouseholdWithWell(play);
-        play.Run(ClickAt(c.x, c.y));
+        play.Run(Play.ClickAt(c.x, c.y));
         play.Run("click ZoneMenuTenure", "frames 60", "type ZoneTitleInput Oak House", "click TenureClose", "frames 2");
         Assert.Contains("text UnsavedChangesYes", play.Run("look"));
 
@@ -209,16 +183,16 @@ public class ZoneTests
     public void ErasingTheMiddleOfADraggedZoneMovesTheCutOffStructuresToTheNewZone()
     {
         Play play = new Play("Lake");
-        Vector3Int c = FreeLandCell();
+        Vector3Int c = Play.FreeLand(1, 1);
         play.Run("click BuildMenuToggle", "frames 2", "click Well", "frames 2");
-        play.Run(ClickAt(c.x, c.y));
-        play.Run("click Farmland", "frames 2", Mouse(c.x - 4, c.y), "frames 2", "button 0 down", "frames 2",
-            Mouse(c.x, c.y), "frames 2", "button 0 up", "frames 2");
+        play.Run(Play.ClickAt(c.x, c.y));
+        play.Run("click Farmland", "frames 2", Play.Pointer(c.x - 4, c.y), "frames 2", "button 0 down", "frames 2",
+            Play.Pointer(c.x, c.y), "frames 2", "button 0 up", "frames 2");
         Zone zone = ZoneAt(c.x, c.y);
         Assert.Equal(5, zone.roomTiles.Count);
         Assert.Single(zone.structures[StructureName.Well]);
 
-        play.Run(Mouse(c.x - 2, c.y), "frames 2", "button 1 down", "frames 2", Mouse(c.x - 2, c.y + 1), "frames 2", "button 1 up", "frames 2");
+        play.Run(Play.Pointer(c.x - 2, c.y), "frames 2", "button 1 down", "frames 2", Play.Pointer(c.x - 2, c.y + 1), "frames 2", "button 1 up", "frames 2");
         Zone cut = ZoneAt(c.x, c.y);
         Assert.Same(zone, ZoneAt(c.x - 4, c.y));
         Assert.NotSame(zone, cut);
