@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// A game started as a player starts it: the host loads the main menu, a map button is clicked and
@@ -75,5 +76,24 @@ public class Play
                     return new Vector3Int(x, y, 0);
             }
         throw new InvalidOperationException("no free land on screen");
+    }
+
+    /// <summary>
+    /// Grants the zone to the owner's family as a player does: Escape drops the build selection,
+    /// with zones shown a click on the zone opens its menu, Tenure opens the scroll, the owner's row
+    /// is picked, sealed and confirmed.
+    /// </summary>
+    public void Grant(Zone zone, NPC owner)
+    {
+        for (int i = 0; i < 3 && PlayerManager.instance.buildSelection != null; i++)
+            Run("key Escape", "frames 2", "key Escape up", "frames 2");
+        if (!PlayerManager.instance.zoneVisibleToggle.isOn)
+            Run("click ZonesToggle", "frames 2");
+        Vector3Int cell = zone.roomTiles[0];
+        Run(ClickAt(cell.x, cell.y));
+        Run("click ZoneMenuTenure", "frames 60", "click OwnerToggle", "frames 2");
+        string name = owner.firstName + " " + owner.lineage.lineageName;
+        Object.FindObjectsOfType<DropdownItemNPC>().First(i => i.name == "Owner Item(Clone)" && i.nameText.text == name).itemButton.Click();
+        Run("frames 2", "click SealButton", "frames 2", "click ZoneChangeYes", "frames 2", "click TenureClose", "frames 60", "click ZonesToggle", "frames 2");
     }
 }

@@ -1,0 +1,313 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 10, 11, 12 and 17: NPCs live by their needs, work a zone granted to their family, grow crops
+/// and trees, and open doors on their way; and the goal, plan and path rules these rest on.
+/// </summary>
+public class VillagerTests
+{
+    private static void Drag(Play play, Vector3Int from, Vector3Int to)
+    {
+        play.Run(Play.Pointer(from.x, from.y), "frames 2", "button 0 down", "frames 2", Play.Pointer(to.x, to.y), "frames 2", "button 0 up", "frames 2");
+    }
+
+    private static int Stock(ResourceName name)
+    {
+        return EconomyManager.instance.playerInventory.GetResourceContent()[name].amount;
+    }
+
+    /// <summary>The w x h block of free land on screen (with a free border) closest to the NPC.</summary>
+    private static Vector3Int FreeLandNear(NPC npc, int w, int h)
+    {
+        Vector3Int best = Vector3Int.zero;
+        float bestDistance = float.MaxValue;
+        for (int y = 17; y < 47 - h; y++)
+            for (int x = 4; x < 60 - w; x++)
+            {
+                bool free = true;
+                for (int i = -1; i <= w && free; i++)
+                    for (int j = -1; j <= h && free; j++)
+                    {
+                        MapData cell = WorldManager.instance.mapData[x + i, y + j];
+                        Vector3Int p = new Vector3Int(x + i, y + j, 0);
+                        free = cell.terrainType != TerrainTypeName.Water && cell.terrainType != TerrainTypeName.Forest && cell.friction > 0 && cell.structureScript == null
+                            && cell.zoneScript == null && !BuildManager.instance.wallsTilemap.HasTile(p) && !NPCManager.instance.IsNPCAtPos(p);
+                    }
+                float distance = Vector3Int.Distance(npc.currentPositionInGrid, new Vector3Int(x, y, 0));
+                if (free && distance < bestDistance)
+                {
+                    best = new Vector3Int(x, y, 0);
+                    bestDistance = distance;
+                }
+            }
+        Assert.NotEqual(Vector3Int.zero, best);
+        return best;
+    }
+
+    /// <summary>Paints a zone from the build menu over the w x h block at 'at'.</summary>
+    private static Zone PaintZone(Play play, string zone, Vector3Int at, int w, int h)
+    {
+        play.Run("click BuildMenuToggle", "frames 2", "click " + zone, "frames 2");
+        Drag(play, at, at + new Vector3Int(w - 1, h - 1, 0));
+        play.Run("click BuildMenuToggle", "frames 2");
+        Zone painted = WorldManager.instance.mapData[at.x, at.y].zoneScript;
+        Assert.True(painted != null, "no zone at " + at + " " + zone);
+        return painted;
+    }
+
+    private static void Place(Play play, string structure, Vector3Int cell)
+    {
+        play.Run("click BuildMenuToggle", "frames 2", "click " + structure, "frames 2");
+        play.Run(Play.ClickAt(cell.x, cell.y));
+        play.Run("click BuildMenuToggle", "frames 2");
+        Assert.NotNull(WorldManager.instance.mapData[cell.x, cell.y].structureScript);
+    }
+
+    /// <summary>Runs frames in steps until the condition holds or the frames run out.</summary>
+    private static bool RunUntil(Play play, int frames, System.Func<bool> condition, int step = 60)
+    {
+        for (int i = 0; i < frames && !condition(); i += step)
+            play.Run("frames " + step);
+        return condition();
+    }
+
+    private static NPC FamilyHead()
+    {
+        return NPCManager.instance.NPCFamilyDatabase.Values.Select(f => f.familyHead)
+            .First(n => n.alive && n.family.familyMembers.Count(m => m.alive) >= 2);
+    }
+
+    [Fact]
+    public void HungryNPCEatsTiredNPCSleepsInTheHouseholdBedOthersWander()
+    {
+        Play play = new Play();
+        // What the previous game printed while it was torn down is not this game's.
+        int started = play.Output.Length;
+        NPC sleeper = FamilyHead();
+        NPC eater = sleeper.family.familyMembers.First(m => m.alive && m != sleeper);
+        Vector3Int at = FreeLandNear(sleeper, 4, 4);
+        Zone household = PaintZone(play, "Household", at, 4, 4);
+        Place(play, "Bed", at + new Vector3Int(1, 1, 0));
+        play.Grant(household, sleeper);
+        Structure bed = WorldManager.instance.mapData[at.x + 1, at.y + 1].structureScript;
+
+        Dictionary<NPC, Vector3Int> start = NPCManager.instance.NPCDatabase.Values.Where(n => n.alive).ToDictionary(n => n, n => n.currentPositionInGrid);
+        int meals = Stock(ResourceName.Meal);
+        GameManager.instance.hours = 23;
+        sleeper.stats[NPCStatName.Energy] = 0.1f;
+        eater.stats[NPCStatName.Hunger] = 0.9f;
+
+        Assert.True(RunUntil(play, 300, () => eater.GetCurrentActivityName() == NPCActivityName.Eat));
+        Assert.Equal(NPCGoalName.RemoveHunger, eater.GetCurrentGoalName());
+        Assert.True(eater.progressBar.gameObject.activeSelf);
+        Assert.True(RunUntil(play, 300, () => eater.stats[NPCStatName.Hunger] < 0.1f));
+        Assert.True(Stock(ResourceName.Meal) < meals);
+
+        Assert.True(RunUntil(play, 2400, () => sleeper.GetCurrentActivityName() == NPCActivityName.Sleep));
+        float energy = sleeper.stats[NPCStatName.Energy];
+        play.Run("frames 60");
+        Assert.Equal(NPCGoalName.GainEnergy, sleeper.GetCurrentGoalName());
+        Vector3 pivot = (bed.structureBehavior as StructureBehavior.BedBehavior).GetSleepingPivot();
+        Assert.Equal(pivot.x, sleeper.transform.position.x, 3);
+        Assert.Equal(pivot.y, sleeper.transform.position.y, 3);
+        Assert.True(sleeper.stats[NPCStatName.Energy] > energy);
+
+        // The others wander: they walked to other cells, always on walkable ground.
+        List<NPC> others = start.Keys.Where(n => n.family != sleeper.family).ToList();
+        Assert.Contains(others, n => n.currentPositionInGrid != start[n]);
+        Assert.All(others, n => Assert.True(WorldManager.instance.mapData[n.currentPositionInGrid.x, n.currentPositionInGrid.y].friction > 0));
+        Assert.Contains(others, n => n.GetCurrentGoalName() == NPCGoalName.LoseBoredom);
+        Assert.True(RunUntil(play, 600, () => NPCManager.instance.NPCDatabase.Values.Any(n => n.speechBubble.gameObject.activeSelf)));
+        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+    }
+
+    [Fact]
+    public void GrantedMasonryTurnsRawStoneIntoBlocksAndTiles()
+    {
+        Play play = new Play();
+        // What the previous game printed while it was torn down is not this game's.
+        int started = play.Output.Length;
+        NPC owner = FamilyHead();
+        Vector3Int at = FreeLandNear(owner, 3, 3);
+        Zone masonry = PaintZone(play, "Masonry", at, 3, 3);
+        Place(play, "Wood Block", at + new Vector3Int(1, 1, 0));
+        play.Grant(masonry, owner);
+        Assert.Contains(owner.availableActivities, a => a.activityName == NPCActivityName.MakeStoneBlock);
+
+        EconomyManager.instance.GainPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.RawStone, 3) }, owner.transform.position);
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.StoneBlock, 60) }, owner.transform.position);
+        int blocks = Stock(ResourceName.StoneBlock);
+
+        Assert.True(RunUntil(play, 8000, () => Stock(ResourceName.StoneTile) > 0 && Stock(ResourceName.RawStone) < 3));
+        Assert.True(Stock(ResourceName.StoneBlock) + Stock(ResourceName.StoneTile) / 4 > blocks);
+        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+    }
+
+    [Fact]
+    public void WheatIsPlantedGrowsAndIsHarvestedAppleTreeIsPlantedGrowsAndCut()
+    {
+        Play play = new Play();
+        // What the previous game printed while it was torn down is not this game's.
+        int started = play.Output.Length;
+        NPC owner = FamilyHead();
+        Vector3Int field = FreeLandNear(owner, 3, 2);
+        Zone farmland = PaintZone(play, "Farmland", field, 3, 2);
+        Place(play, "Farm Spot", field + new Vector3Int(1, 0, 0));
+        Vector3Int forest = FreeLandNear(owner, 3, 2);
+        Zone royalForest = PaintZone(play, "Royal Forest", forest, 3, 2);
+        Place(play, "Tree Spot", forest + new Vector3Int(1, 0, 0));
+        play.Grant(farmland, owner);
+        play.Grant(royalForest, owner);
+        var crop = WorldManager.instance.mapData[field.x + 1, field.y].structureScript.structureBehavior as StructureBehavior.PlantBehavior;
+        var tree = WorldManager.instance.mapData[forest.x + 1, forest.y].structureScript.structureBehavior as StructureBehavior.TreeBehavior;
+        Assert.True(crop.CanBePlanted());
+        Assert.True(tree.CanBePlanted());
+
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.Wood, 10) }, owner.transform.position);
+        // The game's own speed setting: growth takes three stages of 720 game minutes each.
+        GameManager.instance.gameSpeedMultiplier = 5;
+        Assert.True(RunUntil(play, 1500, () => !crop.CanBePlanted() && !tree.CanBePlanted()));
+        Assert.False(crop.CanBeHarvested());
+        Assert.False(tree.CanCutForWood());
+        string look = play.Run("look");
+        Assert.Contains("Wheat_", look);
+        Assert.Contains("AppleTree_", look);
+
+        int wheat = Stock(ResourceName.Wheat), wood = Stock(ResourceName.Wood), rods = Stock(ResourceName.WoodRod);
+        Assert.True(RunUntil(play, 6000, () => Stock(ResourceName.Wheat) > wheat && (Stock(ResourceName.Wood) > wood || Stock(ResourceName.WoodRod) > rods)));
+        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+    }
+
+    [Fact]
+    public void NPCOpensADoorOnItsWayAndItClosesAfter()
+    {
+        Play play = new Play();
+        // What the previous game printed while it was torn down is not this game's.
+        int started = play.Output.Length;
+        NPC owner = FamilyHead();
+        // A walled cell with a door below it, and a log beyond it: the log's only walkable neighbour.
+        Vector3Int at = FreeLandNear(owner, 3, 5);
+        Zone forest = PaintZone(play, "Royal Forest", at, 3, 5);
+        Vector3Int log = at + new Vector3Int(1, 3, 0), door = at + new Vector3Int(1, 1, 0);
+        Place(play, "Log", log);
+        Place(play, "Wooden Door", door);
+        play.Run("click BuildMenuToggle", "frames 2", "click Wooden Wall", "frames 2");
+        Drag(play, at + new Vector3Int(0, 1, 0), at + new Vector3Int(0, 4, 0));
+        Drag(play, at + new Vector3Int(2, 1, 0), at + new Vector3Int(2, 4, 0));
+        Drag(play, at + new Vector3Int(1, 4, 0), at + new Vector3Int(1, 4, 0));
+        play.Run("click BuildMenuToggle", "frames 2");
+        Assert.Equal(0, WorldManager.instance.mapData[at.x, at.y + 2].friction);
+        Assert.True(WorldManager.instance.mapData[door.x, door.y].friction > 0);
+        play.Grant(forest, owner);
+
+        Structure doorStructure = WorldManager.instance.mapData[door.x, door.y].structureScript;
+        int planks = Stock(ResourceName.WoodPlank);
+        int openFrames = 0, closedAfter = 0;
+        // Frame by frame the door is open exactly while an NPC stands in it.
+        Assert.True(RunUntil(play, 3000, () =>
+        {
+            bool passing = NPCManager.instance.NPCDatabase.Values.Any(n => n.alive && n.currentPositionInGrid == door);
+            Assert.Equal(passing ? 1 : 0, doorStructure.setID);
+            if (passing)
+                openFrames++;
+            else if (openFrames > 0)
+                closedAfter++;
+            return closedAfter > 0 && Stock(ResourceName.WoodPlank) > planks;
+        }, 2));
+        Assert.Contains("DoorOpen", play.Output);
+        Assert.Contains("DoorClose", play.Output);
+        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+    }
+
+    [Fact]
+    public void PressingNeedOutranksWorkAndTheCurrentGoalKeepsItsBonus()
+    {
+        Play play = new Play();
+        NPC npc = FamilyHead();
+        NPCGoal hunger = npc.availableGoals.First(g => g.goalName == NPCGoalName.RemoveHunger);
+        NPCGoal boredom = npc.availableGoals.First(g => g.goalName == NPCGoalName.LoseBoredom);
+
+        npc.stats[NPCStatName.Hunger] = 0.4f;
+        Assert.Equal(-1, hunger.CalculatePriority(false));
+        npc.stats[NPCStatName.Hunger] = 0.9f;
+        Assert.True(hunger.CalculatePriority(false) > boredom.CalculatePriority(false));
+        Assert.Equal(hunger.CalculatePriority(false) + 20, hunger.CalculatePriority(true));
+
+        GameManager.instance.hours = 15;
+        npc.stats[NPCStatName.Energy] = 0.1f;
+        NPCGoal energy = npc.availableGoals.First(g => g.goalName == NPCGoalName.GainEnergy);
+        Assert.Equal(-1, energy.CalculatePriority(false));
+        GameManager.instance.hours = 23;
+        Assert.Equal(20, energy.CalculatePriority(false));
+
+    }
+
+    [Fact]
+    public void PlannerChainsWaterHotWaterAndCookingByTheirEffects()
+    {
+        Play play = new Play();
+        NPC owner = FamilyHead();
+        Vector3Int at = FreeLandNear(owner, 7, 3);
+        Zone household = PaintZone(play, "Household", at, 7, 3);
+        Place(play, "Kitchen Table", at + new Vector3Int(1, 1, 0));
+        Place(play, "Cauldron", at + new Vector3Int(3, 1, 0));
+        Place(play, "Well", at + new Vector3Int(5, 1, 0));
+        play.Grant(household, owner);
+
+        Dictionary<string, bool> produceMeal = new Dictionary<string, bool> { { "produceMeal", true } };
+        // Without fish and bread in stock no activity makes them: no plan.
+        Assert.Null(owner.GOAPPlannerScript.ConstructPlan(produceMeal));
+
+        EconomyManager.instance.GainPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.Fish, 1), new ResourceAmountPair(ResourceName.Bread, 1) }, owner.transform.position);
+        List<NPCActivity> plan = owner.GOAPPlannerScript.ConstructPlan(produceMeal);
+        Assert.Equal(new[] { NPCActivityName.GetWater, NPCActivityName.CookWater, NPCActivityName.CookMeal }, plan.Select(a => a.activityName));
+
+        // With hot water already at hand the plan is the cooking alone.
+        owner.NPCStates["hasHotWater"] = true;
+        Assert.Equal(new[] { NPCActivityName.CookMeal }, owner.GOAPPlannerScript.ConstructPlan(produceMeal).Select(a => a.activityName));
+    }
+
+    [Fact]
+    public void PathSkirtsWaterAndNoneEndsInIt()
+    {
+        Play play = new Play();
+        // A row where land, a stretch of water and land again follow each other.
+        Vector3Int from = Vector3Int.zero, to = Vector3Int.zero;
+        for (int y = 2; y < 62 && to == Vector3Int.zero; y++)
+            for (int x = 1; x < 60 && to == Vector3Int.zero; x++)
+            {
+                int end = x + 1;
+                while (end < 63 && WorldManager.instance.mapData[end, y].terrainType == TerrainTypeName.Water)
+                    end++;
+                if (end > x + 2 && end < 63 && WorldManager.instance.mapData[x, y].friction > 0 && WorldManager.instance.mapData[end, y].friction > 0)
+                {
+                    from = new Vector3Int(x, y, 0);
+                    to = new Vector3Int(end, y, 0);
+                }
+            }
+        Assert.NotEqual(Vector3Int.zero, to);
+
+        PathFinderFast finder = NPCManager.instance.pathFinderScript;
+        IEnumerator search = finder.FindPath(from, to);
+        while (search.MoveNext()) { }
+        List<PathFinderFast.PathFinderNode> path = finder.TryToGetPath(from, to);
+        Assert.Equal(to, path.Last().location);
+        Assert.True(path.Count > to.x - from.x);
+        Vector3Int previous = from;
+        foreach (PathFinderFast.PathFinderNode node in path)
+        {
+            Assert.NotEqual(TerrainTypeName.Water, WorldManager.instance.mapData[node.location.x, node.location.y].terrainType);
+            Assert.True(Mathf.Abs(node.location.x - previous.x) <= 1 && Mathf.Abs(node.location.y - previous.y) <= 1);
+            previous = node.location;
+        }
+
+        Vector3Int water = from + new Vector3Int(1, 0, 0);
+        search = finder.FindPath(from, water);
+        while (search.MoveNext()) { }
+        Assert.Null(finder.TryToGetPath(from, water));
+    }
+}
