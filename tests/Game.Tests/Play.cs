@@ -16,8 +16,10 @@ public class Play
 
     public Play(string mapButton = "Lake")
     {
+        // Each game is a fresh run of the program: the earlier game's objects go first, then the
+        // singletons it left.
+        Engine.Reset();
         Console.SetOut(output);
-        // Each game is a fresh run of the program: singletons an earlier game left are dropped.
         foreach (Type t in typeof(GameManager).Assembly.GetTypes())
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral && !t.IsValueType)

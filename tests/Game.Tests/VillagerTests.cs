@@ -86,7 +86,6 @@ public class VillagerTests
     {
         Play play = new Play();
         // What the previous game printed while it was torn down is not this game's.
-        int started = play.Output.Length;
         NPC sleeper = FamilyHead();
         NPC eater = sleeper.family.familyMembers.First(m => m.alive && m != sleeper);
         Vector3Int at = FreeLandNear(sleeper, 4, 4);
@@ -122,7 +121,7 @@ public class VillagerTests
         Assert.All(others, n => Assert.True(WorldManager.instance.mapData[n.currentPositionInGrid.x, n.currentPositionInGrid.y].friction > 0));
         Assert.Contains(others, n => n.GetCurrentGoalName() == NPCGoalName.LoseBoredom);
         Assert.True(RunUntil(play, 600, () => NPCManager.instance.NPCDatabase.Values.Any(n => n.speechBubble.gameObject.activeSelf)));
-        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+        Assert.DoesNotContain("Exception:", play.Output);
     }
 
     [Fact]
@@ -130,7 +129,6 @@ public class VillagerTests
     {
         Play play = new Play();
         // What the previous game printed while it was torn down is not this game's.
-        int started = play.Output.Length;
         NPC owner = FamilyHead();
         Vector3Int at = FreeLandNear(owner, 3, 3);
         Zone masonry = PaintZone(play, "Masonry", at, 3, 3);
@@ -144,7 +142,7 @@ public class VillagerTests
 
         Assert.True(RunUntil(play, 8000, () => Stock(ResourceName.StoneTile) > 0 && Stock(ResourceName.RawStone) < 3));
         Assert.True(Stock(ResourceName.StoneBlock) + Stock(ResourceName.StoneTile) / 4 > blocks);
-        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+        Assert.DoesNotContain("Exception:", play.Output);
     }
 
     [Fact]
@@ -152,7 +150,6 @@ public class VillagerTests
     {
         Play play = new Play();
         // What the previous game printed while it was torn down is not this game's.
-        int started = play.Output.Length;
         NPC owner = FamilyHead();
         Vector3Int field = FreeLandNear(owner, 3, 2);
         Zone farmland = PaintZone(play, "Farmland", field, 3, 2);
@@ -179,7 +176,7 @@ public class VillagerTests
 
         int wheat = Stock(ResourceName.Wheat), wood = Stock(ResourceName.Wood), rods = Stock(ResourceName.WoodRod);
         Assert.True(RunUntil(play, 6000, () => Stock(ResourceName.Wheat) > wheat && (Stock(ResourceName.Wood) > wood || Stock(ResourceName.WoodRod) > rods)));
-        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+        Assert.DoesNotContain("Exception:", play.Output);
     }
 
     [Fact]
@@ -187,7 +184,6 @@ public class VillagerTests
     {
         Play play = new Play();
         // What the previous game printed while it was torn down is not this game's.
-        int started = play.Output.Length;
         NPC owner = FamilyHead();
         // A walled cell with a door below it, and a log beyond it: the log's only walkable neighbour.
         Vector3Int at = FreeLandNear(owner, 3, 5);
@@ -220,7 +216,7 @@ public class VillagerTests
         }, 2));
         Assert.Contains("DoorOpen", play.Output);
         Assert.Contains("DoorClose", play.Output);
-        Assert.DoesNotContain("Exception:", play.Output.Substring(started));
+        Assert.DoesNotContain("Exception:", play.Output);
     }
 
     [Fact]
