@@ -182,8 +182,7 @@ public class Cursor : MonoBehaviour
 
         int rotation = BuildManager.instance.structurePrefab.GetComponent<Structure>().rotation;
         Rect cellRect = structureAsset.GetRotationSettings().GetCellRectToRotation(rotation, structureAsset.size, structureAsset.pivot);
-        // At least one cell, so an asset without a size cannot stall the walk.
-        return new Vector2Int(Mathf.Max(1, (int)(cellRect.xMax - cellRect.xMin)), Mathf.Max(1, (int)(cellRect.yMax - cellRect.yMin)));
+        return new Vector2Int((int)(cellRect.xMax - cellRect.xMin), (int)(cellRect.yMax - cellRect.yMin));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Static lookup tables for grid neighbours and blob tile sets.
@@ -66,5 +67,33 @@ public static class Dictionaries
             mask &= ~(1 << (int)DirectionName.Bottomright);
 
         return mask;
+    }
+
+    /// <summary>
+    /// The neighbour mask of a cell, as CropTile builds it: bit i is set when the cell in
+    /// directions[i] matches; only the first count directions are read.
+    /// </summary>
+    public static int NeighbourMask(Vector3Int location, int count, System.Predicate<Vector3Int> matches)
+    {
+        int mask = 0;
+        for (int i = 0; i < count; i++)
+        {
+            if (matches(new Vector3Int(location.x + directions[i, 0], location.y + directions[i, 1], location.z)))
+                mask |= 1 << i;
+        }
+        return mask;
+    }
+
+    /// <summary>
+    /// For a fully surrounded cell of a tile set with sprites past its setSize: either the usual
+    /// centre index or one of the extra sprites. The pick depends only on the cell, so a refresh
+    /// keeps the same look.
+    /// </summary>
+    public static int RandomCenterIndex(Vector3Int location, int centerIndex, int setSize, int spriteCount)
+    {
+        int choices = spriteCount - setSize + 1;
+        int hash = (location.x * 73856093) ^ (location.y * 19349663);
+        int pick = ((hash % choices) + choices) % choices;
+        return pick > 0 ? setSize + pick - 1 : centerIndex;
     }
 }

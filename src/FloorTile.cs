@@ -54,31 +54,14 @@ public class FloorTile : Tile
     }
 
     /// <summary>
-    /// Builds the same 8-bit neighbour mask as CropTile, bit i set when the cell in
-    /// Dictionaries.directions[i] holds this tile. Masks missing from ComplexTileMaskKey fall back
-    /// to sprite 0.
+    /// Picks the blob sprite by which neighbours hold this same tile.
     /// </summary>
     private Sprite SelectSprite(Vector3Int location, ITilemap tilemap)
     {
-        System.Collections.BitArray bitArray = new System.Collections.BitArray(new bool[8]);
-        for (int i = 0; i < 8; i++)
-        {
-            Vector3Int tilePos = new Vector3Int(location.x + Dictionaries.directions[i, 0], location.y + Dictionaries.directions[i, 1], location.z);
-            if (tilemap.GetTile(tilePos) == this) bitArray[i] = true;
-        }
-        int[] value = new int[1];
-        bitArray.CopyTo(value, 0);
-        Dictionaries.ComplexTileMaskKey.TryGetValue(value[0], out int spriteIndex);
-
-        if (randomCenter && value[0] == 255 && dynamicSprites.Length > 47)
-        {
-            // The pick depends only on the cell, so a refresh keeps the same look.
-            int choices = dynamicSprites.Length - 47 + 1;
-            int hash = (location.x * 73856093) ^ (location.y * 19349663);
-            int pick = ((hash % choices) + choices) % choices;
-            if (pick > 0)
-                spriteIndex = 47 + pick - 1;
-        }
+        int mask = Dictionaries.NeighbourMask(location, 8, p => tilemap.GetTile(p) == this);
+        int spriteIndex = Dictionaries.ComplexTileMaskKey[mask];
+        if (randomCenter && mask == 255 && dynamicSprites.Length > 47)
+            spriteIndex = Dictionaries.RandomCenterIndex(location, spriteIndex, 47, dynamicSprites.Length);
         return dynamicSprites[spriteIndex];
     }
 }

@@ -75,10 +75,12 @@ public class PathFinderFast
 
     /// <summary>
     /// Searches from from to to and keeps the path: the cells to walk, without from, ending at to.
-    /// When to cannot be reached nothing is kept.
+    /// An older path for the same cells that nobody took is dropped first, as the world may have
+    /// changed since; when to cannot be reached nothing is kept.
     /// </summary>
     public IEnumerator FindPath(Vector3Int from, Vector3Int to)
     {
+        foundPaths.Remove((from, to));
         MapData[,] mapData = WorldManager.instance.mapData;
         int columns = WorldManager.instance.columns;
         int rows = WorldManager.instance.rows;

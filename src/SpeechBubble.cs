@@ -8,8 +8,8 @@ using UnityEngine;
 public class SpeechBubble : MonoBehaviour
 {
     public SpriteRenderer iconRenderer;
-    public float openingTime = 60f;
-    public float closingTime = 60f;
+    private float openingTime = 60f;
+    private float closingTime = 60f;
 
     private SpeechBubbleAnimState animState;
     private float openIdleTime;

@@ -82,6 +82,6 @@ public class SpritesheetAnimator : MonoBehaviour
     {
         spriteRenderer.sprite = currentAnimation.keyFrames[currentFrame];
         if (spriteMask != null && currentAnimation.keyFramesMask != null)
-            spriteMask.sprite = currentAnimation.keyFramesMask[currentFrame % currentAnimation.keyFramesMask.Length];
+            spriteMask.sprite = currentAnimation.keyFramesMask[currentFrame];
     }
 }

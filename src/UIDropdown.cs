@@ -9,7 +9,7 @@ public class UIDropdown : MonoBehaviour
 {
     public Toggle dropdownToggle;
     public RectTransform dropdownList;
-    public float animationTime = 0.15f;
+    private float animationTime = 0.15f;
 
     private DropdownState state = DropdownState.closed;
     private DropdownAnimation currentAnimation = DropdownAnimation.None;

@@ -11,7 +11,7 @@ public class UIScrollDialogue : MonoBehaviour
 {
     public RectTransform scrollTransform;
     public RectTransform scrollPaperTransform;
-    public float animationTime = 0.25f;
+    private float animationTime = 0.25f;
 
     public UnityEvent onScrollDialogueReopening = new UnityEvent();
 

@@ -9,8 +9,8 @@ public class UISpendingLabel : MonoBehaviour
 {
     public Text amountText;
     public Image resourceIcon;
-    public float lifetime = 2f;
-    public float riseSpeed = 0.5f;
+    private float lifetime = 2f;
+    private float riseSpeed = 0.5f;
 
     private float timer = 0;
 

@@ -546,7 +546,7 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
                 break;
         }
 
-        // Setting the displays may fire the slider listeners, which would mark the scroll as
+        // Setting the displays does not fire the slider listeners, so the scroll is not marked as
         // changed right after load.
         socageSliderValueDisplay.SetValue(socagePercentage);
         stewardrySliderValueDisplay.SetValue(stewardrySalary);

@@ -47,8 +47,8 @@ public class WallTile : Tile
     }
 
     /// <summary>
-    /// Builds the neighbour mask the same way as CropTile: bit i is set when the cell in
-    /// Dictionaries.directions[i] holds a tile. Complex reads all eight bits, Simple the first four.
+    /// Complex reads all eight neighbours through the blob table, Simple the four straight ones;
+    /// any tile on the walls tilemap counts.
     /// </summary>
     private Sprite SelectSprite(Vector3Int location, ITilemap tilemap)
     {
@@ -56,40 +56,13 @@ public class WallTile : Tile
             return sprites[0];
 
         int neighbourCount = behavior == WallTileBehavior.Complex ? 8 : 4;
-        System.Collections.BitArray bitArray = new System.Collections.BitArray(new bool[8]);
-        for (int i = 0; i < neighbourCount; i++)
-        {
-            Vector3Int tilePos = new Vector3Int(location.x + Dictionaries.directions[i, 0], location.y + Dictionaries.directions[i, 1], location.z);
-            if (tilemap.GetTile(tilePos) != null) bitArray[i] = true;
-        }
-        int[] value = new int[1];
-        bitArray.CopyTo(value, 0);
-
-        int spriteIndex;
-        int setSize;
-        if (behavior == WallTileBehavior.Complex)
-        {
-            // Masks missing from the table fall back to sprite 0.
-            Dictionaries.ComplexTileMaskKey.TryGetValue(value[0], out spriteIndex);
-            setSize = 47;
-        }
-        else
-        {
-            spriteIndex = value[0];
-            setSize = 16;
-        }
+        int mask = Dictionaries.NeighbourMask(location, neighbourCount, p => tilemap.GetTile(p) != null);
+        int spriteIndex = behavior == WallTileBehavior.Complex ? Dictionaries.ComplexTileMaskKey[mask] : mask;
+        int setSize = behavior == WallTileBehavior.Complex ? 47 : 16;
 
         // All neighbours set: 255 for Complex, 15 for Simple.
-        bool isCenter = value[0] == (1 << neighbourCount) - 1;
-        if (randomCenter && isCenter && sprites.Length > setSize)
-        {
-            // The pick depends only on the cell, so a refresh keeps the same look.
-            int choices = sprites.Length - setSize + 1;
-            int hash = (location.x * 73856093) ^ (location.y * 19349663);
-            int pick = ((hash % choices) + choices) % choices;
-            if (pick > 0)
-                spriteIndex = setSize + pick - 1;
-        }
+        if (randomCenter && mask == (1 << neighbourCount) - 1 && sprites.Length > setSize)
+            spriteIndex = Dictionaries.RandomCenterIndex(location, spriteIndex, setSize, sprites.Length);
         return sprites[spriteIndex];
     }
 }
