@@ -99,7 +99,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void PathGoesAroundAWallAndIsHandedOutOnce()
+    public void PathGoesAroundAWallIsHandedOutOnceAndNoneEndsInIt()
     {
         Play play = new Play();
         Vector3Int at = Play.FreeLand(5, 5);
@@ -114,8 +114,20 @@ public class RuleTests
         List<PathFinderFast.PathFinderNode> path = finder.TryToGetPath(from, to);
 
         Assert.Equal(to, path.Last().location);
-        Assert.All(path, n => Assert.True(WorldManager.instance.mapData[n.location.x, n.location.y].friction > 0));
+        Vector3Int previous = from;
+        foreach (PathFinderFast.PathFinderNode node in path)
+        {
+            Assert.True(WorldManager.instance.mapData[node.location.x, node.location.y].friction > 0);
+            Assert.True(Mathf.Abs(node.location.x - previous.x) <= 1 && Mathf.Abs(node.location.y - previous.y) <= 1);
+            previous = node.location;
+        }
         Assert.Contains(path, n => n.location.x == at.x + 2 && (n.location.y == at.y + 4 || n.location.y == at.y - 1));
         Assert.Null(finder.TryToGetPath(from, to));
+
+        // A wall cell cannot be reached: no path is kept.
+        Vector3Int wall = at + new Vector3Int(2, 1, 0);
+        NPCManager.instance.StartCoroutine(finder.FindPath(from, wall));
+        play.Run("frames 10");
+        Assert.Null(finder.TryToGetPath(from, wall));
     }
 }

@@ -266,44 +266,4 @@ public class VillagerTests
         owner.NPCStates["hasHotWater"] = true;
         Assert.Equal(new[] { NPCActivityName.CookMeal }, owner.GOAPPlannerScript.ConstructPlan(produceMeal).Select(a => a.activityName));
     }
-
-    [Fact]
-    public void PathSkirtsWaterAndNoneEndsInIt()
-    {
-        Play play = new Play();
-        // A row where land, a stretch of water and land again follow each other.
-        Vector3Int from = Vector3Int.zero, to = Vector3Int.zero;
-        for (int y = 2; y < 62 && to == Vector3Int.zero; y++)
-            for (int x = 1; x < 60 && to == Vector3Int.zero; x++)
-            {
-                int end = x + 1;
-                while (end < 63 && WorldManager.instance.mapData[end, y].terrainType == TerrainTypeName.Water)
-                    end++;
-                if (end > x + 2 && end < 63 && WorldManager.instance.mapData[x, y].friction > 0 && WorldManager.instance.mapData[end, y].friction > 0)
-                {
-                    from = new Vector3Int(x, y, 0);
-                    to = new Vector3Int(end, y, 0);
-                }
-            }
-        Assert.NotEqual(Vector3Int.zero, to);
-
-        PathFinderFast finder = NPCManager.instance.pathFinderScript;
-        IEnumerator search = finder.FindPath(from, to);
-        while (search.MoveNext()) { }
-        List<PathFinderFast.PathFinderNode> path = finder.TryToGetPath(from, to);
-        Assert.Equal(to, path.Last().location);
-        Assert.True(path.Count > to.x - from.x);
-        Vector3Int previous = from;
-        foreach (PathFinderFast.PathFinderNode node in path)
-        {
-            Assert.NotEqual(TerrainTypeName.Water, WorldManager.instance.mapData[node.location.x, node.location.y].terrainType);
-            Assert.True(Mathf.Abs(node.location.x - previous.x) <= 1 && Mathf.Abs(node.location.y - previous.y) <= 1);
-            previous = node.location;
-        }
-
-        Vector3Int water = from + new Vector3Int(1, 0, 0);
-        search = finder.FindPath(from, water);
-        while (search.MoveNext()) { }
-        Assert.Null(finder.TryToGetPath(from, water));
-    }
 }
