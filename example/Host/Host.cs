@@ -160,10 +160,10 @@ public class Host
         }
         foreach (GameObject go in ActiveObjects())
         {
-            if (go.transform is RectTransform || go.GetComponent<Tilemap>() != null)
-                continue;
+            // What stands on the map: objects with a sprite, and the objects tiles put on their cells.
+            bool onMap = go.GetComponent<SpriteRenderer>() != null || go.transform.parent?.GetComponent<Tilemap>() != null;
             Vector3 p = go.transform.position;
-            if (Mathf.FloorToInt(p.x) == cell.x && Mathf.FloorToInt(p.y) == cell.y && go.GetComponents<Component>().Length > 1)
+            if (onMap && Mathf.FloorToInt(p.x) == cell.x && Mathf.FloorToInt(p.y) == cell.y)
                 output.WriteLine("object " + go.name);
         }
     }
