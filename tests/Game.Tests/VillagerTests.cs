@@ -84,7 +84,6 @@ public class VillagerTests
     public void HungryNPCEatsTiredNPCSleepsInTheHouseholdBedOthersWander()
     {
         Play play = new Play();
-        // What the previous game printed while it was torn down is not this game's.
         NPC sleeper = FamilyHead();
         NPC eater = sleeper.family.familyMembers.First(m => m.alive && m != sleeper);
         Vector3Int at = FreeLandNear(sleeper, 4, 4);
@@ -127,7 +126,6 @@ public class VillagerTests
     public void GrantedMasonryTurnsRawStoneIntoBlocksAndTiles()
     {
         Play play = new Play();
-        // What the previous game printed while it was torn down is not this game's.
         NPC owner = FamilyHead();
         Vector3Int at = FreeLandNear(owner, 3, 3);
         Zone masonry = PaintZone(play, "Masonry", at, 3, 3);
@@ -148,7 +146,6 @@ public class VillagerTests
     public void WheatIsPlantedGrowsAndIsHarvestedAppleTreeIsPlantedGrowsAndCut()
     {
         Play play = new Play();
-        // What the previous game printed while it was torn down is not this game's.
         NPC owner = FamilyHead();
         Vector3Int field = FreeLandNear(owner, 3, 2);
         Zone farmland = PaintZone(play, "Farmland", field, 3, 2);
@@ -182,7 +179,6 @@ public class VillagerTests
     public void NPCOpensADoorOnItsWayAndItClosesAfter()
     {
         Play play = new Play();
-        // What the previous game printed while it was torn down is not this game's.
         NPC owner = FamilyHead();
         // A walled cell with a door below it, and a log beyond it: the log's only walkable neighbour.
         Vector3Int at = FreeLandNear(owner, 3, 5);
