@@ -153,12 +153,12 @@ public class VillagerTests
         Vector3Int forest = FreeLandNear(owner, 3, 2);
         Zone royalForest = PaintZone(play, "Royal Forest", forest, 3, 2);
         Place(play, "Tree Spot", forest + new Vector3Int(1, 0, 0));
-        play.Grant(farmland, owner);
-        play.Grant(royalForest, owner);
         var crop = WorldManager.instance.mapData[field.x + 1, field.y].structureScript.structureBehavior as StructureBehavior.PlantBehavior;
         var tree = WorldManager.instance.mapData[forest.x + 1, forest.y].structureScript.structureBehavior as StructureBehavior.TreeBehavior;
         Assert.True(crop.CanBePlanted());
         Assert.True(tree.CanBePlanted());
+        play.Grant(farmland, owner);
+        play.Grant(royalForest, owner);
 
         EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.Wood, 10) }, owner.transform.position);
         // The game's own speed setting: growth takes three stages of 720 game minutes each.
