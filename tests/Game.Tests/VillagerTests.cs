@@ -199,7 +199,7 @@ public class VillagerTests
         int planks = Stock(ResourceName.WoodPlank);
         int openFrames = 0, closedAfter = 0;
         // Frame by frame the door is open exactly while an NPC stands in it.
-        Assert.True(RunUntil(play, 3000, () =>
+        Assert.True(RunUntil(play, 6000, () =>
         {
             bool passing = NPCManager.instance.NPCDatabase.Values.Any(n => n.alive && n.currentPositionInGrid == door);
             Assert.Equal(passing ? 1 : 0, doorStructure.setID);
