@@ -26,7 +26,15 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        [SerializeField]
+        private string m_Text = "";
+
+        /// <summary>Given null, it keeps "" as Unity's Text does.</summary>
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
     }
 
     public class Image : Graphic
