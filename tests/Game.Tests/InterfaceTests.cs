@@ -183,10 +183,12 @@ public class InterfaceTests
         AudioSource[] channels = SoundManager.instance.GetComponents<AudioSource>();
         Assert.Equal(4, channels.Length);
         SFXName[] effects = { SFXName.DoorOpen, SFXName.DoorClose, SFXName.ScrollOpen, SFXName.CutTree, SFXName.Mine };
+        int from = play.Output.Length;
         foreach (SFXName effect in effects)
             SoundManager.instance.PlaySFX(effect);
         Assert.Equal(new[] { "Mine", "DoorClose", "ScrollOpen", "CutTree" }, channels.Select(c => c.clip.name));
-        Assert.All(channels, c => Assert.True(c.isPlaying));
+        Assert.Equal(effects.Select(e => "[sound] Sound Manager(Clone): " + e),
+            play.Output.Substring(from).Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')));
     }
 
     [Fact]
@@ -230,7 +232,7 @@ public class InterfaceTests
     }
 
     [Fact]
-    public void EscapeClosesTheTopDialogueThenTheContextMenuThenTheOpenPanel()
+    public void EscapeClosesTheContextMenuThenTheOpenPanel()
     {
         Play play = new Play();
         play.Run("click BuildMenuToggle", "frames 2", "click Farmland", "frames 2");
@@ -250,21 +252,6 @@ public class InterfaceTests
         Assert.True(build.isOn);
         play.Run(Escape);
         Assert.False(build.isOn);
-
-        // The owner button of a granted zone opens that NPC's details over the context menu.
-        Zone zone = WorldManager.instance.mapData[c.x, c.y].zoneScript;
-        NPC owner = NPCManager.instance.NPCDatabase.Values.First(n => n.alive);
-        zone.owned = true;
-        zone.tenure = new ZoneTenure { owner = owner };
-        play.Run(Play.ClickAt(c.x, c.y));
-        string detail = play.Run("click ZoneMenuOwner", "frames 2", "look");
-        Assert.Contains("text Name: " + owner.firstName + " " + owner.lineage.lineageName, detail);
-        Assert.Null(GameObject.Find("List Panel"));
-        play.Run(Escape);
-        Assert.Empty(Object.FindObjectsOfType<UINPCDetail>());
-        Assert.Single(Object.FindObjectsOfType<UIZoneContextMenu>());
-        play.Run(Escape);
-        Assert.Empty(Object.FindObjectsOfType<UIZoneContextMenu>());
         Assert.DoesNotContain("Exception", play.Output);
     }
 }

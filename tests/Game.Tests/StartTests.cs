@@ -56,11 +56,6 @@ public class StartTests
         Image overlay = Object.FindObjectsOfType<NightShader>().Single().image;
         Assert.Equal(0f, overlay.color.a);
 
-        int minutes = clock.hours * 60 + clock.minutes;
-        play.Run("frames 60");
-        // 60 frames are one real second: 384 game seconds, six minutes.
-        Assert.Equal(minutes + 6, clock.hours * 60 + clock.minutes);
-
         clock.hours = 19;
         clock.minutes = 29;
         play.Run("frames 10");

@@ -35,57 +35,68 @@ public class ZoneTests
     public void ZonesArePaintedExtendedErasedShownAndHidden()
     {
         Play play = new Play("Lake");
-        play.Run("click BuildMenuToggle", "frames 2", "click Farmland", "frames 2");
-        play.Run(Play.ClickAt(30, 30));
-        Zone first = ZoneAt(30, 30);
-        Assert.Equal(ZoneName.Farmland, first.zoneType.zoneName);
-        Assert.Single(first.roomTiles);
+        // A Well at the right end of a free line of five cells.
+        Vector3Int o = Play.FreeLand(5, 1);
+        play.Run("click BuildMenuToggle", "frames 2", "click Well", "frames 2");
+        play.Run(Play.ClickAt(o.x + 4, o.y));
+        play.Run("click Farmland", "frames 2");
 
         // Shift-drag paints each cell passed.
-        play.Run("key LeftShift", Play.Pointer(34, 30), "frames 2", "button 0 down", "frames 2");
-        for (int x = 35; x <= 38; x++)
-            play.Run(Play.Pointer(x, 30), "frames 2");
+        play.Run("key LeftShift", Play.Pointer(o.x, o.y), "frames 2", "button 0 down", "frames 2");
+        for (int x = o.x + 1; x <= o.x + 4; x++)
+            play.Run(Play.Pointer(x, o.y), "frames 2");
         play.Run("button 0 up", "frames 2", "key LeftShift up", "frames 2");
-        Zone line = ZoneAt(34, 30);
-        Assert.NotSame(first, line);
+        Zone line = ZoneAt(o.x, o.y);
+        Assert.Equal(ZoneName.Farmland, line.zoneType.zoneName);
         Assert.Equal(5, line.roomTiles.Count);
+        Assert.Single(line.structures[StructureName.Well]);
+
+        // A right drag across the line erases its middle and splits it in two; the Well goes with
+        // the cut-off piece.
+        play.Run(Play.Pointer(o.x + 2, o.y - 1), "frames 2", "button 1 down", "frames 2", Play.Pointer(o.x + 2, o.y), "frames 2",
+            Play.Pointer(o.x + 2, o.y + 1), "frames 2", "button 1 up", "frames 2");
+        Assert.Null(ZoneAt(o.x + 2, o.y));
+        Assert.False(BuildManager.instance.zonesTilemap.HasTile(new Vector3Int(o.x + 2, o.y, 0)));
+        Assert.Same(line, ZoneAt(o.x + 1, o.y));
+        Zone cut = ZoneAt(o.x + 3, o.y);
+        Assert.NotSame(line, cut);
+        Assert.Same(cut, ZoneAt(o.x + 4, o.y));
+        Assert.Equal(ZoneName.Farmland, cut.zoneType.zoneName);
+        Assert.Equal(2, line.roomTiles.Count);
+        Assert.Single(cut.structures[StructureName.Well]);
+        Assert.Empty(line.structures[StructureName.Well]);
+
+        // A click paints one cell.
+        play.Run(Play.ClickAt(o.x, o.y - 3));
+        Zone first = ZoneAt(o.x, o.y - 3);
+        Assert.NotSame(line, first);
+        Assert.Single(first.roomTiles);
 
         // Ctrl paints a centred rectangle, one wheel notch up makes it 5x5.
-        play.Run("key LeftControl", Play.Pointer(40, 40), "frames 2", "scroll 1", "frames 2",
+        play.Run("key LeftControl", Play.Pointer(o.x + 2, o.y + 4), "frames 2", "scroll 1", "frames 2",
             "button 0 down", "frames 2", "button 0 up", "frames 2", "key LeftControl up", "frames 2");
-        Assert.Equal(25, ZoneAt(40, 40).roomTiles.Count);
-        Assert.Same(ZoneAt(38, 38), ZoneAt(42, 42));
-        Assert.Null(ZoneAt(43, 40));
+        Assert.Equal(25, ZoneAt(o.x + 2, o.y + 4).roomTiles.Count);
+        Assert.Same(ZoneAt(o.x, o.y + 2), ZoneAt(o.x + 4, o.y + 6));
+        Assert.Null(ZoneAt(o.x + 5, o.y + 4));
 
         // Alt-click picks the first zone; painting next to it extends it.
         play.Run("key LeftAlt");
-        play.Run(Play.ClickAt(30, 30));
+        play.Run(Play.ClickAt(o.x, o.y - 3));
         play.Run("key LeftAlt up", "frames 2");
         Assert.True(first.selected);
-        play.Run(Play.ClickAt(31, 30));
-        Assert.Same(first, ZoneAt(31, 30));
+        play.Run(Play.ClickAt(o.x + 1, o.y - 3));
+        Assert.Same(first, ZoneAt(o.x + 1, o.y - 3));
         Assert.Equal(2, first.roomTiles.Count);
 
-        // A right drag across the line erases its middle and splits it in two.
-        play.Run(Play.Pointer(36, 29), "frames 2", "button 1 down", "frames 2", Play.Pointer(36, 30), "frames 2",
-            Play.Pointer(36, 31), "frames 2", "button 1 up", "frames 2");
-        Assert.Null(ZoneAt(36, 30));
-        Assert.False(BuildManager.instance.zonesTilemap.HasTile(new Vector3Int(36, 30, 0)));
-        Assert.Same(line, ZoneAt(35, 30));
-        Zone cut = ZoneAt(37, 30);
-        Assert.NotSame(line, cut);
-        Assert.Same(cut, ZoneAt(38, 30));
-        Assert.Equal(ZoneName.Farmland, cut.zoneType.zoneName);
-        Assert.Equal(2, line.roomTiles.Count);
-
         // Leaving the build state hides the zones; the toggle shows and hides them.
+        string at = "look " + o.x + " " + (o.y - 3);
         play.Run("key Escape", "frames 2", "key Escape up", "frames 2", "key Escape", "frames 2", "key Escape up", "frames 2");
-        Assert.DoesNotContain("Zones Tilemap", play.Run("look 30 30"));
+        Assert.DoesNotContain("Zones Tilemap", play.Run(at));
         play.Run("click ZonesToggle", "frames 2");
-        Assert.Contains("tile Zones Tilemap: Farmland", play.Run("look 30 30"));
+        Assert.Contains("tile Zones Tilemap: Farmland", play.Run(at));
         Assert.Equal(PlayerManagerState.RoomVisibleIdle, PlayerManager.instance.stateMachine.currentStateName);
         play.Run("click ZonesToggle", "frames 2");
-        Assert.DoesNotContain("Zones Tilemap", play.Run("look 30 30"));
+        Assert.DoesNotContain("Zones Tilemap", play.Run(at));
         Assert.DoesNotContain("Error:", play.Output);
         Assert.DoesNotContain("Exception:", play.Output);
     }
@@ -142,7 +153,12 @@ public class ZoneTests
         play.Run(Play.ClickAt(c.x, c.y));
         play.Run("click ZoneMenuOwner", "frames 2");
         Assert.Contains("text Family: Head of family: " + owner.firstName, play.Run("look"));
-        play.Run("key Escape", "frames 2", "key Escape up", "frames 2", "key Escape", "frames 2", "key Escape up", "frames 2");
+        // Escape closes the details first, then the zone menu under them.
+        play.Run("key Escape", "frames 2", "key Escape up", "frames 2");
+        Assert.Empty(Object.FindObjectsOfType<UINPCDetail>());
+        Assert.Single(Object.FindObjectsOfType<UIZoneContextMenu>());
+        play.Run("key Escape", "frames 2", "key Escape up", "frames 2");
+        Assert.Empty(Object.FindObjectsOfType<UIZoneContextMenu>());
 
         // Cancelling ownership asks first, then takes the zone and its goals back.
         play.Run(Play.ClickAt(c.x, c.y));
@@ -177,27 +193,5 @@ public class ZoneTests
         Assert.Empty(Object.FindObjectsOfType<UIZoneTenure>());
         Assert.Equal("Household", ZoneAt(c.x, c.y).zoneRPName);
         Assert.False(ZoneAt(c.x, c.y).owned);
-    }
-
-    [Fact]
-    public void ErasingTheMiddleOfADraggedZoneMovesTheCutOffStructuresToTheNewZone()
-    {
-        Play play = new Play("Lake");
-        Vector3Int c = Play.FreeLand(1, 1);
-        play.Run("click BuildMenuToggle", "frames 2", "click Well", "frames 2");
-        play.Run(Play.ClickAt(c.x, c.y));
-        play.Run("click Farmland", "frames 2", Play.Pointer(c.x - 4, c.y), "frames 2", "button 0 down", "frames 2",
-            Play.Pointer(c.x, c.y), "frames 2", "button 0 up", "frames 2");
-        Zone zone = ZoneAt(c.x, c.y);
-        Assert.Equal(5, zone.roomTiles.Count);
-        Assert.Single(zone.structures[StructureName.Well]);
-
-        play.Run(Play.Pointer(c.x - 2, c.y), "frames 2", "button 1 down", "frames 2", Play.Pointer(c.x - 2, c.y + 1), "frames 2", "button 1 up", "frames 2");
-        Zone cut = ZoneAt(c.x, c.y);
-        Assert.Same(zone, ZoneAt(c.x - 4, c.y));
-        Assert.NotSame(zone, cut);
-        Assert.Equal(new[] { c.x - 1, c.x }, cut.roomTiles.Select(t => t.x).OrderBy(x => x));
-        Assert.Single(cut.structures[StructureName.Well]);
-        Assert.Empty(zone.structures[StructureName.Well]);
     }
 }
