@@ -106,7 +106,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(source.name, false);
             go.active = source.active;
-            go.layer = source.layer;
             map[source] = go;
             if (source.transform is RectTransform srt)
             {
@@ -115,7 +114,6 @@ namespace UnityEngine
             }
             Transform st = source.transform, ct = go.transform;
             ct.localPosition = st.localPosition;
-            ct.localRotation = st.localRotation;
             ct.localScale = st.localScale;
             map[st] = ct;
             for (int i = 1; i < source.components.Count; i++)

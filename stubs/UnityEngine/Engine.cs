@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: the player loop. The host calls Engine.Frame once per frame;
-// messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy) are
+// messages (Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy) are
 // found by name, coroutines are stepped after Update, destruction and scene loads end the frame.
 using System;
 using System.Collections;
@@ -66,10 +66,6 @@ namespace UnityEngine
                         if (c.startFrame < Time.frameCount)
                             Step(c);
             }
-
-            foreach (Behaviour b in Live())
-                if (b.startCalled && b.isActiveAndEnabled)
-                    Call(b, "LateUpdate");
 
             FlushDestroyQueue();
             Input.EndFrame();
@@ -339,12 +335,6 @@ namespace UnityEngine
                     return;
                 c.waitFor = null;
             }
-            if (c.waitOperation != null)
-            {
-                if (!c.waitOperation.isDone)
-                    return;
-                c.waitOperation = null;
-            }
             if (c.waitUntil > Time.time)
                 return;
             c.waitUntil = -1;
@@ -387,13 +377,6 @@ namespace UnityEngine
                     if (other.done)
                         continue;
                     c.waitFor = other;
-                    return;
-                }
-                if (y is AsyncOperation op)
-                {
-                    if (op.isDone)
-                        continue;
-                    c.waitOperation = op;
                     return;
                 }
                 return;

@@ -14,17 +14,7 @@ namespace UnityEngine
         /// <summary>True for objects in the scene; prefab assets run no messages.</summary>
         internal bool inScene;
 
-        public int layer;
-
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
-
-        public GameObject(string name, params Type[] types) : this(name, true)
-        {
-            foreach (Type t in types)
-                AddComponent(t);
-        }
 
         internal GameObject(string name, bool inScene)
         {
@@ -38,11 +28,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return (Transform)components[0]; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -147,22 +132,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            CollectInChildren(list, includeInactive);
-            return list.ToArray();
-        }
-
-        private void CollectInChildren<T>(List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy)
-                return;
-            list.AddRange(GetComponents<T>());
-            foreach (Transform child in transform.children)
-                child.gameObject.CollectInChildren(list, includeInactive);
-        }
-
 
         public static GameObject Find(string name)
         {
@@ -198,11 +167,6 @@ namespace UnityEngine
             return attachedTo.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return attachedTo.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return attachedTo.GetComponents<T>();
@@ -212,35 +176,23 @@ namespace UnityEngine
         {
             return attachedTo.GetComponentInChildren<T>(includeInactive);
         }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return attachedTo.GetComponentsInChildren<T>(includeInactive);
-        }
-
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
         private Vector3 localPos;
-        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value, true); }
+            set { SetParent(value); }
         }
 
+        /// <summary>Moves this object under newParent; world position is kept.</summary>
         public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
-        /// <summary>Moves this object under newParent; world position is kept when asked.</summary>
-        public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 world = position;
             bool wasActive = gameObject.activeInHierarchy;
@@ -257,8 +209,7 @@ namespace UnityEngine
             }
             else if (gameObject.inScene)
                 Engine.AddRoot(gameObject);
-            if (worldPositionStays)
-                position = world;
+            position = world;
             bool isActive = gameObject.activeInHierarchy;
             if (wasActive && !isActive)
                 Engine.SendDisable(gameObject);
@@ -293,20 +244,9 @@ namespace UnityEngine
             set { localPos = parentTransform == null ? value : value - parentTransform.position; }
         }
 
-        public Quaternion rotation
-        {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
-
         public Transform root
         {
             get { return parentTransform == null ? this : parentTransform.root; }
-        }
-
-        public int childCount
-        {
-            get { return children.Count; }
         }
 
         public Transform Find(string childName)
@@ -315,11 +255,6 @@ namespace UnityEngine
                 if (c.name == childName)
                     return c;
             return null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(children).GetEnumerator();
         }
     }
 
@@ -372,7 +307,6 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float waitUntil = -1;
         internal Coroutine waitFor;
-        internal AsyncOperation waitOperation;
         internal readonly int startFrame = Time.frameCount;
         internal bool done;
 
@@ -396,18 +330,11 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null)
-                return;
-            routine.done = true;
-            coroutines.Remove(routine);
-        }
-
         public void StopAllCoroutines()
         {
-            foreach (Coroutine c in coroutines.ToArray())
-                StopCoroutine(c);
+            foreach (Coroutine c in coroutines)
+                c.done = true;
+            coroutines.Clear();
         }
     }
 }

@@ -29,11 +29,6 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        public int GetInstanceID()
-        {
-            return instanceID;
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
@@ -82,15 +77,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Cloner.Clone(original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = (T)Cloner.Clone(original, null);
-            GameObject go = clone is GameObject g ? g : (clone as Component)?.gameObject;
-            if (go != null)
-                go.transform.position = position;
-            return clone;
         }
 
         /// <summary>Destroys the object at the end of the current frame.</summary>

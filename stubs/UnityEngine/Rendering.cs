@@ -4,17 +4,13 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>A blank texture: only its size is read from the PNG.</summary>
+    /// <summary>A blank texture: the PNG's size only tells how many sprites it holds.</summary>
     public class Texture2D : Object
     {
-        public int width;
-        public int height;
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
     }
 
     public class TextAsset : Object
@@ -34,7 +30,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length;
     }
 
     public enum SpriteMaskInteraction
@@ -66,11 +61,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             Console.WriteLine("[sound] " + name + ": " + (clip == null ? "(no clip)" : clip.name));
         }
     }

@@ -143,17 +143,14 @@ namespace UnityEngine
                 fs.ReadExactly(head, 0, 24);
             int width = (head[16] << 24) | (head[17] << 16) | (head[18] << 8) | head[19];
             int height = (head[20] << 24) | (head[21] << 16) | (head[22] << 8) | head[23];
-            Texture2D texture = new Texture2D { name = assetName, width = width, height = height };
-            objects.Add(texture);
+            objects.Add(new Texture2D { name = assetName });
             if (width <= Cell && height <= Cell)
             {
-                objects.Add(new Sprite { name = assetName, texture = texture, rect = new Rect(0, 0, width, height) });
+                objects.Add(new Sprite { name = assetName });
                 return;
             }
-            int n = 0;
-            for (int row = 0; row < height / Cell; row++)
-                for (int col = 0; col < width / Cell; col++)
-                    objects.Add(new Sprite { name = assetName + "_" + n++, texture = texture, rect = new Rect(col * Cell, height - (row + 1) * Cell, Cell, Cell) });
+            for (int n = 0; n < (height / Cell) * (width / Cell); n++)
+                objects.Add(new Sprite { name = assetName + "_" + n });
         }
 
         private static void LoadJson(string file, string assetName, List<Object> objects)

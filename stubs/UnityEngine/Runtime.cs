@@ -30,11 +30,6 @@ namespace UnityEngine
         {
             return minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
         }
-
-        public static float value
-        {
-            get { return (float)rng.NextDouble(); }
-        }
     }
 
     /// <summary>Writes to the console.</summary>
@@ -60,8 +55,6 @@ namespace UnityEngine
     {
         None,
         Escape,
-        Return,
-        Space,
         LeftShift,
         LeftControl,
         LeftAlt,
@@ -177,7 +170,6 @@ namespace UnityEngine
     {
         private static Camera mainCamera;
 
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public float aspect

@@ -38,10 +38,7 @@ namespace UnityEngine.Tilemaps
     public enum TileFlags
     {
         None = 0,
-        LockColor = 1,
-        LockTransform = 2,
-        InstantiateGameObjectRuntimeOnly = 4,
-        LockAll = LockColor | LockTransform
+        LockColor = 1
     }
 
     public struct TileData
@@ -99,11 +96,6 @@ namespace UnityEngine.Tilemaps
             return owner.GetTile(position);
         }
 
-        public T GetTile<T>(Vector3Int position) where T : TileBase
-        {
-            return owner.GetTile(position) as T;
-        }
-
         public void RefreshTile(Vector3Int position)
         {
             owner.MarkDirty(position);
@@ -139,11 +131,6 @@ namespace UnityEngine.Tilemaps
             return cells.TryGetValue(position, out Cell c) ? c.tile : null;
         }
 
-        public T GetTile<T>(Vector3Int position) where T : TileBase
-        {
-            return GetTile(position) as T;
-        }
-
         public bool HasTile(Vector3Int position)
         {
             return GetTile(position) != null;
@@ -152,11 +139,6 @@ namespace UnityEngine.Tilemaps
         public Sprite GetSprite(Vector3Int position)
         {
             return cells.TryGetValue(position, out Cell c) ? c.sprite : null;
-        }
-
-        public GameObject GetInstantiatedObject(Vector3Int position)
-        {
-            return cells.TryGetValue(position, out Cell c) ? c.instance : null;
         }
 
         public void SetTile(Vector3Int position, TileBase tile)

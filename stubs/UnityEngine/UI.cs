@@ -13,7 +13,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public int sortingOrder;
-        public float scaleFactor = 1;
     }
 }
 
@@ -138,7 +137,6 @@ namespace UnityEngine.UI
 
         [SerializeField]
         private float m_Value;
-        public float size = 0.2f;
         public ScrollEvent onValueChanged = new ScrollEvent();
 
         public float value
