@@ -10,8 +10,8 @@ public class BuildObject : MonoBehaviour
     public BuildObjectType buildObjectType;
 
     /// <summary>
-    /// Accepts only multiples of 90 from 0 to 360 and stores 360 as 0. Returns false when the value
-    /// is rejected or the type is not rotateable.
+    /// Accepts only multiples of 90 from 0 to 360 (mirrored types only 0 and 90) and stores 360 as 0.
+    /// Returns false when the value is rejected or the type is not rotateable.
     /// </summary>
     public bool SetRotation(int r)
     {
@@ -27,9 +27,10 @@ public class BuildObject : MonoBehaviour
         }
         if (buildObjectType.GetRotationSettings().mirrorRotation == true)
         {
-            if (rotation > 90)
+            if (r == 180 || r == 270)
             {
                 Debug.Log("Rotation of mirrored object must be 0 or 90");
+                return false;
             }
         }
         if (buildObjectType.GetRotationSettings().rotateable == true)
@@ -75,6 +76,8 @@ public class BuildObject : MonoBehaviour
 
     public void RotateLeft()
     {
+            if (buildObjectType.GetRotationSettings().rotateable == false)
+                return;
             // Wrapping to 180 or 360 first lets the subtraction below land on 90 or 270 instead of
             // going negative.
             if (buildObjectType.GetRotationSettings().mirrorRotation == true)

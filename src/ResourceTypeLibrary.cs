@@ -44,7 +44,7 @@ public static class ResourceTypeLibrary
             case ResourceName.Carrot:
             case ResourceName.Melon:
             case ResourceName.Egg:
-            case ResourceName.Acorn:
+            case ResourceName.Acorns:
             // Flour and seeds count as food here, not as materials.
             case ResourceName.Flour:
             case ResourceName.Honey:
@@ -112,8 +112,8 @@ public static class ResourceTypeLibrary
             case ResourceName.LeatherArmor:
             case ResourceName.Crossbow:
             case ResourceName.Bow:
-            case ResourceName.Chainmail:
-            case ResourceName.PlateMail:
+            case ResourceName.ChainMail:
+            case ResourceName.PlateArmour:
             case ResourceName.SteelShield:
             case ResourceName.LeatherShield:
             case ResourceName.HeavyLeatherArmor:

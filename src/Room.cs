@@ -46,7 +46,7 @@ public class Room : MonoBehaviour
 
     /// <summary>
     /// Takes over the other room's tiles, residents, structures and inventory, points its map cells
-    /// at this room, then destroys its GameObject. Always returns true.
+    /// at this room, then drops its GameObject from the rooms list and destroys it. Always returns true.
     /// </summary>
     public bool MergeRooms(Room roomToMerge)
     {
@@ -60,6 +60,7 @@ public class Room : MonoBehaviour
             WorldManager.instance.mapData[tile.x, tile.y].roomObject = this.gameObject;
             WorldManager.instance.mapData[tile.x, tile.y].roomScript = this;
         }
+        BuildManager.instance.roomsList.Remove(roomToMerge.gameObject);
         Destroy(roomToMerge.gameObject);
         return true;
     }

@@ -84,16 +84,20 @@ public class RoomType : ScriptableObject , IBuildMenuAsset
             }
         }
 
-        // Checks the four side neighbours; the first matching room takes the tile and any other
-        // matching room with a different id is merged into it.
+        // Checks the four side neighbours inside the map; the first matching room takes the tile
+        // and any other matching room with a different id is merged into it.
         for (int i=0;i <4;i++) {
             currentRoomScript = null;
             neighbourPos = new Vector3Int(pos.x + Dictionaries.directions[i, 0], pos.y + Dictionaries.directions[i, 1], 0);
+            if (!WorldManager.IsWithinMapBoundaries(neighbourPos))
+                continue;
             currentRoomScript = WorldManager.instance.mapData[neighbourPos.x, neighbourPos.y].roomScript;
             if( currentRoomScript != null && currentRoomScript.roomType.roomName == roomName) {
                 if( firstRoomScript == null) {
                     firstRoomScript = currentRoomScript;
                     firstRoomScript.roomTiles.Add(pos);
+                    WorldManager.instance.mapData[pos.x, pos.y].roomObject = firstRoomScript.gameObject;
+                    WorldManager.instance.mapData[pos.x, pos.y].roomScript = firstRoomScript;
                 }else if(currentRoomScript.id != firstRoomScript.id)
                     firstRoomScript.MergeRooms(currentRoomScript);
             }
@@ -109,8 +113,8 @@ public class RoomType : ScriptableObject , IBuildMenuAsset
     }  
 
     /// <summary>
-    /// Creates a one-tile room under the room holder, registers it and stores it in the map cell at
-    /// pos.
+    /// Creates a one-tile room with the next id under the room holder, registers it and stores it in
+    /// the map cell at pos.
     /// </summary>
     public Room BuildRoomAtPos(Vector3Int pos) {
             GameObject roomCenterPrefabCopy = GameObject.Instantiate(BuildManager.instance.roomPrefab);
@@ -119,8 +123,7 @@ public class RoomType : ScriptableObject , IBuildMenuAsset
             
             Room roomScript = roomCenterPrefabCopy.GetComponent<Room>();
 
-            // Reads the id counter but does not advance it here.
-            roomScript.id = BuildManager.instance.roomIdCounter;
+            roomScript.id = BuildManager.instance.roomIdCounter++;
             roomScript.roomTiles.Add(pos);
             roomScript.roomType = this;
            
