@@ -11,8 +11,8 @@ public class BuildingFactory : MonoBehaviour
         building.buildingTiles = buildingTiles;
         building.id = buildingIdCounter;
         // This uses integer division, so 12 border and 4 inner tiles give 3, and 10 and 4 give 2.
-        // No inner tiles throws DivideByZeroException.
-        building.sizeRatio = buildingTiles.borderTiles.Count / buildingTiles.innerTiles.Count;
+        // A building of border tiles alone has no inner tiles and a ratio of 0.
+        building.sizeRatio = buildingTiles.innerTiles.Count == 0 ? 0 : buildingTiles.borderTiles.Count / buildingTiles.innerTiles.Count;
         building.complete = true;
 
         // Every outline and inner tile points at the same object, so each coordinate must lie

@@ -74,11 +74,10 @@ public class Structure : MonoBehaviour
         if (r % 90 == 0)
         {
             if (r == 360) r = 0; //360 can be manually set
-            // This checks the current rotation, not r, and only logs; the new value is still
-            // applied below.
-            if (structureAsset.GetRotationSettings().mirrorRotation && rotation > 90)
+            if (structureAsset.GetRotationSettings().mirrorRotation && r > 90)
             {
                 Debug.Log("Rotation of mirrored object must be 0 or 90");
+                return false;
             }
             if (structureAsset.GetRotationSettings().rotateable)
             {

@@ -109,9 +109,12 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
             bool visualCollision = true;
             foreach (Vector3Int p in collisionMask)
             {
-                // Check if in map boundaries
+                // Check if in map boundaries; a cell outside them is not looked up any further
                 if (!WorldManager.IsWithinMapBoundaries(p))
+                {
                     visualCollision = false;
+                    break;
+                }
                 // Check if in spot is already taken
                 if (WorldManager.instance.mapData[p.x, p.y].structureScript != null)
                     visualCollision = false;
@@ -122,10 +125,8 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
                 //Check for terrain requirements
                 if (structureName == StructureName.FarmSpot && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Forest || structureName != StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Water || structureName == StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType != TerrainTypeName.Water || (structureName != StructureName.FarmSpot && structureName != StructureName.TreeSpot && NPCManager.instance.IsNPCAtPos(p)))
                     visualCollision = false;
-                // A fishing spot needs water on at least one of its four diagonal neighbours;
-                // cells directly beside it in a straight line are not looked at. These lookups go
-                // one cell past p without a bounds check, so a fishing spot on the map's outer
-                // edge reads outside mapData.
+                // A fishing spot needs water on at least one of its eight neighbours. p lies inside
+                // the map boundaries, so each neighbour is still inside mapData.
                 if (structureName == StructureName.FishingSpot)
                 {
                     bool adjacentToWater = false;
@@ -137,6 +138,9 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
                         adjacentToWater = true;
                     if (WorldManager.instance.mapData[p.x - 1, p.y + 1].terrainType == TerrainTypeName.Water)
                         adjacentToWater = true;
+                    for (int i = 0; i < 4; i++)
+                        if (WorldManager.instance.mapData[p.x + Dictionaries.directions[i, 0], p.y + Dictionaries.directions[i, 1]].terrainType == TerrainTypeName.Water)
+                            adjacentToWater = true;
                     if (!adjacentToWater)
                         visualCollision = false;
                 }
@@ -145,13 +149,11 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
             //If it's free build an instance of object
             if (visualCollision)
             {
-                // This is set before the resources are spent, so the placement sound still plays
-                // when the player can't afford anything that passed the checks.
-                somethingGotBuilt = true;
                 // Resources are charged one position at a time, so a long drag builds copies until
                 // the stock runs out and the remaining positions are skipped.
                 if (EconomyManager.instance.SpendPlayerResources(this.resourceCost, pos))
                 {
+                    somethingGotBuilt = true;
                     this.CreateInstanceOf(pos, collisionMask);
                 }
             }
@@ -175,9 +177,10 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
             if (!WorldManager.IsWithinMapBoundaries(pos))
                 //If not in boundaries skip
                 continue;
-            // Only the tile under each listed position is cleared. Any other cells of a multi-cell
-            // structure keep their references unless they are listed as well.
-            if (WorldManager.instance.mapData[pos.x, pos.y].structureObject != null)
+            // Every cell of a multi-cell structure points at the same object, so all of them are
+            // cleared with the listed one.
+            GameObject structureObject = WorldManager.instance.mapData[pos.x, pos.y].structureObject;
+            if (structureObject != null)
             {
                 // The zone is told before the object is destroyed, because afterwards
                 // structureScript is set to null and could no longer be handed over.
@@ -185,12 +188,17 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
                 {
                     WorldManager.instance.mapData[pos.x, pos.y].zoneScript.RemoveZoneStructure(WorldManager.instance.mapData[pos.x, pos.y].structureScript);
                 }
-                UnityEngine.Object.Destroy(WorldManager.instance.mapData[pos.x, pos.y].structureObject);
-                // The cell gets back the friction of its terrain, which undoes the 0 that
-                // non-walkable structures set when they were placed.
-                WorldManager.instance.mapData[pos.x, pos.y].friction = WorldManager.GetTerrainTypeFriction(WorldManager.instance.mapData[pos.x, pos.y].terrainType);
-                WorldManager.instance.mapData[pos.x, pos.y].structureObject = null;
-                WorldManager.instance.mapData[pos.x, pos.y].structureScript = null;
+                UnityEngine.Object.Destroy(structureObject);
+                for (int x = 0; x < WorldManager.instance.columns; x++)
+                    for (int y = 0; y < WorldManager.instance.rows; y++)
+                        if (WorldManager.instance.mapData[x, y].structureObject == structureObject)
+                        {
+                            // The cell gets back the friction of its terrain, which undoes the 0
+                            // that non-walkable structures set when they were placed.
+                            WorldManager.instance.mapData[x, y].friction = WorldManager.GetTerrainTypeFriction(WorldManager.instance.mapData[x, y].terrainType);
+                            WorldManager.instance.mapData[x, y].structureObject = null;
+                            WorldManager.instance.mapData[x, y].structureScript = null;
+                        }
                 somethingGotRemoved = true;
             }
         }

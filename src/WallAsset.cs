@@ -89,6 +89,16 @@ public class WallAsset : ScriptableObject, IBuildMenuAsset
                 {
                     WorldManager.instance.mapData[pos.x, pos.y].friction = WorldManager.GetTerrainTypeFriction(WorldManager.instance.mapData[pos.x, pos.y].terrainType);
                     BuildManager.instance.wallsTilemap.SetTile(pos, null);
+                    // Takes back the wall support CreateInstanceOf gave the cells around it.
+                    for (int x = -4; x < 5; x++)
+                    {
+                        for (int y = -4; y < 5; y++)
+                        {
+                            Vector3Int newPos = new Vector3Int(pos.x + x, pos.y + y, 0);
+                            if (WorldManager.IsWithinMapBoundaries(newPos))
+                                WorldManager.instance.mapData[newPos.x, newPos.y].wallSupportIndex -= 1;
+                        }
+                    }
                     somethingGotRemoved = true;
                 }
 
@@ -124,11 +134,9 @@ public class WallAsset : ScriptableObject, IBuildMenuAsset
 
             if (visualCollision)
             {
-                // This flag is set before the resources are spent, so the sound also plays when
-                // nothing could be afforded.
-                somethingGotBuilt = true;
                 if (EconomyManager.instance.SpendPlayerResources(this.resourceCost, pos))
                 {
+                    somethingGotBuilt = true;
                     CreateInstanceOf(pos);
                 }
             }

@@ -43,10 +43,11 @@ public class Play
         get { return output.ToString(); }
     }
 
-    /// <summary>The pointer over the middle of cell (x, y): the camera starts centred on (32, 32), 32 pixels a cell.</summary>
+    /// <summary>The pointer over the middle of cell (x, y) where the camera stands (it starts centred on (32, 32)), 32 pixels a cell.</summary>
     public static string Pointer(int x, int y)
     {
-        return "mouse " + (960 + 32 * (x - 32) + 16) + " " + (540 + 32 * (y - 32) + 16);
+        Vector3 camera = Camera.main.transform.position;
+        return "mouse " + Math.Round(960 + 32 * (x + 0.5f - camera.x)) + " " + Math.Round(540 + 32 * (y + 0.5f - camera.y));
     }
 
     /// <summary>Input lines of a click of the mouse button over cell (x, y).</summary>
