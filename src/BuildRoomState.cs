@@ -86,9 +86,8 @@ public class BuildRoomState : StateMachineState<PlayerManagerState, PlayerManage
             if (Input.GetMouseButtonUp(0) && Input.GetKey(KeyCode.LeftAlt) && !Input.GetKey(KeyCode.LeftControl))
             {
                 Vector3Int pos = cursorScript.GetCursorPos();
-                // Indexes mapData directly with the cursor position, so the cursor is assumed to
-                // be inside the map.
-                if (WorldManager.instance.mapData[pos.x, pos.y].zoneScript != null && WorldManager.instance.mapData[pos.x, pos.y].zoneScript.owned == false)
+                // A click outside the map picks nothing.
+                if (WorldManager.IsWithinMapBoundaries(pos) && WorldManager.instance.mapData[pos.x, pos.y].zoneScript != null && WorldManager.instance.mapData[pos.x, pos.y].zoneScript.owned == false)
                 {
                     PlayerManager.instance.zoneSelection = WorldManager.instance.mapData[pos.x, pos.y].zoneScript;
                     PlayerManager.instance.buildSelection = WorldManager.instance.mapData[pos.x, pos.y].zoneScript.zoneType;

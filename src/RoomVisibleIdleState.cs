@@ -65,7 +65,7 @@ public class RoomVisibleIdleState : StateMachineState<PlayerManagerState, Player
                 if (Input.GetMouseButtonUp(0) && Input.GetKey(KeyCode.LeftAlt))
                 {
                     Vector3Int pos = cursorScript.GetCursorPos();
-                    if (WorldManager.instance.mapData[pos.x, pos.y].zoneScript != null && WorldManager.instance.mapData[pos.x, pos.y].zoneScript.owned == false)
+                    if (WorldManager.IsWithinMapBoundaries(pos) && WorldManager.instance.mapData[pos.x, pos.y].zoneScript != null && WorldManager.instance.mapData[pos.x, pos.y].zoneScript.owned == false)
                     {
                         PlayerManager.instance.zoneSelection = WorldManager.instance.mapData[pos.x, pos.y].zoneScript;
                         PlayerManager.instance.buildSelection = WorldManager.instance.mapData[pos.x, pos.y].zoneScript.zoneType;
@@ -74,8 +74,7 @@ public class RoomVisibleIdleState : StateMachineState<PlayerManagerState, Player
                 else if (Input.GetMouseButtonUp(0))
                 {
                     Vector3Int pos = cursorScript.GetCursorPos();
-                    // Only this branch checks map bounds; a plain click outside the map does
-                    // nothing.
+                    // A click outside the map does nothing.
                     if (WorldManager.IsWithinMapBoundaries(pos))
                     {
                         if (WorldManager.instance.mapData[pos.x, pos.y].zoneScript != null)

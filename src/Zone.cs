@@ -64,8 +64,9 @@ public class Zone : MonoBehaviour
     //Adds structure to the structures library and assigns activity to household members
     public void AddZoneStructure(Structure structure)
     {
-        // Activities are added only when a structure name first appears in this zone, so a second
-        // structure of the same kind adds nothing new for the family.
+        // Each structure is one source of its activities (NPC counts them, as the tenure grant
+        // does), so a second structure of the same kind adds them again and its removal leaves
+        // the first one's.
         if (structures.ContainsKey(structure.structureAsset.structureName))
         {
             structures[structure.structureAsset.structureName].Add(structure);
@@ -73,23 +74,21 @@ public class Zone : MonoBehaviour
         else
         {
             structures.Add(structure.structureAsset.structureName, new List<Structure>() { structure });
-            // owned requires tenure.owner to be set; an owned zone with a null owner throws here.
-            if(owned) //add structure related activities to the NPCs
+        }
+        // owned requires tenure.owner to be set; an owned zone with a null owner throws here.
+        if(owned) //add structure related activities to the NPCs
+        {
+            foreach(NPC n in tenure.owner.family.familyMembers)
             {
-                foreach(NPC n in tenure.owner.family.familyMembers)
+                foreach(NPCActivityName activity in structure.structureBehavior.GetStructureActivities() )
                 {
-                    foreach(NPCActivityName activity in structure.structureBehavior.GetStructureActivities() )
-                    {
-                        n.AddActivity(activity);
-                    }
+                    n.AddActivity(activity);
                 }
             }
         }
     }
     public void RemoveZoneStructure(Structure structure)
     {
-        // The removal does not check whether other structures of the same name remain, so their
-        // shared activities are removed as well.
         if (structures.ContainsKey(structure.structureAsset.structureName))
         {
             structures[structure.structureAsset.structureName].Remove(structure);

@@ -101,10 +101,11 @@ public class ZoneAsset : ScriptableObject, IBuildMenuAsset {
             kvPair.Value.roomTiles = splitZoneSearch[0];
             kvPair.Value.RefreshRendering();
             for (int i = 1; i < splitZoneSearch.Count; i++) {
-                // Structures on a split-off piece are detached from the old zone first, because
-                // CreateZoneFromList adds them again to the new zone.
+                // Structures and mountain tiles on a split-off piece are detached from the old zone
+                // first, because CreateZoneFromList adds them again to the new zone.
                 foreach (Vector3Int tile in splitZoneSearch[i]) {
                     if (WorldManager.instance.mapData[tile.x, tile.y].structureScript != null) kvPair.Value.RemoveZoneStructure(WorldManager.instance.mapData[tile.x, tile.y].structureScript);
+                    if (WorldManager.instance.mapData[tile.x, tile.y].terrainType == TerrainTypeName.Mountain) kvPair.Value.mountainTiles.Remove(new Vector3Int(tile.x, tile.y, 0));
                 }
                 CreateZoneFromList(splitZoneSearch[i], kvPair.Value.zoneType);
             }

@@ -176,6 +176,67 @@ public class ZoneTests
     }
 
     [Fact]
+    public void ErasingSplitsAZonesMountainTilesWithTheirPieceAndAltClickOutsideTheMapPicksNothing()
+    {
+        // Three cells in a row, the right one mountain (the world is random: games start until one
+        // shows such a row).
+        Play play = null;
+        Vector3Int m = Vector3Int.zero;
+        for (int i = 0; i < 20 && m == Vector3Int.zero; i++)
+        {
+            play = new Play("Mountains");
+            for (int y = 20; y < 44 && m == Vector3Int.zero; y++)
+                for (int x = 10; x < 56 && m == Vector3Int.zero; x++)
+                    if (WorldManager.instance.mapData[x, y].terrainType == TerrainTypeName.Mountain
+                        && WorldManager.instance.mapData[x - 1, y].terrainType != TerrainTypeName.Mountain && WorldManager.instance.mapData[x - 2, y].terrainType != TerrainTypeName.Mountain)
+                        m = new Vector3Int(x, y, 0);
+        }
+        play.Run("click BuildMenuToggle", "frames 2", "click Farmland", "frames 2", Play.Pointer(m.x - 2, m.y), "frames 2",
+            "button 0 down", "frames 2", Play.Pointer(m.x, m.y), "frames 2", "button 0 up", "frames 2");
+        Assert.Equal(new[] { m }, ZoneAt(m.x, m.y).mountainTiles);
+        // A right drag erases the middle cell.
+        play.Run(Play.Pointer(m.x - 1, m.y + 1), "frames 2", "button 1 down", "frames 2", Play.Pointer(m.x - 1, m.y), "frames 2", "button 1 up", "frames 2");
+        Zone left = ZoneAt(m.x - 2, m.y), right = ZoneAt(m.x, m.y);
+        Assert.NotSame(left, right);
+        Assert.Empty(left.mountainTiles);
+        Assert.Equal(new[] { m }, right.mountainTiles);
+
+        // Alt-click left of the map, painting zones and with zones shown.
+        play.Run("axis Horizontal -1", "frames 30", "axis Horizontal 0", "key LeftAlt");
+        play.Run(Play.ClickAt(-10, m.y));
+        play.Run("key Escape", "frames 2", "key Escape up", "frames 2", "key Escape", "frames 2", "key Escape up", "frames 2", "click ZonesToggle", "frames 2");
+        Assert.Equal(PlayerManagerState.RoomVisibleIdle, PlayerManager.instance.stateMachine.currentStateName);
+        play.Run(Play.ClickAt(-10, m.y));
+        Assert.DoesNotContain("Exception:", play.Output);
+    }
+
+    [Fact]
+    public void AnOwnedZoneKeepsAStructuresActivitiesWhileOneOfItsKindStandsAndRegainsThem()
+    {
+        Play play = new Play("Lake");
+        Vector3Int c = HouseholdWithWell(play);
+        NPC owner = NPCManager.instance.NPCFamilyDatabase.Values.First().familyHead;
+        play.Grant(ZoneAt(c.x, c.y), owner);
+        // The game's own speed setting: at 0 the NPCs stand still.
+        GameManager.instance.gameSpeedMultiplier = 0;
+        play.Run("frames 2");
+        System.Func<bool> canGetWater = () => owner.availableActivities.Any(a => a.activityName == NPCActivityName.GetWater);
+        Assert.True(canGetWater());
+
+        // A second Well beside the first, then taken away.
+        Vector3Int d = new[] { new Vector3Int(c.x + 1, c.y, 0), new Vector3Int(c.x - 1, c.y, 0), new Vector3Int(c.x, c.y + 1, 0), new Vector3Int(c.x, c.y - 1, 0) }.First(p => !NPCManager.instance.IsNPCAtPos(p));
+        play.Run("click BuildMenuToggle", "frames 2", "click Well", "frames 2");
+        play.Run(Play.ClickAt(d.x, d.y));
+        play.Run(Play.ClickAt(d.x, d.y, 1));
+        Assert.True(canGetWater());
+        // The last Well goes, and a new one brings the activity back.
+        play.Run(Play.ClickAt(c.x, c.y, 1));
+        Assert.False(canGetWater());
+        play.Run(Play.ClickAt(d.x, d.y));
+        Assert.True(canGetWater());
+    }
+
+    [Fact]
     public void ClosingTheTenureWithUnsavedEditsAsksAndKeepsThemUntilDiscarded()
     {
         Play play = new Play("Lake");
