@@ -176,10 +176,11 @@ namespace StructureBehavior
         }
 
         /// <summary>
-        /// Clears the crop tile and turns the plot's cell back to sand.
+        /// Clears the crop tile, turns the plot's cell back to sand and stops the growth ticks.
         /// </summary>
         public void OnDestroy()
         {
+            GameManager.instance.onMinuteTick.RemoveListener(OnMinuteTick);
             BuildManager.instance.cropsTilemap.SetTile(pos, null);
             WorldGenerator.Terraform(TerrainTypeName.Sand, pos);
         }

@@ -62,10 +62,14 @@ namespace StructureBehavior {
 
         /// <summary>
         /// Looks up the tree asset and sets the level. An out-of-range level clears treeType and
-        /// returns early, leaving treeName changed and the old growthLvl in place.
+        /// returns early, leaving treeName changed and the old growthLvl in place; the tree then
+        /// no longer grows.
         /// </summary>
         public void SetTreeTypeAndGrowthLvl(TreeName treeName, bool randomizeMinutesGrowing, int growthLvl = 0) {
             this.treeName = treeName;
+            // The listener of an earlier call goes first, so a tree keeps at most one and one
+            // without a type keeps none.
+            GameManager.instance.onMinuteTick.RemoveListener(OnMinuteTick);
 
             BuildManager.instance.treesLibrary.TryGetValue(treeName, out treeType);
             if (treeType != null) {
@@ -75,8 +79,7 @@ namespace StructureBehavior {
                     return;
                 }
 
-                // Trees that cannot grow unsubscribe from the tick, so calling this again on a
-                // different type does not leave a stale listener.
+                // Only trees that can grow listen to the tick.
                 if (treeType.canGrow)
                     GameManager.instance.onMinuteTick.AddListener(OnMinuteTick);
                 else
@@ -115,6 +118,7 @@ namespace StructureBehavior {
         }
 
         public void OnDestroy() {
+            GameManager.instance.onMinuteTick.RemoveListener(OnMinuteTick);
         }
         #endregion
 
