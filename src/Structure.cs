@@ -115,11 +115,13 @@ public class Structure : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike RotateRight, this does not check rotateable. Raising 0 first keeps the result
-    /// non-negative: 0 becomes 90 for mirrored objects and 270 otherwise.
+    /// Like RotateRight, a non-rotateable object keeps its rotation. Raising 0 first keeps the
+    /// result non-negative: 0 becomes 90 for mirrored objects and 270 otherwise.
     /// </summary>
     public int RotateLeft()
     {
+        if (!structureAsset.GetRotationSettings().rotateable)
+            return rotation;
         if (structureAsset.GetRotationSettings().mirrorRotation) //if flipped sprite cannot just increase -90
         {
             if (rotation == 0) rotation = 180; //flips between 0 and 180
