@@ -43,6 +43,7 @@ public class DropdownZoneOwner : MonoBehaviour
 
         items = new List<DropdownItemNPC>();
         dropdownContent = new List<NPC>();
+        selectedID = 0;
 
         // Add items to list
         int itemID = 0;
@@ -75,8 +76,8 @@ public class DropdownZoneOwner : MonoBehaviour
     }
 
     /// <summary>
-    /// Matches by id rather than reference; selectedID may still point at a destroyed item from the
-    /// last rebuild, but stays within range of the new list.
+    /// Matches by id rather than reference; LoadContent resets selectedID to the first item of the
+    /// rebuilt list before it selects.
     /// </summary>
     public void SetSelection(NPC npc)
     {

@@ -42,6 +42,8 @@ public class SoundManager : MonoBehaviour
         sfxChannels = new List<AudioSource>();
         for (int i = 0; i < 4; i++)
             sfxChannels.Add(gameObject.AddComponent<AudioSource>());
+        // The tracks PlayNextMusic steps through, from Resources/Sounds/Music.
+        musicLib = Resources.LoadAll<AudioClip>("Sounds/Music");
     }
 
     void Start()

@@ -66,9 +66,9 @@ public class UIManager : MonoBehaviour
         
         // bring to front
         openedUIDialogues.Add(createdIUIDialogue);
-        // Sorting order equals stack depth, so the newest dialogue draws above the others; with
-        // three open, the top one gets order 3.
-        canvas.sortingOrder = openedUIDialogues.Count;
+        // One above the dialogue it opens over, so the newest draws above every open one even
+        // after a lower one was closed; the first gets order 1.
+        canvas.sortingOrder = openedUIDialogues.Count == 1 ? 1 : ((Component)openedUIDialogues[openedUIDialogues.Count - 2]).GetComponent<Canvas>().sortingOrder + 1;
                 
         return createdUIDialogue;
     }

@@ -66,6 +66,7 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
     private string zoneName;
     private TenureType tenureType;
     private Zone contentZone;
+    private Zone nextZone;
 
     /// <summary>
     /// True once any edit is made after the last load or seal; it gates Close and ChangeZone behind
@@ -152,7 +153,7 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
 
     /// <summary>
     /// With unsaved edits the zone is not switched here; contentZone keeps the old zone while the
-    /// warning is shown.
+    /// warning is shown, and the new one waits in nextZone until the edits are discarded.
     /// </summary>
     public void ChangeZone(Zone zone)
     {
@@ -164,6 +165,7 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
         else
         {
             unsavedErrorBecauseOfZoneChange = true;
+            nextZone = zone;
             UIManager.instance.InstnatiateUIDialogue(UIDialogueName.ZoneUnsavedError).GetComponent<UIZoneTenureUnsavedError>().Open(this);
         }
     }
@@ -190,7 +192,10 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
         if (changesAborted)
         {
             if(unsavedErrorBecauseOfZoneChange)
+            {
+                contentZone = nextZone;
                 UIScrollDialogueScript.SetState(UIScrollAnimationState.reopen);
+            }
             else
             {
                 dropdownZoneOwnerToggle.isOn = false;
@@ -253,12 +258,15 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
                     foreach(var goal in contentZone.zoneBehavior.GetZoneGoals())
                     {
                         familyMember.AddGoal(goal);
-
-                        // This check sits inside the goal loop, so MineMountain is added once per
-                        // zone goal and not at all if the zone has no goals.
-                        if(contentZone.zoneType.zoneName == ZoneName.MiningField)
-                            familyMember.AddActivity(NPCActivityName.MineMountain);
                     }
+
+                    // Once per family member, whatever the number of zone goals; CancelOwnership
+                    // takes each back once.
+                    if(contentZone.zoneType.zoneName == ZoneName.MiningField)
+                        familyMember.AddActivity(NPCActivityName.MineMountain);
+
+                    if(contentZone.zoneType.zoneName == ZoneName.RoyalForest)
+                        familyMember.AddActivity(NPCActivityName.CutTree);
                 }
 
             }
@@ -323,15 +331,14 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
             foreach (var goal in contentZone.zoneBehavior.GetZoneGoals())
             {
                 familyMember.RemoveGoal(goal);
-
-                if (contentZone.zoneType.zoneName == ZoneName.MiningField)
-                    familyMember.RemoveActivity(NPCActivityName.MineMountain);
-
-                // CutTree is removed for RoyalForest although granting never adds it here; like
-                // MineMountain it is removed once per zone goal.
-                if (contentZone.zoneType.zoneName == ZoneName.RoyalForest)
-                    familyMember.RemoveActivity(NPCActivityName.CutTree);
             }
+
+            // Once each, as granting added them.
+            if (contentZone.zoneType.zoneName == ZoneName.MiningField)
+                familyMember.RemoveActivity(NPCActivityName.MineMountain);
+
+            if (contentZone.zoneType.zoneName == ZoneName.RoyalForest)
+                familyMember.RemoveActivity(NPCActivityName.CutTree);
         }
 
         //change UI display

@@ -189,6 +189,9 @@ public class InterfaceTests
         Assert.Equal(new[] { "Mine", "DoorClose", "ScrollOpen", "CutTree" }, channels.Select(c => c.clip.name));
         Assert.Equal(effects.Select(e => "[sound] Sound Manager(Clone): " + e),
             play.Output.Substring(from).Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')));
+        // The music channel steps through the tracks and wraps round to the first.
+        SoundManager.instance.PlayNextMusic();
+        Assert.Contains("[sound] Music: Music_01", play.Output.Substring(from));
     }
 
     [Fact]

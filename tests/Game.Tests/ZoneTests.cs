@@ -176,6 +176,30 @@ public class ZoneTests
     }
 
     [Fact]
+    public void CancellingOneOfTwoGrantedForestsLeavesTheOtherItsTreeCutting()
+    {
+        Play play = new Play("Lake");
+        NPC owner = NPCManager.instance.NPCFamilyDatabase.Values.First().familyHead;
+        Zone forest = null;
+        for (int i = 0; i < 2; i++)
+        {
+            Vector3Int c = Play.FreeLand(1, 1);
+            play.Run("click BuildMenuToggle", "frames 2", "click Tree Spot", "frames 2");
+            play.Run(Play.ClickAt(c.x, c.y));
+            play.Run("click Royal Forest", "frames 2");
+            play.Run(Play.ClickAt(c.x, c.y));
+            forest = ZoneAt(c.x, c.y);
+            play.Grant(forest, owner);
+        }
+        play.Run("click ZonesToggle", "frames 2");
+        play.Run(Play.ClickAt(forest.roomTiles[0].x, forest.roomTiles[0].y));
+        play.Run("click ZoneMenuTenure", "frames 60", "click OwnerCancel", "frames 2", "click OwnershipCancelYes", "frames 2");
+        Assert.False(forest.owned);
+        foreach (NPC member in owner.family.familyMembers)
+            Assert.True(member.activitySourceCounter.ContainsKey(NPCActivityName.CutTree));
+    }
+
+    [Fact]
     public void ClosingTheTenureWithUnsavedEditsAsksAndKeepsThemUntilDiscarded()
     {
         Play play = new Play("Lake");
