@@ -117,8 +117,7 @@ public class NPCFactory
         armorHeadLib = LoadNPCAssetLibrary("Sprites/NPC/Armor/Helmet/", "H_", true);
 
 
-        // Kid bodies are loaded here, but CreateNPCAnimStruct draws kids from the young body
-        // libraries.
+        // Kid bodies, which CreateNPCAnimStruct draws for NPCs under 18.
         kidBlackBodyPosturesLib = LoadNPCAssetLibrary("Sprites/NPC/Body/Kid/Black/", "KB_", true);
         kidWhiteBodyPosturesLib = LoadNPCAssetLibrary("Sprites/NPC/Body/Kid/White/", "KW_", true);
 
@@ -378,15 +377,15 @@ public class NPCFactory
         var animCollection = new AnimationCollection();
 
         animCollection.animationClips.Add(NPCAnimStates.IdleFront.ToString(), CreateIdleAnimation((Sprite)sprites[0], mask != null ? mask[0] : null));
-        // The mask list is ordered front, left, right, back, so the right-facing clip takes
-        // mask[2] and the left-facing clip takes mask[1].
-        animCollection.animationClips.Add(NPCAnimStates.IdleRight.ToString(), CreateIdleAnimation((Sprite)sprites[3], mask != null ? mask[2] : null));
-        animCollection.animationClips.Add(NPCAnimStates.IdleLeft.ToString(),  CreateIdleAnimation((Sprite)sprites[6], mask != null ? mask[1] : null));
+        // The mask list is ordered like the sprite rows, front, right, left, back, so the
+        // right-facing clip takes mask[1] and the left-facing clip takes mask[2].
+        animCollection.animationClips.Add(NPCAnimStates.IdleRight.ToString(), CreateIdleAnimation((Sprite)sprites[3], mask != null ? mask[1] : null));
+        animCollection.animationClips.Add(NPCAnimStates.IdleLeft.ToString(),  CreateIdleAnimation((Sprite)sprites[6], mask != null ? mask[2] : null));
 
         if (includeBack)
             animCollection.animationClips.Add(NPCAnimStates.IdleBack.ToString(),  CreateIdleAnimation((Sprite)sprites[9], mask != null ? mask[3] : null));
 
-        // The walking masks sit at 4 to 7 in the same front, left, right, back order as the idle
+        // The walking masks sit at 4 to 7 in the same front, right, left, back order as the idle
         // masks at 0 to 3.
         animCollection.animationClips.Add(NPCAnimStates.WalkFront.ToString(), CreateWalkingAnimation(sprites, 0, mask != null ? mask[4] : null));
         animCollection.animationClips.Add(NPCAnimStates.WalkRight.ToString(), CreateWalkingAnimation(sprites, 3, mask != null ? mask[5] : null));
@@ -398,7 +397,7 @@ public class NPCFactory
         return animCollection;
     }
     /*
-        Mask takes {front, left, right, back,  front, left, right, back} = {8}
+        Mask takes {front, right, left, back,  front, right, left, back} = {8}
     */
     private List<Sprite[]> CreateAnimationMaskCollection(Object[] maskData)
     {
@@ -406,10 +405,10 @@ public class NPCFactory
 
         // Different Idle Poses
         maskCollection.Add(CreateIdleAnimationMask((Sprite)maskData[0]));
-        // Index 3 is the first frame of the right-facing row but lands in slot 1 of this list.
-        // That slot is what CreateAnimationCollection reads for the left-facing clip.
+        // Index 3 is the first frame of the right-facing row and lands in slot 1 of this list,
+        // which CreateAnimationCollection reads for the right-facing clip.
         maskCollection.Add(CreateIdleAnimationMask((Sprite)maskData[3]));
-        // Index 6 lands in slot 2, which CreateAnimationCollection reads for the right-facing
+        // Index 6 lands in slot 2, which CreateAnimationCollection reads for the left-facing
         // clip.
         maskCollection.Add(CreateIdleAnimationMask((Sprite)maskData[6]));
         maskCollection.Add(CreateIdleAnimationMask((Sprite)maskData[9]));
@@ -507,13 +506,11 @@ public class NPCFactory
         // First pick the right body, it is determined by age of NPC
         switch (ageGroup)
         {
-            // Kids use the young body libraries, so a kid and a young adult of the same skin share
-            // one body.
             case NPCAgeGroup.Kid:
                 if (skinColor == NPCSkinColor.White)
-                    animStruct.body = youngWhiteBodyPosturesLib["Standard"];
+                    animStruct.body = kidWhiteBodyPosturesLib["Standard"];
                 else if (skinColor == NPCSkinColor.Black)
-                    animStruct.body = youngBlackBodyPosturesLib["Standard"];
+                    animStruct.body = kidBlackBodyPosturesLib["Standard"];
 
                 break;
             case NPCAgeGroup.Young:
@@ -778,7 +775,8 @@ public class NPCFactory
         var nextBestTemperament = maxOfTwo - Mathf.Abs((int)mom.personalityType - (int)dad.personalityType) / 2.0f;
         var positiveNegative = Random.Range(0, 2);
 
-        npc.personalityType = (NPCPersonalityType)(nextBestTemperament + Random.Range(0,2));
+        // Kept within the enum: parents both of the last type and a roll of one would pass it.
+        npc.personalityType = (NPCPersonalityType)Mathf.Min((int)(nextBestTemperament + Random.Range(0,2)), Enum.GetValues(typeof(NPCPersonalityType)).Length - 1);
 
         // The merged parent profession list and the profession count are computed here, but no
         // profession is assigned to the child in this method.
@@ -1099,15 +1097,16 @@ public class NPCFactory
         if (siblingCounter == 0 && treeLevel != 0)
         {
             // Needs a partner so that it can have children
-            var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : false ;
+            var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : true ;
             // The first child always gets a partner while levels remain, so newNPCs[0] below is
-            // that partner. At levels 2 and below, a 1-in-4 roll makes the partner dead.
+            // that partner. At levels 2 and below, a 1-in-4 roll makes the partner dead; above
+            // them, like the founder of such a lineage, partners and children are dead.
             newNPCs.Add(GeneratePartner(npc, !forceDead));
         }
         else if (npc.age >= 18 && Random.Range(0, 2) == 0)
         {
             // If not forced, old NPC still has a chance of having a partner
-            var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : false;
+            var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : true;
             newNPCs.Add(GeneratePartner(npc, !forceDead));
         }
 
@@ -1148,7 +1147,7 @@ public class NPCFactory
 
             for (var i = 0; i < siblingGroups; i++)
             {
-                var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : false;
+                var forceDead = treeLevel <= 2 ? Random.Range(0, 4) == 0 : true;
                 // The first child is created with a minimum age of 20 whenever levels remain, so
                 // it is old enough to continue the line.
                 siblings.Add(GenerateChild(mom, dad, !forceDead, i == 0 && treeLevel > 0));

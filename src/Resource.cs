@@ -20,6 +20,7 @@ public class Resource
         type = res.type;
         icon = res.icon;
         weightPerUnit = res.weightPerUnit;
+        viableInventoryTypes = res.viableInventoryTypes;
         this.amount = amount;
         reserved = 0;
     }

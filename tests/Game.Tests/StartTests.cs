@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,6 +47,26 @@ public class StartTests
         Assert.Contains("text Amount: 100", look);
         Assert.DoesNotContain("Error:", play.Output);
         Assert.DoesNotContain("Exception:", play.Output);
+    }
+
+    [Fact]
+    public void MostGeneratedNPCsLiveAndChildrenTakeTheirParentsStats()
+    {
+        new Play();
+        List<NPC> npcs = NPCManager.instance.NPCDatabase.Values.ToList();
+        // Partners and children are dead on a roll of one in four.
+        Assert.True(npcs.Count(n => n.alive) > npcs.Count(n => !n.alive));
+        // A son takes strength and intelligence from his father and charisma from his mother, a
+        // daughter the other way round, scaled by age over 60.
+        foreach (NPC child in npcs.Where(n => n.mom != null))
+        {
+            float share = child.age / 60.0f;
+            NPC same = child.gender == NPCGender.Male ? child.dad : child.mom;
+            NPC other = child.gender == NPCGender.Male ? child.mom : child.dad;
+            Assert.Equal((int)(same.STR * share), child.STR);
+            Assert.Equal((int)(other.CHAR * share), child.CHAR);
+            Assert.Equal((int)(same.INT * share), child.INT);
+        }
     }
 
     [Fact]
