@@ -76,6 +76,9 @@ public class ACMineMountain : NPCActivity
                     // The mountain wall tile is removed so the map shows the new clay ground.
                     BuildManager.instance.wallsTilemap.SetTile(targetPos, null);
                     WorldGenerator.Terraform(TerrainTypeName.Clay, targetPos);
+                    // No longer mountain, the tile leaves the mining fields' lists it was picked from.
+                    foreach (var zone in NPCScript.family.ownedZones)
+                        zone.mountainTiles.Remove(targetPos);
 
                     // Listeners learn that terrain changed, since this tile is now clay.
                     EventManager.TriggerEvent(EventName.WorldHasChanged);

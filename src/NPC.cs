@@ -616,7 +616,12 @@ public class NPC : MonoBehaviour
     {
         // A zero target position counts as no context available: the activity is suspended for a
         // while and the whole plan is dropped.
+        // The target of a failed earlier try stays reserved while the next one is picked, so the
+        // retry goes elsewhere; then it is freed for the others.
+        Vector3Int earlierTarget = currentActivityContextPoints.targetObjectPosition;
         currentActivityContextPoints = activity.CalculateContext(currentPositionInGrid);
+        if (earlierTarget != Vector3Int.zero)
+            WorldManager.instance.mapData[earlierTarget.x, earlierTarget.y].reserved = false;
         if (currentActivityContextPoints.targetObjectPosition == Vector3Int.zero || currentActivityContextPoints.targetNPCPosition == Vector3Int.zero)
         {
             StartCoroutine(activity.SuspendAcivity(NPC_GLOBALS.SUSPEND_UNAVAILABLE_ACTIVITY_TIME));

@@ -143,6 +143,34 @@ public class VillagerTests
     }
 
     [Fact]
+    public void GrantedMiningFieldIsMinedToClayAndMinedTilesLeaveIt()
+    {
+        // Two mountain cells with walkable land left of them (the world is random: games start
+        // until one shows such a row).
+        Play play = null;
+        Vector3Int m = Vector3Int.zero;
+        System.Func<int, int, bool> mountain = (x, y) => WorldManager.instance.mapData[x, y].terrainType == TerrainTypeName.Mountain;
+        for (int i = 0; i < 20 && m == Vector3Int.zero; i++)
+        {
+            play = new Play("Mountains");
+            for (int y = 20; y < 44 && m == Vector3Int.zero; y++)
+                for (int x = 10; x < 54 && m == Vector3Int.zero; x++)
+                    if (mountain(x, y) && mountain(x + 1, y) && WorldManager.instance.mapData[x - 1, y].friction > 0 && !NPCManager.instance.IsNPCAtPos(new Vector3Int(x - 1, y, 0)))
+                        m = new Vector3Int(x, y, 0);
+        }
+        Zone field = PaintZone(play, "Mining Field", m - new Vector3Int(1, 0, 0), 3, 1);
+        Assert.Equal(2, field.mountainTiles.Count);
+        play.Grant(field, FamilyHead());
+        int stone = Stock(ResourceName.RawStone);
+
+        Assert.True(RunUntil(play, 6000, () => !mountain(m.x, m.y) && !mountain(m.x + 1, m.y)));
+        Assert.True(Stock(ResourceName.RawStone) > stone);
+        // Mined tiles are not picked again: none is left in the field.
+        Assert.Empty(field.mountainTiles);
+        Assert.DoesNotContain("Exception:", play.Output);
+    }
+
+    [Fact]
     public void WheatIsPlantedGrowsAndIsHarvestedAppleTreeIsPlantedGrowsAndCut()
     {
         Play play = new Play();
