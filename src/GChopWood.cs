@@ -34,7 +34,7 @@ public class GChopWood : NPCGoal
         if (amount > 100)
             this.priority = -1;
         else
-            this.priority = (int)((1 - amount / 100) * 10) - this.executionCounter;
+            this.priority = (int)((1 - amount / 100f) * 10) - this.executionCounter;
 
         return this.priority;
     }

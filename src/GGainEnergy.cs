@@ -29,8 +29,8 @@ public class GGainEnergy : NPCGoal
     /// </summary>
     public override int CalculatePriority(bool isCurrent)
     {
-        // Energy above 0.2 turns the goal off. Between 10 and 20 o'clock it is also off unless
-        // energy is exactly 0.
+        // Energy above 0.2 turns the goal off. Below it the goal is on only after 22 and before 8
+        // o'clock.
         if (this.NPCScript.stats[NPCStatName.Energy] > 0.2)
             this.priority = -1;
         else if (this.NPCScript.stats[NPCStatName.Energy] != 0 && GameManager.instance.hours > 10 && GameManager.instance.hours < 20)
@@ -38,6 +38,8 @@ public class GGainEnergy : NPCGoal
         else if (this.NPCScript.stats[NPCStatName.Energy] < 0.2)
             if (GameManager.instance.hours > 22 || GameManager.instance.hours < 8)
                 this.priority = 20;
+            else
+                this.priority = -1;
 
         if (isCurrent)
             this.priority += 50;

@@ -29,7 +29,7 @@ public class GProduceSteelIngot : NPCGoal
         if (amount > 50)
             this.priority = -1;
         else
-            this.priority = (int)((1 - amount / 50) * 10) - this.executionCounter;
+            this.priority = (int)((1 - amount / 50f) * 10) - this.executionCounter;
 
         return this.priority;
     }

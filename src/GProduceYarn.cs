@@ -30,7 +30,7 @@ public class GProduceYarn : NPCGoal
         if (amount > 30)
             this.priority = -1;
         else
-            this.priority = (int)((1 - amount / 30) * 10) - this.executionCounter;
+            this.priority = (int)((1 - amount / 30f) * 10) - this.executionCounter;
 
         return this.priority;
     }

@@ -134,7 +134,7 @@ public class VillagerTests
         Assert.Contains(owner.availableActivities, a => a.activityName == NPCActivityName.MakeStoneBlock);
 
         EconomyManager.instance.GainPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.RawStone, 3) }, owner.transform.position);
-        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.StoneBlock, 60) }, owner.transform.position);
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.StoneBlock, 75) }, owner.transform.position);
         int blocks = Stock(ResourceName.StoneBlock);
 
         Assert.True(RunUntil(play, 8000, () => Stock(ResourceName.StoneTile) > 0 && Stock(ResourceName.RawStone) < 3));
@@ -196,6 +196,8 @@ public class VillagerTests
         play.Grant(forest, owner);
 
         Structure doorStructure = WorldManager.instance.mapData[door.x, door.y].structureScript;
+        // With no planks in stock making them is the family's most pressing work.
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.WoodPlank, Stock(ResourceName.WoodPlank)) }, owner.transform.position);
         int planks = Stock(ResourceName.WoodPlank);
         int openFrames = 0, closedAfter = 0;
         // Frame by frame the door is open exactly while an NPC stands in it.
@@ -219,6 +221,10 @@ public class VillagerTests
     {
         Play play = new Play();
         NPC npc = FamilyHead();
+        Vector3Int at = FreeLandNear(npc, 3, 3);
+        Zone forest = PaintZone(play, "Royal Forest", at, 3, 3);
+        Place(play, "Log", at + new Vector3Int(1, 1, 0));
+        play.Grant(forest, npc);
         NPCGoal hunger = npc.availableGoals.First(g => g.goalName == NPCGoalName.RemoveHunger);
         NPCGoal boredom = npc.availableGoals.First(g => g.goalName == NPCGoalName.LoseBoredom);
 
@@ -228,12 +234,24 @@ public class VillagerTests
         Assert.True(hunger.CalculatePriority(false) > boredom.CalculatePriority(false));
         Assert.Equal(hunger.CalculatePriority(false) + 20, hunger.CalculatePriority(true));
 
+        // Work falls as its stock fills: half the plank cap in stock takes 5 off its priority.
+        NPCGoal planks = npc.availableGoals.First(g => g.goalName == NPCGoalName.ProduceWoodPlanks);
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.WoodPlank, Stock(ResourceName.WoodPlank) - 50) }, npc.transform.position);
+        int half = planks.CalculatePriority(false);
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.WoodPlank, 50) }, npc.transform.position);
+        Assert.Equal(planks.CalculatePriority(false) - 5, half);
+        Assert.True(hunger.CalculatePriority(false) > planks.priority);
+
         GameManager.instance.hours = 15;
         npc.stats[NPCStatName.Energy] = 0.1f;
         NPCGoal energy = npc.availableGoals.First(g => g.goalName == NPCGoalName.GainEnergy);
         Assert.Equal(-1, energy.CalculatePriority(false));
         GameManager.instance.hours = 23;
         Assert.Equal(20, energy.CalculatePriority(false));
+        // In the morning a tired NPC's sleep goal is off, and stays off however often it is asked.
+        GameManager.instance.hours = 9;
+        Assert.Equal(49, energy.CalculatePriority(true));
+        Assert.Equal(49, energy.CalculatePriority(true));
 
     }
 
