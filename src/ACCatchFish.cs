@@ -65,10 +65,10 @@ public class ACCatchFish : NPCActivity
             if (timePassed >= timeToDo)
             {
                 int amount = 0;
-                // A catch needs a roll of 0 to 9 above a roll of 0 to level-1, so at level 0 or 1
-                // skill is 0 and the catch chance is 90 percent; higher levels lower it.
+                // A catch needs a roll of 0 to 9 plus a roll of 0 to level-1 above 0, so at level 0
+                // or 1 skill is 0 and the catch chance is 90 percent; higher levels raise it.
                 int skill = UnityEngine.Random.Range(0, NPCScript.professions[NPCProfessionName.Fishing].lvl);
-                if (UnityEngine.Random.Range(0, 10) > skill)
+                if (UnityEngine.Random.Range(0, 10) + skill > 0)
                     amount = 1;
 
                 if (amount != 0)

@@ -54,7 +54,7 @@ public class ACEat : NPCActivity
                 yield return null;
         }
 
-        // This activity leaves its progress bar running after it finishes.
+        NPCScript.progressBar.End();
         interruptExecution = false;
     }
 }

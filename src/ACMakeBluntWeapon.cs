@@ -73,8 +73,9 @@ public class ACMakeBluntWeapon : NPCActivity
                         new ResourceAmountPair(ResourceName.WoodPlank, 1)
                     };
 
-                    // Only the plank is spent here. The cooled steel ingot state is left as it is.
+                    // The plank is spent and the cooled steel ingot used up.
                     EconomyManager.instance.SpendPlayerResources(amount, NPCScript.transform.position, 1);
+                    NPCScript.NPCStates["hasCooledSteelIngot"] = false;
 
                     NPCScript.NPCStates["hasBluntWeapon"] = true;
                     executedSuccessfuly = true;

@@ -58,16 +58,17 @@ public class ACMakeWoodPlanks : NPCActivity
             startTimeInSub += GameManager.instance.GetGameTimeSecondsDelta();
 
             // Wood is spent and planks are given only when time is up, so an interruption costs
-            // nothing.
+            // nothing; with no wood in stock no planks are given.
             if (startTimeInSub >= progressToCompleteSub)
             {
                 List<ResourceAmountPair> takeResources = new List<ResourceAmountPair>();
                 takeResources.Add(new ResourceAmountPair(ResourceName.Wood, 1));
-                EconomyManager.instance.SpendPlayerResources(takeResources, NPCScript.transform.position);
+                bool woodSpent = EconomyManager.instance.SpendPlayerResources(takeResources, NPCScript.transform.position);
 
                 List<ResourceAmountPair> giveResources = new List<ResourceAmountPair>();
                 giveResources.Add(new ResourceAmountPair(ResourceName.WoodPlank, 3));
-                EconomyManager.instance.GainPlayerResources(giveResources, NPCScript.transform.position, 2);
+                if (woodSpent)
+                    EconomyManager.instance.GainPlayerResources(giveResources, NPCScript.transform.position, 2);
 
                 executedSuccessfuly = true;
                 break;

@@ -62,20 +62,20 @@ public class ACPlantTree : NPCActivity
 
             if (startTimeInSub >= progressToCompleteSub)
             {
-                // A failed lookup or cast is logged with the position, and the run still counts as
-                // a success.
+                // A failed lookup or cast (the spot was removed) is logged with the position, and
+                // the run does not count as a success.
                 try
                 {
                     StructureBehavior.TreeBehavior sBehavior = WorldManager.instance.mapData[targetPos.x, targetPos.y].structureScript.structureBehavior as StructureBehavior.TreeBehavior;
                     sBehavior.SetTreeTypeAndGrowthLvl(TreeName.AppleTree, false, 0);
+                    executedSuccessfuly = true;
                 }
                 catch (System.Exception)
                 {
-                    Debug.Log(targetPos + " " + WorldManager.instance.mapData[targetPos.x, targetPos.y].structureScript.structureBehavior);
+                    Debug.Log(targetPos + " " + WorldManager.instance.mapData[targetPos.x, targetPos.y].structureScript);
                 }
                 
 
-                executedSuccessfuly = true;
                 break;
             }
             yield return null;

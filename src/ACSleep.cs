@@ -90,9 +90,9 @@ public class ACSleep : NPCActivity
         if(isInBed)
             NPCScript.transform.position = (WorldManager.instance.mapData[targetPos.x, targetPos.y].structureScript.structureBehavior as StructureBehavior.BedBehavior).GetSleepingPivot();
 
-        // A full bar from 0 to 1 takes 36000 subjective seconds whatever the bed, so a shorter bed
-        // time ends the run before energy reaches 1.
-        float perSecondRestore = 1/36000f;
+        // A full bar from 0 to 1 takes 36000 subjective seconds times restoreValue, so every run
+        // ends with energy at 1, sooner in a better bed.
+        float perSecondRestore = 1/(36000f * restoreValue);
 
         NPCScript.progressBar.Begin(progressToCompleteSec);
 
@@ -114,6 +114,7 @@ public class ACSleep : NPCActivity
         // Runs on interruption too, so the NPC always leaves the pivot.
         if (isInBed)
             NPCScript.transform.position = originalPosition;
+        NPCScript.progressBar.End();
 
         // Clamped because the per-frame additions can go past 1.
         if (NPCScript.stats[NPCStatName.Energy] > 1)

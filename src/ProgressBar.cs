@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Bar over an NPC that fills from empty to full over the duration of the work, in game seconds.
-/// It hides itself when End is called or once it is full (ACSleep never calls End).
+/// It hides itself when End is called or once it is full.
 /// </summary>
 public class ProgressBar : MonoBehaviour
 {

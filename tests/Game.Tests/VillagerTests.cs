@@ -101,7 +101,8 @@ public class VillagerTests
         Assert.True(RunUntil(play, 300, () => eater.GetCurrentActivityName() == NPCActivityName.Eat));
         Assert.Equal(NPCGoalName.RemoveHunger, eater.GetCurrentGoalName());
         Assert.True(eater.progressBar.gameObject.activeSelf);
-        Assert.True(RunUntil(play, 300, () => eater.stats[NPCStatName.Hunger] < 0.1f));
+        Assert.True(RunUntil(play, 300, () => eater.stats[NPCStatName.Hunger] < 0.1f, 1));
+        Assert.False(eater.progressBar.gameObject.activeSelf);
         Assert.True(Stock(ResourceName.Meal) < meals);
 
         Assert.True(RunUntil(play, 2400, () => sleeper.GetCurrentActivityName() == NPCActivityName.Sleep));
@@ -112,6 +113,9 @@ public class VillagerTests
         Assert.Equal(pivot.x, sleeper.transform.position.x, 3);
         Assert.Equal(pivot.y, sleeper.transform.position.y, 3);
         Assert.True(sleeper.stats[NPCStatName.Energy] > energy);
+        // Sleep in the bed ends with energy full.
+        Assert.True(RunUntil(play, 5000, () => sleeper.GetCurrentActivityName() != NPCActivityName.Sleep));
+        Assert.True(sleeper.stats[NPCStatName.Energy] > 0.99f);
 
         // The others wander: they walked to other cells, always on walkable ground.
         List<NPC> others = start.Keys.Where(n => n.family != sleeper.family).ToList();
@@ -139,6 +143,86 @@ public class VillagerTests
 
         Assert.True(RunUntil(play, 8000, () => Stock(ResourceName.StoneTile) > 0 && Stock(ResourceName.RawStone) < 3));
         Assert.True(Stock(ResourceName.StoneBlock) + Stock(ResourceName.StoneTile) / 4 > blocks);
+        Assert.DoesNotContain("Exception:", play.Output);
+    }
+
+    [Fact]
+    public void MasterFishersCatchNearlyEveryTime()
+    {
+        Play play = new Play();
+        NPC owner = FamilyHead();
+        // The land cell closest to the owner with water on a diagonal, as a fishing spot needs.
+        Vector3Int shore = Enumerable.Range(17, 30).SelectMany(y => Enumerable.Range(4, 56).Select(x => new Vector3Int(x, y, 0)))
+            .Where(p => WorldManager.instance.mapData[p.x, p.y].terrainType != TerrainTypeName.Water && WorldManager.instance.mapData[p.x, p.y].friction > 0
+                && WorldManager.instance.mapData[p.x, p.y].structureScript == null && WorldManager.instance.mapData[p.x, p.y].zoneScript == null && !NPCManager.instance.IsNPCAtPos(p)
+                && new[] { 1, -1 }.Any(i => new[] { 1, -1 }.Any(j => WorldManager.instance.mapData[p.x + i, p.y + j].terrainType == TerrainTypeName.Water)))
+            .OrderBy(p => Vector3Int.Distance(p, owner.currentPositionInGrid)).First();
+        Zone pool = PaintZone(play, "Fishing Pool", shore, 1, 1);
+        Place(play, "Fishing Spot", shore);
+        play.Grant(pool, owner);
+        // Level 50 fishers take ten game minutes a try and should almost never miss: five tries,
+        // counted as they end, bring at least four fish.
+        foreach (NPC member in owner.family.familyMembers)
+            member.professions[NPCProfessionName.Fishing].lvl = 50;
+        Assert.True(RunUntil(play, 8000, () => owner.family.familyMembers.Any(m => m.GetCurrentActivityName() == NPCActivityName.CatchFish)));
+        int fish = Stock(ResourceName.Fish), tries = 0;
+        HashSet<NPC> fishing = new HashSet<NPC>();
+        Assert.True(RunUntil(play, 3000, () =>
+        {
+            foreach (NPC m in owner.family.familyMembers)
+                if (m.GetCurrentActivityName() == NPCActivityName.CatchFish)
+                    fishing.Add(m);
+                else if (fishing.Remove(m))
+                    tries++;
+            return tries == 5;
+        }, 1));
+        Assert.True(Stock(ResourceName.Fish) >= fish + 4);
+        Assert.DoesNotContain("Exception:", play.Output);
+    }
+
+    /// <summary>Paints a Blacksmithery with the structures in a row and grants it to the owner.</summary>
+    private static Vector3Int Smithy(Play play, NPC owner, params string[] structures)
+    {
+        Vector3Int at = FreeLandNear(owner, structures.Length + 2, 3);
+        Zone smithy = PaintZone(play, "Blacksmithery", at, structures.Length + 2, 3);
+        for (int i = 0; i < structures.Length; i++)
+            Place(play, structures[i], at + new Vector3Int(i + 1, 1, 0));
+        play.Grant(smithy, owner);
+        return at;
+    }
+
+    [Fact]
+    public void BlacksmitheryFillsTheEmptyBarrelAndOneCooledIngotMakesOneBluntWeapon()
+    {
+        Play play = new Play();
+        NPC owner = FamilyHead();
+        Vector3Int at = Smithy(play, owner, "Barrel", "Work Table", "Whetstone");
+        Assert.Contains(owner.availableActivities, a => a.activityName == NPCActivityName.MakeSteelPlate);
+        var barrel = WorldManager.instance.mapData[at.x + 1, at.y + 1].structureScript.structureBehavior as StructureBehavior.BarrelBehavior;
+
+        // The owner carries water and a cooled ingot: the barrel gets the water, the ingot goes into
+        // the blunt weapon. With no plates no one else makes plate mail at the work table.
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.SteelPlate, Stock(ResourceName.SteelPlate)) }, owner.transform.position);
+        owner.NPCStates["hasWater"] = true;
+        owner.NPCStates["hasCooledSteelIngot"] = true;
+        bool blunt = false;
+        Assert.True(RunUntil(play, 3000, () => (blunt |= owner.NPCStates["hasBluntWeapon"]) && barrel.HasWater()));
+        Assert.False(owner.NPCStates["hasCooledSteelIngot"]);
+        Assert.DoesNotContain("Exception:", play.Output);
+    }
+
+    [Fact]
+    public void OvenHeatsTheSteelRodThatAPlateNeeds()
+    {
+        Play play = new Play();
+        NPC owner = FamilyHead();
+        Smithy(play, owner, "Barrel", "Oven", "Anvil");
+        // No plates or ingots left, one steel rod: the family's one plan heats the rod.
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.SteelPlate, Stock(ResourceName.SteelPlate)), new ResourceAmountPair(ResourceName.SteelIngot, Stock(ResourceName.SteelIngot)) }, owner.transform.position);
+        EconomyManager.instance.GainPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.SteelRod, 1) }, owner.transform.position);
+
+        Assert.True(RunUntil(play, 3000, () => owner.family.familyMembers.Any(m => m.NPCStates["hasHeatedSteelRod"])));
+        Assert.Equal(0, Stock(ResourceName.SteelRod));
         Assert.DoesNotContain("Exception:", play.Output);
     }
 
@@ -213,6 +297,11 @@ public class VillagerTests
         }, 2));
         Assert.Contains("DoorOpen", play.Output);
         Assert.Contains("DoorClose", play.Output);
+
+        // With no wood left plank making gives nothing.
+        EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.Wood, Stock(ResourceName.Wood)), new ResourceAmountPair(ResourceName.WoodPlank, Stock(ResourceName.WoodPlank)) }, owner.transform.position);
+        play.Run("frames 1200");
+        Assert.Equal(0, Stock(ResourceName.WoodPlank));
         Assert.DoesNotContain("Exception:", play.Output);
     }
 
