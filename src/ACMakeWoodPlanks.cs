@@ -58,7 +58,7 @@ public class ACMakeWoodPlanks : NPCActivity
             startTimeInSub += GameManager.instance.GetGameTimeSecondsDelta();
 
             // Wood is spent and planks are given only when time is up, so an interruption costs
-            // nothing; with no wood in stock no planks are given.
+            // nothing; with no wood in stock no planks are given and the run fails.
             if (startTimeInSub >= progressToCompleteSub)
             {
                 List<ResourceAmountPair> takeResources = new List<ResourceAmountPair>();
@@ -70,7 +70,7 @@ public class ACMakeWoodPlanks : NPCActivity
                 if (woodSpent)
                     EconomyManager.instance.GainPlayerResources(giveResources, NPCScript.transform.position, 2);
 
-                executedSuccessfuly = true;
+                executedSuccessfuly = woodSpent;
                 break;
             }
             yield return null;

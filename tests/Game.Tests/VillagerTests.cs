@@ -326,10 +326,13 @@ public class VillagerTests
         Assert.Contains("DoorOpen", play.Output);
         Assert.Contains("DoorClose", play.Output);
 
-        // With no wood left plank making gives nothing.
+        // With no wood left plank making gives nothing, and the log of the failed try is free
+        // again once wood comes back.
         EconomyManager.instance.SpendPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.Wood, Stock(ResourceName.Wood)), new ResourceAmountPair(ResourceName.WoodPlank, Stock(ResourceName.WoodPlank)) }, owner.transform.position);
         play.Run("frames 1200");
         Assert.Equal(0, Stock(ResourceName.WoodPlank));
+        EconomyManager.instance.GainPlayerResources(new List<ResourceAmountPair> { new ResourceAmountPair(ResourceName.Wood, 3) }, owner.transform.position);
+        Assert.True(RunUntil(play, 3000, () => Stock(ResourceName.WoodPlank) > 0));
         Assert.DoesNotContain("Exception:", play.Output);
     }
 
