@@ -20,7 +20,7 @@ public class ACPlantCrop : NPCActivity
     /// </summary>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
-        List<Vector3Int> possibleLogTiles = new List<Vector3Int>();
+        List<Vector3Int> possibleFarmSpotTiles = new List<Vector3Int>();
 
         foreach (var zone in NPCScript.family.ownedZones)
         {
@@ -33,16 +33,16 @@ public class ACPlantCrop : NPCActivity
                         // The cast assumes every farm spot carries a PlantBehavior.
                         StructureBehavior.PlantBehavior sBehavior = s.structureBehavior as StructureBehavior.PlantBehavior;
                         if (sBehavior.CanBePlanted())
-                            possibleLogTiles.Add(s.positionInGrid);
+                            possibleFarmSpotTiles.Add(s.positionInGrid);
                     }
                 }
             }
         }
-        if (possibleLogTiles.Count == 0)
+        if (possibleFarmSpotTiles.Count == 0)
         {
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
         }
-        return GetClosestPositionFromList(start, possibleLogTiles);
+        return GetClosestPositionFromList(start, possibleFarmSpotTiles);
     }
 
     public override IEnumerator ExecuteActivity(Vector3Int targetPos)

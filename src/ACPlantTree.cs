@@ -20,7 +20,7 @@ public class ACPlantTree : NPCActivity
     /// </summary>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
-        List<Vector3Int> possibleLogTiles = new List<Vector3Int>();
+        List<Vector3Int> possibleTreeSpotTiles = new List<Vector3Int>();
 
         foreach (var zone in NPCScript.family.ownedZones)
         {
@@ -32,16 +32,16 @@ public class ACPlantTree : NPCActivity
                     {
                         StructureBehavior.TreeBehavior sBehavior = s.structureBehavior as StructureBehavior.TreeBehavior;
                         if(sBehavior.CanBePlanted())
-                            possibleLogTiles.Add(s.positionInGrid);
+                            possibleTreeSpotTiles.Add(s.positionInGrid);
                     }
                 }
             }
         }
-        if (possibleLogTiles.Count == 0)
+        if (possibleTreeSpotTiles.Count == 0)
         {
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
         }
-        return GetClosestPositionFromList(start, possibleLogTiles);
+        return GetClosestPositionFromList(start, possibleTreeSpotTiles);
     }
 
     public override IEnumerator ExecuteActivity(Vector3Int targetPos)
