@@ -62,9 +62,9 @@ public class ACMakeSteelPlate : NPCActivity
             {
                 // The state is cleared and the plate granted only on completion.
                 NPCScript.NPCStates["hasSmithedSteelPlate"] = false;
-                List<ResourceAmountPair> ingots = new List<ResourceAmountPair>();
-                ingots.Add(new ResourceAmountPair(ResourceName.SteelPlate, 1));
-                EconomyManager.instance.GainPlayerResources(ingots, NPCScript.transform.position, 1);
+                List<ResourceAmountPair> plates = new List<ResourceAmountPair>();
+                plates.Add(new ResourceAmountPair(ResourceName.SteelPlate, 1));
+                EconomyManager.instance.GainPlayerResources(plates, NPCScript.transform.position, 1);
                 executedSuccessfuly = true;
             }
             else 

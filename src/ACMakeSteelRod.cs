@@ -60,9 +60,9 @@ public class ACMakeSteelRod : NPCActivity
                 // One bloom yields two rods, granted in a single call together with clearing the
                 // bloom.
                 NPCScript.NPCStates["hasIronBloom"] = false;
-                List<ResourceAmountPair> ingots = new List<ResourceAmountPair>();
-                ingots.Add(new ResourceAmountPair(ResourceName.SteelRod, 2));
-                EconomyManager.instance.GainPlayerResources(ingots, NPCScript.transform.position, 1);
+                List<ResourceAmountPair> rods = new List<ResourceAmountPair>();
+                rods.Add(new ResourceAmountPair(ResourceName.SteelRod, 2));
+                EconomyManager.instance.GainPlayerResources(rods, NPCScript.transform.position, 1);
                 executedSuccessfuly = true;
             }
             else

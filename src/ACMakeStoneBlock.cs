@@ -61,9 +61,9 @@ public class ACMakeStoneBlock : NPCActivity
             {
                 // The spend comes before the gain. Both happen only on completion, so an interrupt
                 // costs no stone.
-                List<ResourceAmountPair> ingots = new List<ResourceAmountPair>();
-                ingots.Add(new ResourceAmountPair(ResourceName.RawStone, 1));
-                EconomyManager.instance.SpendPlayerResources(ingots, NPCScript.transform.position, 1);
+                List<ResourceAmountPair> stones = new List<ResourceAmountPair>();
+                stones.Add(new ResourceAmountPair(ResourceName.RawStone, 1));
+                EconomyManager.instance.SpendPlayerResources(stones, NPCScript.transform.position, 1);
 
                 List<ResourceAmountPair> blocks = new List<ResourceAmountPair>();
                 blocks.Add(new ResourceAmountPair(ResourceName.StoneBlock, 2));
