@@ -43,7 +43,7 @@ public class ACMakeGrain : NPCActivity
     /// <returns></returns>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
-        List<Vector3Int> farmZones = new List<Vector3Int>();
+        List<Vector3Int> flailingSpots = new List<Vector3Int>();
 
         foreach (Zone z in NPCScript.family.ownedZones)
         {
@@ -53,7 +53,7 @@ public class ACMakeGrain : NPCActivity
                 {
                     foreach (Structure s in z.structures[StructureName.FlailingSpot])
                     {
-                        farmZones.Add(s.positionInGrid);
+                        flailingSpots.Add(s.positionInGrid);
                     }
                 }
 
@@ -62,12 +62,12 @@ public class ACMakeGrain : NPCActivity
 
         // With no flailing spot, a context of two zero vectors is returned, and nothing here marks
         // that as failure.
-        if (farmZones.Count == 0)
+        if (flailingSpots.Count == 0)
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
 
         // Picks the nearest flailing spot to start from all farm zones the family owns. Zones with
         // no flailing spot add nothing.
-        return GetClosestPositionFromList(start, farmZones);
+        return GetClosestPositionFromList(start, flailingSpots);
     }
 
 

@@ -39,7 +39,7 @@ public class ACMakeHeatedSteelRod : NPCActivity
     /// <returns></returns>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
-        List<Vector3Int> blacksmitheryZone = new List<Vector3Int>();
+        List<Vector3Int> ovens = new List<Vector3Int>();
 
         foreach (Zone z in NPCScript.family.ownedZones)
         {
@@ -49,19 +49,19 @@ public class ACMakeHeatedSteelRod : NPCActivity
                 {
                     foreach (Structure s in z.structures[StructureName.Oven])
                     {
-                        blacksmitheryZone.Add(s.positionInGrid);
+                        ovens.Add(s.positionInGrid);
                     }
                 }
 
             }
         }
 
-        if (blacksmitheryZone.Count == 0)
+        if (ovens.Count == 0)
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
 
         // Nearest oven among blacksmithery zones the family owns. A zero context is returned if
         // there are none.
-        return GetClosestPositionFromList(start, blacksmitheryZone);
+        return GetClosestPositionFromList(start, ovens);
     }
 
 

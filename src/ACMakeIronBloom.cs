@@ -41,7 +41,7 @@ public class ACMakeIronBloom : NPCActivity
     /// <returns></returns>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
-        List<Vector3Int> furnaceZones = new List<Vector3Int>();
+        List<Vector3Int> furnaces = new List<Vector3Int>();
 
         foreach (Zone z in NPCScript.family.ownedZones)
         {
@@ -51,19 +51,19 @@ public class ACMakeIronBloom : NPCActivity
                 {
                     foreach (Structure s in z.structures[StructureName.Furnace])
                     {
-                        furnaceZones.Add(s.positionInGrid);
+                        furnaces.Add(s.positionInGrid);
                     }
                 }
 
             }
         }
 
-        if (furnaceZones.Count == 0)
+        if (furnaces.Count == 0)
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
 
         // Nearest furnace structure in furnace zones the family owns. A zero context is returned
         // when there is none.
-        return GetClosestPositionFromList(start, furnaceZones);
+        return GetClosestPositionFromList(start, furnaces);
     }
 
 

@@ -40,7 +40,7 @@ public class ACMakePlateMail : NPCActivity
     /// <returns></returns>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
-        List<Vector3Int> bT = new List<Vector3Int>();
+        List<Vector3Int> workTables = new List<Vector3Int>();
 
         foreach (Zone z in NPCScript.family.ownedZones)
         {
@@ -50,19 +50,19 @@ public class ACMakePlateMail : NPCActivity
                 {
                     foreach (Structure s in z.structures[StructureName.WorkTable])
                     {
-                        bT.Add(s.positionInGrid);
+                        workTables.Add(s.positionInGrid);
                     }
                 }
 
             }
         }
 
-        if (bT.Count == 0)
+        if (workTables.Count == 0)
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
 
         // Nearest work table in blacksmithery zones the family owns. A zero context is returned if
         // there are none.
-        return GetClosestPositionFromList(start, bT);
+        return GetClosestPositionFromList(start, workTables);
     }
 
 

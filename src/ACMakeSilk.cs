@@ -42,7 +42,7 @@ public class ACMakeSilk : NPCActivity
     /// <returns></returns>
     public override ContextPoints CalculateContext(Vector3Int start)
     {
-        List<Vector3Int> tailorZone = new List<Vector3Int>();
+        List<Vector3Int> looms = new List<Vector3Int>();
 
         foreach (Zone z in NPCScript.family.ownedZones)
         {
@@ -52,19 +52,19 @@ public class ACMakeSilk : NPCActivity
                 {
                     foreach (Structure s in z.structures[StructureName.Loom])
                     {
-                        tailorZone.Add(s.positionInGrid);
+                        looms.Add(s.positionInGrid);
                     }
                 }
 
             }
         }
 
-        if (tailorZone.Count == 0)
+        if (looms.Count == 0)
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
 
         // Nearest loom in tailor's workshop zones the family owns. A zero context is returned if
         // there are none.
-        return GetClosestPositionFromList(start, tailorZone);
+        return GetClosestPositionFromList(start, looms);
     }
 
 
