@@ -69,12 +69,12 @@ public class ACMakeDough : NPCActivity
                     // The dough is held as an NPC state rather than as stock. It is what the bread
                     // activity later requires and clears.
                     NPCScript.NPCStates["hasDough"] = true;
-                    var DoughAmount = new List<ResourceAmountPair>()
+                    var flourAmount = new List<ResourceAmountPair>()
                     {
                          new ResourceAmountPair(ResourceName.Flour, 1)
                     };
 
-                    EconomyManager.instance.SpendPlayerResources(DoughAmount, NPCScript.transform.position, 1);
+                    EconomyManager.instance.SpendPlayerResources(flourAmount, NPCScript.transform.position, 1);
 
                     executedSuccessfuly = true;
                }
