@@ -433,8 +433,7 @@ public class NPCFactory
 
     private Sprite[] CreateWalkingAnimationMask(Object[] sprites, int start)
     {
-        var keyFrames = GenerateWalkingKeyFrames(sprites, start);
-        return keyFrames;
+        return GenerateWalkingKeyFrames(sprites, start);
     }
 
     /// <summary>
@@ -1000,13 +999,12 @@ public class NPCFactory
         var lineage = new NPCLineage(GenerateNPCLastName(socialType), NPClineageIdCounter);
         NPClineageIdCounter++;
 
-        var rndSocialType = socialType;
         // The founder's age is rolled from 25 to 59, because the maximum of 60 is excluded.
-        var ageIndex = 25;
+        var ageMin = 25;
         var ageMax = 60;
-        var rndGender = Random.Range(0, 2) == 0 ? (int)NPCGender.Male : (int)NPCGender.Female;
-        var rndSkinColor = Random.Range(0, 2) == 0 ? (int)NPCSkinColor.Black : (int)NPCSkinColor.White;
-        var npc = GenerateRandomNPC(rndSocialType, ageIndex, ageMax, (NPCGender)rndGender, (NPCSkinColor)rndSkinColor);
+        var rndGender = Random.Range(0, 2) == 0 ? NPCGender.Male : NPCGender.Female;
+        var rndSkinColor = Random.Range(0, 2) == 0 ? NPCSkinColor.Black : NPCSkinColor.White;
+        var npc = GenerateRandomNPC(socialType, ageMin, ageMax, rndGender, rndSkinColor);
 
         npc.mom = null;
         npc.dad = null;
@@ -1217,12 +1215,9 @@ public class NPCFactory
             maxAge = 60;
         }
 
-        var sc = npc.socialType;
-        var ageMin = minAge;
-        var ageMax = maxAge;
-        var gender = npc.gender == NPCGender.Male ? (int)NPCGender.Female : (int)NPCGender.Male;
-        var skinColor = Random.Range(0, 2) == 0 ? (int)NPCSkinColor.Black : (int)NPCSkinColor.White;
-        var npc2 = GenerateRandomNPC(sc, ageMin, ageMax, (NPCGender)gender, (NPCSkinColor)skinColor);
+        var gender = npc.gender == NPCGender.Male ? NPCGender.Female : NPCGender.Male;
+        var skinColor = Random.Range(0, 2) == 0 ? NPCSkinColor.Black : NPCSkinColor.White;
+        var npc2 = GenerateRandomNPC(npc.socialType, minAge, maxAge, gender, skinColor);
 
         npc2.lineage = npc.lineage;
 
@@ -1285,20 +1280,16 @@ public class NPCFactory
         // Parents with the same skin colour pass it on. Mixed parents give a 50/50 roll.
         if (mom.skinColor == dad.skinColor)
         {
-            var sc = mom.socialType;
-            var ageMax = maxAge;
-            var gender = Random.Range(0, 2) == 0 ? (int)NPCGender.Male : (int)NPCGender.Female;
+            var gender = Random.Range(0, 2) == 0 ? NPCGender.Male : NPCGender.Female;
 
-            child = GenerateRandomNPC(sc, ageMin, ageMax, (NPCGender)gender, mom.skinColor);
+            child = GenerateRandomNPC(mom.socialType, ageMin, maxAge, gender, mom.skinColor);
         }
         else
         {
-            var sc = mom.socialType;
-            var ageMax = maxAge;
-            var gender = Random.Range(0, 2) == 0 ? (int)NPCGender.Male : (int)NPCGender.Female;
-            var skinColor = Random.Range(0, 2) == 0 ? (int)NPCSkinColor.Black : (int)NPCSkinColor.White;
+            var gender = Random.Range(0, 2) == 0 ? NPCGender.Male : NPCGender.Female;
+            var skinColor = Random.Range(0, 2) == 0 ? NPCSkinColor.Black : NPCSkinColor.White;
 
-            child = GenerateRandomNPC(sc, ageMin, ageMax, (NPCGender)gender, (NPCSkinColor)skinColor);
+            child = GenerateRandomNPC(mom.socialType, ageMin, maxAge, gender, skinColor);
         }
 
         child.lineage = mom.lineage;
@@ -1436,6 +1427,6 @@ public class NPCFactory
         // The NPC is deactivated before it is returned, so the caller decides when it appears.
         NPCGO.SetActive(false);
 
-        return (npc);
+        return npc;
     }
 }
