@@ -440,25 +440,25 @@ public class NPCFactory
     /// Idle poses are a single frame with zero frames per second and no looping, so they show as a
     /// still image.
     /// </summary>
-    private SpritesheetAnimation CreateIdleAnimation(Sprite sprite, Sprite[] sprites)
+    private SpritesheetAnimation CreateIdleAnimation(Sprite sprite, Sprite[] mask)
     {
         var idleAnim = (SpritesheetAnimation)ScriptableObject.CreateInstance(typeof(SpritesheetAnimation));
         idleAnim.loopAnimation = false;
         idleAnim.framesPerSecond = 0;
-        idleAnim.keyFramesMask = sprites;
+        idleAnim.keyFramesMask = mask;
         idleAnim.keyFrames = new Sprite[1];
         idleAnim.keyFrames[0] = sprite;
 
         return idleAnim;
     }
 
-    private SpritesheetAnimation CreateWalkingAnimation(Object[] sprites, int start, Sprite[] sprite)
+    private SpritesheetAnimation CreateWalkingAnimation(Object[] sprites, int start, Sprite[] mask)
     {
         var walkingAnim = (SpritesheetAnimation)ScriptableObject.CreateInstance(typeof(SpritesheetAnimation));
         walkingAnim.loopAnimation = true;
         // Four frames at 3 frames per second give one walk cycle every 4/3 seconds.
         walkingAnim.framesPerSecond = 3;
-        walkingAnim.keyFramesMask = sprite;
+        walkingAnim.keyFramesMask = mask;
         // Generate the keyframes
         walkingAnim.keyFrames = GenerateWalkingKeyFrames(sprites, start);
 
@@ -1180,13 +1180,13 @@ public class NPCFactory
                 unassignedSiblings.RemoveAt(ranNumber);
             }
 
-            var siblingCounter2 = 0;
+            var childSiblingCounter = 0;
             foreach (var sibling in siblings)
             {
                 // Only the first child in creation order gets siblingCounter 0, whatever its place
                 // in the shuffled order.
-                newNPCs.AddRange(RecursivelyGenerateLineageNode(sibling, treeLevel - 1, siblingCounter2));
-                siblingCounter2++;
+                newNPCs.AddRange(RecursivelyGenerateLineageNode(sibling, treeLevel - 1, childSiblingCounter));
+                childSiblingCounter++;
             }
         }
 
@@ -1217,25 +1217,25 @@ public class NPCFactory
 
         var gender = npc.gender == NPCGender.Male ? NPCGender.Female : NPCGender.Male;
         var skinColor = Random.Range(0, 2) == 0 ? NPCSkinColor.Black : NPCSkinColor.White;
-        var npc2 = GenerateRandomNPC(npc.socialType, minAge, maxAge, gender, skinColor);
+        var partner = GenerateRandomNPC(npc.socialType, minAge, maxAge, gender, skinColor);
 
-        npc2.lineage = npc.lineage;
+        partner.lineage = npc.lineage;
 
-        npc2.partner = npc;
-        npc2.mom = null;
-        npc2.dad = null;
-        npc2.children = null;
-        npc2.alive = alive;
-        npc2.directLineageMember = false;
-        npc2.siblings = null;
+        partner.partner = npc;
+        partner.mom = null;
+        partner.dad = null;
+        partner.children = null;
+        partner.alive = alive;
+        partner.directLineageMember = false;
+        partner.siblings = null;
 
-        npc.partner = npc2;
+        npc.partner = partner;
 
         // GenerateInheritanceSeed rerolls the partner's personality, stats and perks based on the
         // partner's own age.
-        GenerateInheritanceSeed(npc2);
+        GenerateInheritanceSeed(partner);
 
-        return npc2;
+        return partner;
     }
 
     /// <summary>
@@ -1317,7 +1317,7 @@ public class NPCFactory
 
         var socialColorRandIndex = Random.Range(0, colorLibrary.Count);
 
-        var hasRandomAssetsSet = false;
+        var headSlotOn = false;
         var chance = 0;
 
         var age = Random.Range(ageMin, ageMax);
@@ -1360,25 +1360,25 @@ public class NPCFactory
         // Generate Body Part Data From Assets
         var newAnimStruct = CreateNPCAnimStruct(skinColor, ageGroup, socialType, gender);
 
-        // hasRandomAssetsSet ends up true whenever a head piece was chosen, whatever the roll
+        // headSlotOn ends up true whenever a head piece was chosen, whatever the roll
         // gives, and false otherwise.
         if (newAnimStruct.head != null)
         {
             chance = Random.Range(0, 6);
             if (chance == 0)
-                hasRandomAssetsSet = true;
+                headSlotOn = true;
             else
-                hasRandomAssetsSet = false;
+                headSlotOn = false;
 
-            hasRandomAssetsSet = true;
+            headSlotOn = true;
         }
         else
         {
-            hasRandomAssetsSet = false;
+            headSlotOn = false;
         }
 
         // Finally set the visuals
-        npc.SetupVisuals(newAnimStruct, hasRandomAssetsSet);
+        npc.SetupVisuals(newAnimStruct, headSlotOn);
 
         // Give some starting items and proclivities
         npc.equipment.bodyEquipment = EconomyManager.instance.CreateLoot(LootName.Clothes);
