@@ -10,7 +10,7 @@ public class LootFactory
     /// KeyNotFoundException.
     /// </summary>
     Dictionary<LootName, float> lootWeightLib;
-    Dictionary<LootName, Sprite> resourceSpriteLib;
+    Dictionary<LootName, Sprite> lootSpriteLib;
 
     int lootIDCounter = 0;
 
@@ -51,9 +51,9 @@ public class LootFactory
     }
     void CreateLootSpriteLib()
     {
-        resourceSpriteLib = new Dictionary<LootName, Sprite>();
-        Sprite resourceSprite;
-        string resourceSpriteString;
+        lootSpriteLib = new Dictionary<LootName, Sprite>();
+        Sprite lootSprite;
+        string lootSpriteString;
 
         // Icons are found by name "IR_" plus the enum name, e.g. LootName.Sword needs a sprite
         // named IR_Sword under Resources/Sprites/UI/Icons.
@@ -62,39 +62,39 @@ public class LootFactory
             // The whole folder is loaded again for every enum value; it could be loaded once
             // before the loop.
             Sprite[] resIcons = Resources.LoadAll<Sprite>("Sprites/UI/Icons");
-            resourceSpriteString = "IR_" + x.ToString();
-            resourceSprite = null;
+            lootSpriteString = "IR_" + x.ToString();
+            lootSprite = null;
             foreach (Sprite resIcon in resIcons)
             {
-                if (resIcon.name == resourceSpriteString)
+                if (resIcon.name == lootSpriteString)
                 {
-                    resourceSprite = resIcon;
+                    lootSprite = resIcon;
                     break;
                 }
             }
             // A missing sprite only logs, so the value is absent from the library and later
             // lookups for it throw.
-            if (resourceSprite == null)
+            if (lootSprite == null)
             {
-                Debug.LogError("Sprite for resource " + resourceSpriteString + " is missing");
+                Debug.LogError("Sprite for resource " + lootSpriteString + " is missing");
             }
             else
-                resourceSpriteLib.Add(x, resourceSprite);
+                lootSpriteLib.Add(x, lootSprite);
         }
     }
 
     public Loot CreateLoot(LootName name)
     {
         // IDs start at 0 and increase by one per created item within this factory instance.
-        int i = lootIDCounter;
+        int id = lootIDCounter;
         lootIDCounter++;
-        return new Loot(name, resourceSpriteLib[name], lootWeightLib[name], i);
+        return new Loot(name, lootSpriteLib[name], lootWeightLib[name], id);
     }
 
     public Loot CreateLootFromResource(Resource fromResource)
     {
         // The counter advances before the name check, so a failed conversion still uses up an ID.
-        int i = lootIDCounter;
+        int id = lootIDCounter;
         lootIDCounter++;
 
         // Bow is only a placeholder; nameFound decides whether it is used.
@@ -120,11 +120,11 @@ public class LootFactory
             // Callers must handle null when no LootName matches.
             return null;
         }
-        return new Loot(name, resourceSpriteLib[name], lootWeightLib[name], i);
+        return new Loot(name, lootSpriteLib[name], lootWeightLib[name], id);
     }
 
     public Sprite GetLootIcon(LootName name)
     {
-        return resourceSpriteLib[name];
+        return lootSpriteLib[name];
     }
 }
