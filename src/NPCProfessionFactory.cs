@@ -28,15 +28,15 @@ public class NPCProfessionFactory
         {
             // The whole icon folder is loaded again for each profession, so cost grows with
             // professions times sprites in the folder.
-            Sprite[] m_Items = Resources.LoadAll<Sprite>("Sprites/UI/Icons");
+            Sprite[] icons = Resources.LoadAll<Sprite>("Sprites/UI/Icons");
             // Profession icons carry the "IP_" prefix, e.g. Farmer looks for a sprite named
             // "IP_Farmer".
-            string m_FileName = "IP_" + profession.ToString();
+            string fileName = "IP_" + profession.ToString();
 
             Sprite icon = null;
-            foreach (Sprite sprite in m_Items)
+            foreach (Sprite sprite in icons)
             {
-                if (sprite.name == m_FileName)
+                if (sprite.name == fileName)
                 {
                     icon = sprite;
                     break;
@@ -45,7 +45,7 @@ public class NPCProfessionFactory
 
             if (icon == null)
             {
-                Debug.LogError("Sprite for resource " + m_FileName + " is missing");
+                Debug.LogError("Sprite for resource " + fileName + " is missing");
             }
             else
             {

@@ -366,13 +366,13 @@ public class ResourceFactory
         {
             // The icon folder is reloaded for every resource, so this loop scales with resources
             // times sprites.
-            Sprite[] m_Items = Resources.LoadAll<Sprite>("Sprites/UI/Icons");
-            string m_FileName = "IR_" + resource.ToString();
+            Sprite[] icons = Resources.LoadAll<Sprite>("Sprites/UI/Icons");
+            string fileName = "IR_" + resource.ToString();
 
             Sprite icon = null;
-            foreach (Sprite sprite in m_Items)
+            foreach (Sprite sprite in icons)
             {
-                if (sprite.name == m_FileName)
+                if (sprite.name == fileName)
                 {
                     icon = sprite;
                     break;
@@ -383,7 +383,7 @@ public class ResourceFactory
             // that name throws KeyNotFoundException.
             if (icon == null)
             {
-                Debug.LogError("Sprite for resource " + m_FileName + " is missing");
+                Debug.LogError("Sprite for resource " + fileName + " is missing");
             }
             else
             {
