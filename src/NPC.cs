@@ -758,14 +758,14 @@ public class NPC : MonoBehaviour
 
         if (isAwake)
         {
-            stats[NPCStatName.Hunger] += (float)minutesPassed * (1f / timeTillStarving / 2);
-            stats[NPCStatName.Energy] -= (float)minutesPassed * (1f / timeTillFullEnergyDepletion);
+            stats[NPCStatName.Hunger] += minutesPassed * (1f / timeTillStarving / 2);
+            stats[NPCStatName.Energy] -= minutesPassed * (1f / timeTillFullEnergyDepletion);
             if (stats[NPCStatName.Energy] < 0f)
                 stats[NPCStatName.Energy] = 0f;
         }
         else
         {
-            stats[NPCStatName.Hunger] += (float)minutesPassed * (1f / timeTillStarving);
+            stats[NPCStatName.Hunger] += minutesPassed * (1f / timeTillStarving);
             
         }
 
