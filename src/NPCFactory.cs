@@ -355,13 +355,13 @@ public class NPCFactory
     {
         var library = new Dictionary<string, AnimationCollection>();
 
-        var directories = Resources.LoadAll<Texture2D>(path);
+        var textures = Resources.LoadAll<Texture2D>(path);
 
-        foreach(var dir in directories)
+        foreach(var texture in textures)
         {
             // For example, "YB_Standard" with prefix "YB_" becomes the key "Standard".
-            var normalizedName = dir.name.Substring(prefix.Length, dir.name.Length - prefix.Length);
-            var assets = Resources.LoadAll<Sprite>(path + dir.name);
+            var normalizedName = texture.name.Substring(prefix.Length, texture.name.Length - prefix.Length);
+            var assets = Resources.LoadAll<Sprite>(path + texture.name);
             library.Add(normalizedName, CreateAnimationCollection(assets, includeBack, mask));
         }
 
