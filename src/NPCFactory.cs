@@ -355,13 +355,13 @@ public class NPCFactory
     {
         var library = new Dictionary<string, AnimationCollection>();
 
-        var directories = Resources.LoadAll<Texture2D>(path);
+        var textures = Resources.LoadAll<Texture2D>(path);
 
-        foreach(var dir in directories)
+        foreach(var texture in textures)
         {
             // For example, "YB_Standard" with prefix "YB_" becomes the key "Standard".
-            var normalizedName = dir.name.Substring(prefix.Length, dir.name.Length - prefix.Length);
-            var assets = Resources.LoadAll<Sprite>(path + dir.name);
+            var normalizedName = texture.name.Substring(prefix.Length, texture.name.Length - prefix.Length);
+            var assets = Resources.LoadAll<Sprite>(path + texture.name);
             library.Add(normalizedName, CreateAnimationCollection(assets, includeBack, mask));
         }
 
@@ -433,33 +433,32 @@ public class NPCFactory
 
     private Sprite[] CreateWalkingAnimationMask(Object[] sprites, int start)
     {
-        var keyFrames = GenerateWalkingKeyFrames(sprites, start);
-        return keyFrames;
+        return GenerateWalkingKeyFrames(sprites, start);
     }
 
     /// <summary>
     /// Idle poses are a single frame with zero frames per second and no looping, so they show as a
     /// still image.
     /// </summary>
-    private SpritesheetAnimation CreateIdleAnimation(Sprite sprite, Sprite[] sprites)
+    private SpritesheetAnimation CreateIdleAnimation(Sprite sprite, Sprite[] mask)
     {
         var idleAnim = (SpritesheetAnimation)ScriptableObject.CreateInstance(typeof(SpritesheetAnimation));
         idleAnim.loopAnimation = false;
         idleAnim.framesPerSecond = 0;
-        idleAnim.keyFramesMask = sprites;
+        idleAnim.keyFramesMask = mask;
         idleAnim.keyFrames = new Sprite[1];
         idleAnim.keyFrames[0] = sprite;
 
         return idleAnim;
     }
 
-    private SpritesheetAnimation CreateWalkingAnimation(Object[] sprites, int start, Sprite[] sprite)
+    private SpritesheetAnimation CreateWalkingAnimation(Object[] sprites, int start, Sprite[] mask)
     {
         var walkingAnim = (SpritesheetAnimation)ScriptableObject.CreateInstance(typeof(SpritesheetAnimation));
         walkingAnim.loopAnimation = true;
         // Four frames at 3 frames per second give one walk cycle every 4/3 seconds.
         walkingAnim.framesPerSecond = 3;
-        walkingAnim.keyFramesMask = sprite;
+        walkingAnim.keyFramesMask = mask;
         // Generate the keyframes
         walkingAnim.keyFrames = GenerateWalkingKeyFrames(sprites, start);
 
@@ -1000,13 +999,12 @@ public class NPCFactory
         var lineage = new NPCLineage(GenerateNPCLastName(socialType), NPClineageIdCounter);
         NPClineageIdCounter++;
 
-        var rndSocialType = socialType;
         // The founder's age is rolled from 25 to 59, because the maximum of 60 is excluded.
-        var ageIndex = 25;
+        var ageMin = 25;
         var ageMax = 60;
-        var rndGender = Random.Range(0, 2) == 0 ? (int)NPCGender.Male : (int)NPCGender.Female;
-        var rndSkinColor = Random.Range(0, 2) == 0 ? (int)NPCSkinColor.Black : (int)NPCSkinColor.White;
-        var npc = GenerateRandomNPC(rndSocialType, ageIndex, ageMax, (NPCGender)rndGender, (NPCSkinColor)rndSkinColor);
+        var rndGender = Random.Range(0, 2) == 0 ? NPCGender.Male : NPCGender.Female;
+        var rndSkinColor = Random.Range(0, 2) == 0 ? NPCSkinColor.Black : NPCSkinColor.White;
+        var npc = GenerateRandomNPC(socialType, ageMin, ageMax, rndGender, rndSkinColor);
 
         npc.mom = null;
         npc.dad = null;
@@ -1182,13 +1180,13 @@ public class NPCFactory
                 unassignedSiblings.RemoveAt(ranNumber);
             }
 
-            var siblingCounter2 = 0;
+            var childSiblingCounter = 0;
             foreach (var sibling in siblings)
             {
                 // Only the first child in creation order gets siblingCounter 0, whatever its place
                 // in the shuffled order.
-                newNPCs.AddRange(RecursivelyGenerateLineageNode(sibling, treeLevel - 1, siblingCounter2));
-                siblingCounter2++;
+                newNPCs.AddRange(RecursivelyGenerateLineageNode(sibling, treeLevel - 1, childSiblingCounter));
+                childSiblingCounter++;
             }
         }
 
@@ -1217,30 +1215,27 @@ public class NPCFactory
             maxAge = 60;
         }
 
-        var sc = npc.socialType;
-        var ageMin = minAge;
-        var ageMax = maxAge;
-        var gender = npc.gender == NPCGender.Male ? (int)NPCGender.Female : (int)NPCGender.Male;
-        var skinColor = Random.Range(0, 2) == 0 ? (int)NPCSkinColor.Black : (int)NPCSkinColor.White;
-        var npc2 = GenerateRandomNPC(sc, ageMin, ageMax, (NPCGender)gender, (NPCSkinColor)skinColor);
+        var gender = npc.gender == NPCGender.Male ? NPCGender.Female : NPCGender.Male;
+        var skinColor = Random.Range(0, 2) == 0 ? NPCSkinColor.Black : NPCSkinColor.White;
+        var partner = GenerateRandomNPC(npc.socialType, minAge, maxAge, gender, skinColor);
 
-        npc2.lineage = npc.lineage;
+        partner.lineage = npc.lineage;
 
-        npc2.partner = npc;
-        npc2.mom = null;
-        npc2.dad = null;
-        npc2.children = null;
-        npc2.alive = alive;
-        npc2.directLineageMember = false;
-        npc2.siblings = null;
+        partner.partner = npc;
+        partner.mom = null;
+        partner.dad = null;
+        partner.children = null;
+        partner.alive = alive;
+        partner.directLineageMember = false;
+        partner.siblings = null;
 
-        npc.partner = npc2;
+        npc.partner = partner;
 
         // GenerateInheritanceSeed rerolls the partner's personality, stats and perks based on the
         // partner's own age.
-        GenerateInheritanceSeed(npc2);
+        GenerateInheritanceSeed(partner);
 
-        return npc2;
+        return partner;
     }
 
     /// <summary>
@@ -1285,20 +1280,16 @@ public class NPCFactory
         // Parents with the same skin colour pass it on. Mixed parents give a 50/50 roll.
         if (mom.skinColor == dad.skinColor)
         {
-            var sc = mom.socialType;
-            var ageMax = maxAge;
-            var gender = Random.Range(0, 2) == 0 ? (int)NPCGender.Male : (int)NPCGender.Female;
+            var gender = Random.Range(0, 2) == 0 ? NPCGender.Male : NPCGender.Female;
 
-            child = GenerateRandomNPC(sc, ageMin, ageMax, (NPCGender)gender, mom.skinColor);
+            child = GenerateRandomNPC(mom.socialType, ageMin, maxAge, gender, mom.skinColor);
         }
         else
         {
-            var sc = mom.socialType;
-            var ageMax = maxAge;
-            var gender = Random.Range(0, 2) == 0 ? (int)NPCGender.Male : (int)NPCGender.Female;
-            var skinColor = Random.Range(0, 2) == 0 ? (int)NPCSkinColor.Black : (int)NPCSkinColor.White;
+            var gender = Random.Range(0, 2) == 0 ? NPCGender.Male : NPCGender.Female;
+            var skinColor = Random.Range(0, 2) == 0 ? NPCSkinColor.Black : NPCSkinColor.White;
 
-            child = GenerateRandomNPC(sc, ageMin, ageMax, (NPCGender)gender, (NPCSkinColor)skinColor);
+            child = GenerateRandomNPC(mom.socialType, ageMin, maxAge, gender, skinColor);
         }
 
         child.lineage = mom.lineage;
@@ -1326,7 +1317,7 @@ public class NPCFactory
 
         var socialColorRandIndex = Random.Range(0, colorLibrary.Count);
 
-        var hasRandomAssetsSet = false;
+        var headSlotOn = false;
         var chance = 0;
 
         var age = Random.Range(ageMin, ageMax);
@@ -1369,25 +1360,25 @@ public class NPCFactory
         // Generate Body Part Data From Assets
         var newAnimStruct = CreateNPCAnimStruct(skinColor, ageGroup, socialType, gender);
 
-        // hasRandomAssetsSet ends up true whenever a head piece was chosen, whatever the roll
+        // headSlotOn ends up true whenever a head piece was chosen, whatever the roll
         // gives, and false otherwise.
         if (newAnimStruct.head != null)
         {
             chance = Random.Range(0, 6);
             if (chance == 0)
-                hasRandomAssetsSet = true;
+                headSlotOn = true;
             else
-                hasRandomAssetsSet = false;
+                headSlotOn = false;
 
-            hasRandomAssetsSet = true;
+            headSlotOn = true;
         }
         else
         {
-            hasRandomAssetsSet = false;
+            headSlotOn = false;
         }
 
         // Finally set the visuals
-        npc.SetupVisuals(newAnimStruct, hasRandomAssetsSet);
+        npc.SetupVisuals(newAnimStruct, headSlotOn);
 
         // Give some starting items and proclivities
         npc.equipment.bodyEquipment = EconomyManager.instance.CreateLoot(LootName.Clothes);
@@ -1436,6 +1427,6 @@ public class NPCFactory
         // The NPC is deactivated before it is returned, so the caller decides when it appears.
         NPCGO.SetActive(false);
 
-        return (npc);
+        return npc;
     }
 }
