@@ -94,7 +94,7 @@ public class BuildManager : MonoBehaviour
         floorsTilemap = new GameObject("Floors Tilemap").AddComponent<Tilemap>();
         floorsTilemap.gameObject.transform.parent = structuresTransform; 
 
-        TilemapRenderer tilemapFloorRenderer = floorsTilemap.gameObject.AddComponent<TilemapRenderer>() as TilemapRenderer;
+        TilemapRenderer tilemapFloorRenderer = floorsTilemap.gameObject.AddComponent<TilemapRenderer>();
         tilemapFloorRenderer.sortingLayerName = "Content";
         // All layers share the "Content" sorting layer and higher orders draw on top: floors 0,
         // walls 1, crops 2, overlay 5, zones 6.
@@ -103,7 +103,7 @@ public class BuildManager : MonoBehaviour
         wallsTilemap = new GameObject("Walls Tilemap").AddComponent<Tilemap>();
         wallsTilemap.gameObject.transform.parent = structuresTransform;
 
-        TilemapRenderer tilemapWallRenderer = wallsTilemap.gameObject.AddComponent<TilemapRenderer>() as TilemapRenderer;
+        TilemapRenderer tilemapWallRenderer = wallsTilemap.gameObject.AddComponent<TilemapRenderer>();
         tilemapWallRenderer.sortingLayerName = "Content";
         tilemapWallRenderer.sortingOrder = 1;
 
@@ -115,21 +115,21 @@ public class BuildManager : MonoBehaviour
         cropsTilemap.gameObject.transform.localPosition = new Vector3(0, 0, -1);
         cropsTilemap.gameObject.transform.parent = structuresTransform;
 
-        TilemapRenderer tilemapCropsRenderer = cropsTilemap.gameObject.AddComponent<TilemapRenderer>() as TilemapRenderer;
+        TilemapRenderer tilemapCropsRenderer = cropsTilemap.gameObject.AddComponent<TilemapRenderer>();
         tilemapCropsRenderer.sortingLayerName = "Content";
         tilemapCropsRenderer.sortingOrder = 2;
 
         overlayTilemap = new GameObject("Overlay Tilemap").AddComponent<Tilemap>();
         overlayTilemap.gameObject.transform.parent = structuresTransform;
 
-        TilemapRenderer tilemapOverlayRenderer = overlayTilemap.gameObject.AddComponent<TilemapRenderer>() as TilemapRenderer;
+        TilemapRenderer tilemapOverlayRenderer = overlayTilemap.gameObject.AddComponent<TilemapRenderer>();
         tilemapOverlayRenderer.sortingLayerName = "Content";
         tilemapOverlayRenderer.sortingOrder = 5;
 
         zonesTilemap = new GameObject("Zones Tilemap").AddComponent<Tilemap>();
         zonesTilemap.gameObject.transform.parent = structuresTransform;
 
-        TilemapRenderer tilemapZonesRenderer = zonesTilemap.gameObject.AddComponent<TilemapRenderer>() as TilemapRenderer;
+        TilemapRenderer tilemapZonesRenderer = zonesTilemap.gameObject.AddComponent<TilemapRenderer>();
         tilemapZonesRenderer.sortingLayerName = "Content";
         tilemapZonesRenderer.sortingOrder = 6;
         // The zones layer starts hidden.
