@@ -209,10 +209,6 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
     //Used to create a single instance of object at a pos
     public void CreateInstanceOf(Vector3Int pos, List<Vector3Int> collisionMask)
     {
-        Structure structurePrefab = BuildManager.instance.structurePrefab.GetComponent<Structure>();
-        // cellRectRotated is worked out here but is never used in this method.
-        Rect cellRectRotated = rotationSettings.GetCellRectToRotation(structurePrefab.rotation, this.size, this.pivot);
-
         GameObject instance = UnityEngine.Object.Instantiate(BuildManager.instance.structurePrefab);
 
         //Position instance in World
