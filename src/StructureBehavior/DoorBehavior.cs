@@ -16,7 +16,6 @@ namespace StructureBehavior
 
         private List<NPCActivityName> activities;
 
-        private bool open = false;
         private bool isFenceDoor = false;
 
         private int openCounter = 0;
