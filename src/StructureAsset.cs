@@ -106,25 +106,25 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
             //Collision mask reads origin point for 1x1 objects
             List<Vector3Int> collisionMask = this.CreateCollisionMask(pos);
 
-            bool visualCollision = true;
+            bool isFree = true;
             foreach (Vector3Int p in collisionMask)
             {
                 // Check if in map boundaries; a cell outside them is not looked up any further
                 if (!WorldManager.IsWithinMapBoundaries(p))
                 {
-                    visualCollision = false;
+                    isFree = false;
                     break;
                 }
                 // Check if in spot is already taken
                 if (WorldManager.instance.mapData[p.x, p.y].structureScript != null)
-                    visualCollision = false;
+                    isFree = false;
                 // Mines are the only structures allowed onto a tile that already holds a wall;
                 // every other structure is rejected there.
                 if (this.structureName != StructureName.Mine && BuildManager.instance.wallsTilemap.HasTile(p))
-                    visualCollision = false;
+                    isFree = false;
                 //Check for terrain requirements
                 if (structureName == StructureName.FarmSpot && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Forest || structureName != StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType == TerrainTypeName.Water || structureName == StructureName.FishingNet && WorldManager.instance.mapData[p.x, p.y].terrainType != TerrainTypeName.Water || (structureName != StructureName.FarmSpot && structureName != StructureName.TreeSpot && NPCManager.instance.IsNPCAtPos(p)))
-                    visualCollision = false;
+                    isFree = false;
                 // A fishing spot needs water on at least one of its eight neighbours. p lies inside
                 // the map boundaries, so each neighbour is still inside mapData.
                 if (structureName == StructureName.FishingSpot)
@@ -142,12 +142,12 @@ public class StructureAsset : ScriptableObject, IBuildMenuAsset
                         if (WorldManager.instance.mapData[p.x + Dictionaries.directions[i, 0], p.y + Dictionaries.directions[i, 1]].terrainType == TerrainTypeName.Water)
                             adjacentToWater = true;
                     if (!adjacentToWater)
-                        visualCollision = false;
+                        isFree = false;
                 }
             }
 
             //If it's free build an instance of object
-            if (visualCollision)
+            if (isFree)
             {
                 // Resources are charged one position at a time, so a long drag builds copies until
                 // the stock runs out and the remaining positions are skipped.

@@ -124,15 +124,15 @@ public class WallAsset : ScriptableObject, IBuildMenuAsset
         bool somethingGotBuilt = false;
         foreach (Vector3Int pos in posList)
         {
-            bool visualCollision = true;
+            bool isFree = true;
             // Walls can't go outside the map, on an existing wall, on water or mountain, on a
             // structure, or where an NPC is standing.
             if (!WorldManager.IsWithinMapBoundaries(pos) || BuildManager.instance.wallsTilemap.HasTile(pos) || WorldManager.instance.mapData[pos.x, pos.y].terrainType == TerrainTypeName.Water || WorldManager.instance.mapData[pos.x, pos.y].terrainType == TerrainTypeName.Mountain || WorldManager.instance.mapData[pos.x, pos.y].structureScript != null || NPCManager.instance.IsNPCAtPos(pos))
             {
-                visualCollision = false;
+                isFree = false;
             }
 
-            if (visualCollision)
+            if (isFree)
             {
                 if (EconomyManager.instance.SpendPlayerResources(this.resourceCost, pos))
                 {
