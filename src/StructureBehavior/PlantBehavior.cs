@@ -55,16 +55,16 @@ namespace StructureBehavior
             behavior.parent = parent;
             behavior.pos = WorldManager.instance.worldGrid.WorldToCell(parent.transform.position);
 
-            var Crop = new GameObject("Crop");
-            behavior.cropSpriteRenderer = Crop.AddComponent<SpriteRenderer>();
+            var cropGO = new GameObject("Crop");
+            behavior.cropSpriteRenderer = cropGO.AddComponent<SpriteRenderer>();
             behavior.cropSpriteRenderer.sortingLayerName = "Content";
             behavior.cropSpriteRenderer.sortingOrder = 3;
 
             // The listener is bound here, so growth runs whether or not Update does anything.
             GameManager.instance.onMinuteTick.AddListener(behavior.OnMinuteTick);
 
-            Crop.transform.parent = parent.transform;
-            Crop.transform.position = parent.transform.position;
+            cropGO.transform.parent = parent.transform;
+            cropGO.transform.position = parent.transform.position;
 
             behavior.CreateActivityList();
             return behavior;
