@@ -7,7 +7,7 @@ public class CursorTile : Tile {
     public bool rotatable;
     public override void GetTileData(Vector3Int location, ITilemap tilemap, ref TileData tileData) {
         tileData.color = color;
-        tileData.transform = transform; ;
+        tileData.transform = transform;
         tileData.gameObject = gameObject;
         tileData.flags = flags;
         if (rotatable) {

@@ -7,7 +7,7 @@ public class ZoneTile : Tile {
 
     public override void GetTileData(Vector3Int location, ITilemap tilemap, ref TileData tileData) {
         tileData.color = color;
-        tileData.transform = transform; ;
+        tileData.transform = transform;
         tileData.gameObject = gameObject;
         tileData.flags = flags;
         tileData.sprite = SelectSprite(location.x, location.y, tilemap);
