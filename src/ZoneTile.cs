@@ -28,19 +28,19 @@ public class ZoneTile : Tile {
     /// neighbours in directions 0 and 2 give mask 5.
     /// </summary>
     public Sprite SelectSprite(int x, int y, ITilemap tilemap) {
-        int[] value = new int[1];
+        int[] mask = new int[1];
         System.Collections.BitArray bitArray = new System.Collections.BitArray(new bool[8]);
         Zone zone = WorldManager.instance.mapData[x, y].zoneScript;
         if (zone == null) Debug.Log(x + " " + y);
         for (int i = 0; i < 8; i++) {
-            Zone zone2 = WorldManager.instance.mapData[x + Dictionaries.directions[i, 0], y + Dictionaries.directions[i, 1]].zoneScript;
-            if (zone2 != null) {
-                if (zone.id == zone2.id) bitArray[i] = true;
+            Zone neighbourZone = WorldManager.instance.mapData[x + Dictionaries.directions[i, 0], y + Dictionaries.directions[i, 1]].zoneScript;
+            if (neighbourZone != null) {
+                if (zone.id == neighbourZone.id) bitArray[i] = true;
             }
         }
-        bitArray.CopyTo(value, 0);
+        bitArray.CopyTo(mask, 0);
         // Masks missing from the table fall back to sprite 0.
-        Dictionaries.ComplexTileMaskKey.TryGetValue(value[0], out int spriteIndex);
+        Dictionaries.ComplexTileMaskKey.TryGetValue(mask[0], out int spriteIndex);
         return sprites[spriteIndex];
     }
 }
