@@ -238,14 +238,14 @@ public class WorldManager : MonoBehaviour
         TileBase[] allTiles = new TileBase[columns * rows];
 
         // Load one debug tile per friction level
-        Tile[] array = new Tile[5];
+        Tile[] frictionTiles = new Tile[5];
         // The array index equals the friction value, so friction must stay within 0 to 4 or the
         // lookup below throws.
-        array[0] = Resources.Load<Tile>("Tiles/Debug/Friction_0");
-        array[1] = Resources.Load<Tile>("Tiles/Debug/Friction_1");
-        array[2] = Resources.Load<Tile>("Tiles/Debug/Friction_2");
-        array[3] = Resources.Load<Tile>("Tiles/Debug/Friction_3");
-        array[4] = Resources.Load<Tile>("Tiles/Debug/Friction_4");
+        frictionTiles[0] = Resources.Load<Tile>("Tiles/Debug/Friction_0");
+        frictionTiles[1] = Resources.Load<Tile>("Tiles/Debug/Friction_1");
+        frictionTiles[2] = Resources.Load<Tile>("Tiles/Debug/Friction_2");
+        frictionTiles[3] = Resources.Load<Tile>("Tiles/Debug/Friction_3");
+        frictionTiles[4] = Resources.Load<Tile>("Tiles/Debug/Friction_4");
 
         // Loop through tile positions
         for (int iX = 0; iX < columns; iX++)
@@ -254,10 +254,8 @@ public class WorldManager : MonoBehaviour
             {
                 // The flat index runs x-fastest to match the SetTilesBlock order. For example,
                 // with 64 columns, cell (3, 2) maps to 3 + 2 * 64 = 131.
-                Vector3Int pos = new Vector3Int(iX, iY, 0);
-
                 // Set the Tile
-                allTiles[iX + iY * columns] = (array[(int)mapData[pos.x, pos.y].friction]);
+                allTiles[iX + iY * columns] = frictionTiles[mapData[iX, iY].friction];
             }
         }
 
