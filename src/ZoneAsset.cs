@@ -118,8 +118,7 @@ public class ZoneAsset : ScriptableObject, IBuildMenuAsset {
         zoneTileInstance.sprite = zoneTile.sprite;
         zoneTileInstance.dynamicSprites = zoneTile.sprites;
         zoneTileInstance.flags = zoneTile.flags;
-        Color color = zoneTile.color;
-        zoneTileInstance.color = color;
+        zoneTileInstance.color = zoneTile.color;
         return zoneTileInstance;
     }
     
