@@ -130,8 +130,8 @@ public class ZoneAsset : ScriptableObject, IBuildMenuAsset {
     public void InstantiateFromList(List<Vector3Int> posList) {
         bool shouldCreateNew = true;
         Vector3Int checkTile;
-        List<Vector3Int> modifiedZone = new List<Vector3Int>();
-        List<Vector3Int> existingPosList = new List<Vector3Int>();
+        List<Vector3Int> takenPosList = new List<Vector3Int>();
+        List<Vector3Int> paintablePosList = new List<Vector3Int>();
         foreach (Vector3Int pos in posList) {
             if (WorldManager.IsWithinMapBoundaries(pos)) {
                 if (WorldManager.instance.mapData[pos.x, pos.y].zoneScript != null) {
@@ -142,12 +142,12 @@ public class ZoneAsset : ScriptableObject, IBuildMenuAsset {
                         shouldCreateNew = false;
                     }
                     else if (!zoneScript.owned) {
-                        existingPosList.Add(pos);
-                        modifiedZone.Add(pos);
+                        paintablePosList.Add(pos);
+                        takenPosList.Add(pos);
                     }
                 }
                 else {
-                    existingPosList.Add(pos);
+                    paintablePosList.Add(pos);
                 }
                 // Once extend mode is set it stays set, so the neighbour check is skipped for the
                 // rest of the list.
@@ -163,21 +163,21 @@ public class ZoneAsset : ScriptableObject, IBuildMenuAsset {
                 }
             }
         }
-        if ( existingPosList.Count != 0) {
+        if ( paintablePosList.Count != 0) {
             // A new zone is never created in EditRoom state. There, painting can only extend the
             // selected zone.
             if (!shouldCreateNew || PlayerManager.instance.stateMachine.currentStateName != PlayerManagerState.EditRoom) {
                 // Tiles taken from other zones are released first, which may split or destroy
                 // those zones. Only then are the tiles reassigned.
-                RemoveFromList(modifiedZone);
+                RemoveFromList(takenPosList);
                 if (shouldCreateNew) {
-                    Zone newZone = CreateZoneFromList(existingPosList, this);
+                    Zone newZone = CreateZoneFromList(paintablePosList, this);
                     // The new zone becomes the selection, so further strokes that touch it grow
                     // it.
                     PlayerManager.instance.zoneSelection = newZone;
                 }
                 else {
-                    foreach (Vector3Int tile in existingPosList) {
+                    foreach (Vector3Int tile in paintablePosList) {
                         // mapData must point to the selection before SetTile, because
                         // ZoneTile.SelectSprite reads the zone of the tile and of its neighbours.
                         WorldManager.instance.mapData[tile.x, tile.y].zoneObject = PlayerManager.instance.zoneSelection.gameObject;
@@ -186,7 +186,7 @@ public class ZoneAsset : ScriptableObject, IBuildMenuAsset {
                         if (WorldManager.instance.mapData[tile.x, tile.y].structureScript != null) WorldManager.instance.mapData[tile.x, tile.y].zoneScript.AddZoneStructure(WorldManager.instance.mapData[tile.x, tile.y].structureScript);
                         if (WorldManager.instance.mapData[tile.x, tile.y].terrainType == TerrainTypeName.Mountain) WorldManager.instance.mapData[tile.x, tile.y].zoneScript.mountainTiles.Add(new Vector3Int(tile.x, tile.y, 0)); 
                     }
-                    PlayerManager.instance.zoneSelection.roomTiles.AddRange(existingPosList);
+                    PlayerManager.instance.zoneSelection.roomTiles.AddRange(paintablePosList);
                     PlayerManager.instance.zoneSelection.RefreshRendering();
                 }
             }
