@@ -18,11 +18,6 @@ public class GameManager : MonoBehaviour
     public TickEvent onSeasonTick;
     public TickEvent onYearTick;
 
-    private float minX;
-    private float maxX;
-    private float minY;
-    private float maxY;
-
     public float secondsDelta = 0;
     public int seconds = 0;
     public int minutes = 0;

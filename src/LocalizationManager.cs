@@ -6,7 +6,6 @@ using UnityEngine;
 public class LocalizationManager : MonoBehaviour
 {
     public static LocalizationManager instance = null;
-    private LanguageID language;
     private LocalizationLibrary library;
 
     public TextAsset sourceText;
