@@ -34,8 +34,7 @@ public class NightShader : MonoBehaviour
 		else if (hour < startEvening + transitionTime) transparency = (1 - (((startEvening + transitionTime) * 60) - (hour * 60) - minutes) / (transitionTime * 60)) * transparencyMax;
 		else transparency = transparencyMax;
 		// Only alpha changes. The image's own RGB tint is kept.
-		Color c = new Color(image.color.r, image.color.g, image.color.b, transparency);
-		image.color = c;
+		image.color = new Color(image.color.r, image.color.g, image.color.b, transparency);
 	}
 
 

@@ -108,8 +108,7 @@ public class UIManager : MonoBehaviour
             }
             else
             {
-                bool popupClosed = gameMenuPanel.CloseActiveToggle();
-                return popupClosed;
+                return gameMenuPanel.CloseActiveToggle();
             }
         }
         else

@@ -72,10 +72,9 @@ public class UINPCDetail : MonoBehaviour, IUIDialogue
         {
             foreach (NPC member in family.familyMembers)
             {
-                NPC listedNPC = member;
                 GameObject listItem = Instantiate(listItemPrefab, listContent);
-                listItem.GetComponentInChildren<Text>().text = GetFullName(listedNPC);
-                listItem.GetComponent<Button>().onClick.AddListener(() => ShowNPC(listedNPC));
+                listItem.GetComponentInChildren<Text>().text = GetFullName(member);
+                listItem.GetComponent<Button>().onClick.AddListener(() => ShowNPC(member));
                 listItem.SetActive(true);
             }
         }

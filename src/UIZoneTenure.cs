@@ -384,24 +384,19 @@ public class UIZoneTenure : MonoBehaviour, IUIDialogue
         ToggleSealDisplay(false);
         // The slider value 0..1 maps onto min..max; e.g. range 10..50 at 0.5 gives
         // 10 + (50-10)*0.5 = 30. The cast truncates.
-        int newVal = Zone.minSocagePercentage + (int)((Zone.maxSocagePercentage - Zone.minSocagePercentage) * val);
-        socagePercentage = newVal;
+        socagePercentage = Zone.minSocagePercentage + (int)((Zone.maxSocagePercentage - Zone.minSocagePercentage) * val);
     }
 
     public void OnFeefarmSliderValueChange(float val)
     {
         ToggleSealDisplay(false);
-        int newVal = Zone.minFeefarmFee + (int)((Zone.maxFeefarmFee - Zone.minFeefarmFee) * val);
-
-        feefarmFee = newVal;
+        feefarmFee = Zone.minFeefarmFee + (int)((Zone.maxFeefarmFee - Zone.minFeefarmFee) * val);
     }
 
     public void OnStewardrySliderValueChange(float val)
     {
         ToggleSealDisplay(false);
-        int newVal = Zone.minStewardrySalary + (int)((Zone.maxStewardrySalary - Zone.minStewardrySalary) * val);
-
-        stewardrySalary = newVal;
+        stewardrySalary = Zone.minStewardrySalary + (int)((Zone.maxStewardrySalary - Zone.minStewardrySalary) * val);
     }
 
     private void ToggleRuleSC(bool state)
