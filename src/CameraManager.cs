@@ -30,9 +30,8 @@ public class CameraManager : MonoBehaviour
 
     void Start()
     {
-        // The integer division runs before the float cast, so 101 columns centres the camera at x
-        // = 50.
-        this.transform.position = new Vector3((float)(WorldManager.instance.columns / 2), (float)(WorldManager.instance.rows / 2), -100);
+        // The division is an integer one, so 101 columns centres the camera at x = 50.
+        this.transform.position = new Vector3(WorldManager.instance.columns / 2, WorldManager.instance.rows / 2, -100);
 
         mapHeight = WorldManager.instance.rows;
         mapWidth = WorldManager.instance.columns;
@@ -41,7 +40,7 @@ public class CameraManager : MonoBehaviour
 
         // Half the screen height in world units at 32 px per unit, times PPUScale. A 1080 px
         // screen gives 16.875 at scale 1 and 33.75 at scale 2, so a higher scale zooms out.
-        myCam.orthographicSize = Screen.height / (1f / (float)PPUScale * 32f) * 0.5f;
+        myCam.orthographicSize = Screen.height / (1f / PPUScale * 32f) * 0.5f;
         targetOrtoGraphicSize = myCam.orthographicSize;
 
     }
@@ -58,9 +57,9 @@ public class CameraManager : MonoBehaviour
                 // The scroll delta times 10 is truncated to an int, so a delta under 0.1 changes
                 // nothing. The scale is kept between 1 and 2.
                 PPUScale -= (int)scroll;
-                PPUScale = (int)Mathf.Clamp((float)PPUScale, 1f, 2f);
+                PPUScale = (int)Mathf.Clamp(PPUScale, 1f, 2f);
 
-                targetOrtoGraphicSize = Screen.height / (1f / (float)PPUScale * 32f) * 0.5f;
+                targetOrtoGraphicSize = Screen.height / (1f / PPUScale * 32f) * 0.5f;
             }
         }
 
