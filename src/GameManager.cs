@@ -113,10 +113,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public IEnumerator WaitForSecondsWithRespectToGameSpeed(float time)
     {
-        float j = 0;
-        while (j < time)
+        float elapsed = 0;
+        while (elapsed < time)
         {
-            j += GetGameTimeSecondsDelta();
+            elapsed += GetGameTimeSecondsDelta();
             yield return 0;
         }
     }
