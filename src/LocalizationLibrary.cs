@@ -22,7 +22,7 @@ public class LocalizationLibrary
     public Dictionary<TerrainTypeName, string> terrainTypeNameLocalizationData = new Dictionary<TerrainTypeName, string>();
     public Dictionary<MapTypeName, string> mapTypeLocalizationData = new Dictionary<MapTypeName, string>();
     public Dictionary<NPCProfessionName, string> NPCProfessionNameLocalizationData = new Dictionary<NPCProfessionName, string>();
-    public Dictionary<NPCPersonalityType, string> NPCNatureTypeLocalizationData = new Dictionary<NPCPersonalityType, string>();
+    public Dictionary<NPCPersonalityType, string> NPCPersonalityTypeLocalizationData = new Dictionary<NPCPersonalityType, string>();
     public Dictionary<NPCSocialType, string> NPCSocialTypeLocalizationData = new Dictionary<NPCSocialType, string>();
     public Dictionary<NPCGender, string> NPCGenderLocalizationData = new Dictionary<NPCGender, string>();
     public Dictionary<LootName, string> lootNameLocalizationData = new Dictionary<LootName, string>();
@@ -100,7 +100,7 @@ public class LocalizationLibrary
                 NPCProfessionNameLocalizationData[ParseKey<NPCProfessionName>(key)] = value;
                 break;
             case LocalizationLibraryName.NPCPersonalityType:
-                NPCNatureTypeLocalizationData[ParseKey<NPCPersonalityType>(key)] = value;
+                NPCPersonalityTypeLocalizationData[ParseKey<NPCPersonalityType>(key)] = value;
                 break;
             case LocalizationLibraryName.NPCSocialType:
                 NPCSocialTypeLocalizationData[ParseKey<NPCSocialType>(key)] = value;

@@ -196,13 +196,10 @@ public class LocalizationManager : MonoBehaviour
         return returnValue;
     }
 
-    /// <summary>
-    /// Personality types are read from the nature type table.
-    /// </summary>
     public string GetDisplayName(NPCPersonalityType name)
     {
         string returnValue;
-        if (!library.NPCNatureTypeLocalizationData.TryGetValue(name, out returnValue))
+        if (!library.NPCPersonalityTypeLocalizationData.TryGetValue(name, out returnValue))
         {
             Debug.LogError(name + " key is missing in localization library.");
         }
