@@ -14,8 +14,7 @@ public class BuildMenuButton : MonoBehaviour
         image.sprite = menuAsset.GetMenuGraphics();
         image.color = menuAsset.GetTileSpriteColor();
 
-        var text = this.text.GetComponent<Text>();
-        text.text = menuAsset.GetName();
+        text.GetComponent<Text>().text = menuAsset.GetName();
 
         this.menuAsset = menuAsset;
 

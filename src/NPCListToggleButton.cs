@@ -16,9 +16,7 @@ public class NPCListToggleButton : MonoBehaviour
         // Only switching on opens a detail dialogue; switching off does nothing here.
         if(val)
         {
-            GameObject nDialogue = UIManager.instance.InstnatiateUIDialogue(UIDialogueName.NPCDetail);
-            UINPCDetail npcDetail = nDialogue.GetComponent<UINPCDetail>();
-            npcDetail.Open(true, null);
+            UIManager.instance.InstnatiateUIDialogue(UIDialogueName.NPCDetail).GetComponent<UINPCDetail>().Open(true, null);
         }
     }
 }
