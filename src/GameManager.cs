@@ -18,11 +18,6 @@ public class GameManager : MonoBehaviour
     public TickEvent onSeasonTick;
     public TickEvent onYearTick;
 
-    private float minX;
-    private float maxX;
-    private float minY;
-    private float maxY;
-
     public float secondsDelta = 0;
     public int seconds = 0;
     public int minutes = 0;
@@ -118,10 +113,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public IEnumerator WaitForSecondsWithRespectToGameSpeed(float time)
     {
-        float j = 0;
-        while (j < time)
+        float elapsed = 0;
+        while (elapsed < time)
         {
-            j += GetGameTimeSecondsDelta();
+            elapsed += GetGameTimeSecondsDelta();
             yield return 0;
         }
     }

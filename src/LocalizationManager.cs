@@ -6,7 +6,6 @@ using UnityEngine;
 public class LocalizationManager : MonoBehaviour
 {
     public static LocalizationManager instance = null;
-    private LanguageID language;
     private LocalizationLibrary library;
 
     public TextAsset sourceText;
@@ -197,13 +196,10 @@ public class LocalizationManager : MonoBehaviour
         return returnValue;
     }
 
-    /// <summary>
-    /// Personality types are read from the nature type table.
-    /// </summary>
     public string GetDisplayName(NPCPersonalityType name)
     {
         string returnValue;
-        if (!library.NPCNatureTypeLocalizationData.TryGetValue(name, out returnValue))
+        if (!library.NPCPersonalityTypeLocalizationData.TryGetValue(name, out returnValue))
         {
             Debug.LogError(name + " key is missing in localization library.");
         }
