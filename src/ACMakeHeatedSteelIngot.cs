@@ -59,8 +59,8 @@ public class ACMakeHeatedSteelIngot : NPCActivity
         if (ovens.Count == 0)
             return new ContextPoints(Vector3Int.zero, Vector3Int.zero);
 
-        // Nearest oven among blacksmithery zones the family owns. With no oven, the zero context
-        // below is returned.
+        // Nearest oven among blacksmithery zones the family owns. A zero context is returned if
+        // there are none.
         return GetClosestPositionFromList(start, ovens);
     }
 
