@@ -17,6 +17,12 @@ namespace UnityEngine
     {
         private static System.Random rng = new System.Random();
 
+        /// <summary>Starts the sequence again from a seed, so a run can be repeated.</summary>
+        public static void InitState(int seed)
+        {
+            rng = new System.Random(seed);
+        }
+
         public static int Range(int minInclusive, int maxExclusive)
         {
             if (maxExclusive == minInclusive)

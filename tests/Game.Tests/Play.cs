@@ -14,11 +14,12 @@ public class Play
     public readonly Host host;
     private readonly StringWriter output = new StringWriter();
 
-    public Play(string mapButton = "Lake")
+    public Play(string mapButton = "Lake", int seed = 1)
     {
         // Each game is a fresh run of the program: the earlier game's objects go first, then the
-        // singletons it left.
+        // singletons it left. The seed makes the random world the same in every run.
         Engine.Reset();
+        UnityEngine.Random.InitState(seed);
         Console.SetOut(output);
         foreach (Type t in typeof(GameManager).Assembly.GetTypes())
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

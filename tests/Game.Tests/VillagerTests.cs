@@ -156,7 +156,7 @@ public class VillagerTests
         System.Func<int, int, bool> mountain = (x, y) => WorldManager.instance.mapData[x, y].terrainType == TerrainTypeName.Mountain;
         for (int i = 0; i < 20 && m == Vector3Int.zero; i++)
         {
-            play = new Play("Mountains");
+            play = new Play("Mountains", i + 1);
             for (int y = 20; y < 44 && m == Vector3Int.zero; y++)
                 for (int x = 10; x < 54 && m == Vector3Int.zero; x++)
                     if (mountain(x, y) && mountain(x + 1, y) && WorldManager.instance.mapData[x - 1, y].friction > 0 && !NPCManager.instance.IsNPCAtPos(new Vector3Int(x - 1, y, 0)))

@@ -184,7 +184,7 @@ public class ZoneTests
         Vector3Int m = Vector3Int.zero;
         for (int i = 0; i < 20 && m == Vector3Int.zero; i++)
         {
-            play = new Play("Mountains");
+            play = new Play("Mountains", i + 1);
             for (int y = 20; y < 44 && m == Vector3Int.zero; y++)
                 for (int x = 10; x < 56 && m == Vector3Int.zero; x++)
                     if (WorldManager.instance.mapData[x, y].terrainType == TerrainTypeName.Mountain
