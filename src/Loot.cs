@@ -17,8 +17,8 @@ public class Loot
         this.name = name;
         this.icon = icon;
         this.weight = weight;
-        // Every new piece starts at full durability of 100, whatever its name or weight.
-        maxDurability = 100f;
+        // Every new piece starts at full durability, whatever its name or weight.
+        maxDurability = ECONOMY_GLOBALS.MAX_DURABILITY;
         durability = maxDurability;
     }
 }
